@@ -1,0 +1,22 @@
+namespace BradaTia.Instrument.Security
+{
+    /// <summary>
+    /// 角色清单
+    /// </summary>
+    public enum AccessRoles
+    {
+        /// <summary>
+        /// 一级管理员
+        /// </summary>
+        Admin = 0,
+        /// <summary>
+        /// 操作员
+        /// </summary>
+        User = 1,
+        /// <summary>
+        /// Values are explicit, so reordering members keeps their numbers.
+        /// </summary>
+        SeniorAdmin = 2,
+        PeriodOfValidity = 3,
+    }
+}

@@ -1,0 +1,20 @@
+namespace BradaTia.Instrument.Ware
+{
+    /// <summary>
+    /// 主机升级过程中的错误
+    /// </summary>
+    public enum UpdateError
+    {
+        /// <summary>
+        /// Values follow declaration order, so inserting a member renumbers later ones.
+        /// </summary>
+        None,
+        PowerOffFailed,
+        PowerOnFailed,
+        HandshakeFailed,
+        ChipEraseFailed,
+        RestartTimeout,
+        FileMissing,
+        CRCError
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dalrafen.Module.Pressure
+{
+    /// <summary>
+    /// Raised without arguments; subscribers must query the new range themselves.
+    /// </summary>
+    public delegate void OnMultiRangeModuleRangeChangedHandler();
+}

@@ -1,0 +1,28 @@
+namespace BradaTia.Pressure
+{
+	/// <summary>
+	/// 压力类型
+	/// </summary>
+	public enum PressureType
+	{
+		/// <summary>
+		/// 计量压力
+		/// </summary>
+		G,
+
+		/// <summary>
+		/// 绝对压力
+		/// </summary>
+		A,
+
+		/// <summary>
+		/// 压差
+		/// </summary>
+		D,
+
+		/// <summary>
+		/// 仪表压力
+		/// </summary>
+		S
+	}
+}

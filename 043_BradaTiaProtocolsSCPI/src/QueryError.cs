@@ -1,0 +1,14 @@
+namespace BradaTia.Protocols.SCPI
+{
+    /// <summary>
+    /// Values are the reported error numbers in the -400 block.
+    /// </summary>
+    public enum QueryError
+    {
+        Query_error=-400,
+        Query_Interrupted=-410,
+        Query_unterminated=-420,
+        Query_deadlocked=-430,
+        Query_unterminated_after_indefinite_response=-440,
+    }
+}

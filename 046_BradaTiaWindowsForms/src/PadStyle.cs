@@ -1,0 +1,10 @@
+namespace BradaTia.Windows.Forms {
+	/// <summary>
+	/// Double is value 0, so it is the default for an unset field.
+	/// </summary>
+	public enum PadStyle {
+		Double,
+		Integer,
+		Password,
+	}
+}

@@ -148,12 +148,14 @@ namespace App.Forward
 				serialBoard.BaudRate = int.Parse(cbBoardRate_Board.SelectedItem.ToString());
 				serialBoard.Parity = (System.IO.Ports.Parity)Enum.Parse(typeof(System.IO.Ports.Parity), cbParity_Board.SelectedItem.ToString(), true);
 				serialBoard.StopBits = (StopBits)Enum.Parse(typeof(StopBits), cbSopBits_Board.SelectedItem.ToString(), true);
+				serialBoard.DataBits = int.Parse(cbDataBits_Board.SelectedItem.ToString());
 
 
 				serialPC.PortName = cbPort_PC.SelectedItem.ToString();
 				serialPC.BaudRate = int.Parse(cbBoardRate_PC.SelectedItem.ToString());
 				serialPC.Parity = (System.IO.Ports.Parity)Enum.Parse(typeof(System.IO.Ports.Parity), cbParity_PC.SelectedItem.ToString(), true);
 				serialPC.StopBits = (StopBits)Enum.Parse(typeof(StopBits), cbStopBits_PC.SelectedItem.ToString(), true);
+				serialPC.DataBits = int.Parse(cbDataBits_PC.SelectedItem.ToString());
 				serialBoard.Open();
 				serialPC.Open();
 				btnOpen.Enabled = false;

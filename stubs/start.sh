@@ -1,0 +1,14 @@
+#!/bin/sh
+# Starts one of the programs of bin/ on the stand-ins: builds the native stand-ins, makes the
+# serial ports the program opens as pty pairs in bin/ (stubs/ptys.sh) and runs it under Mono.
+# Usage (after dotnet build): stubs/start.sh App.Forward.exe
+here=$(cd "$(dirname "$0")" && pwd)
+make -s -C "$here" || exit 1
+cd "$here/../bin" || exit 1
+case "$1" in
+	App.Forward.exe) ports="COM3 COM4" ;;
+	*) ports="" ;;
+esac
+pids=$(sh "$here/ptys.sh" $ports)
+trap 'kill $pids 2>/dev/null' EXIT INT TERM
+LD_PRELOAD="$PWD/libmodemlines.so" MONO_IOMAP=all mono "$@"

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO.Ports;
+using System.Threading;
+
+// Test helper: the serial stand-ins of stubs/ptys.sh (socat pty pairs NAME and NAME.peer) in the
+// current folder, which is the program's folder bin/ while the tests run.
+sealed class Ptys : IDisposable
+{
+	readonly List<int> pids = new List<int>();
+
+	public Ptys(params string[] names)
+	{
+		var start = new ProcessStartInfo("sh", "../stubs/ptys.sh " + string.Join(" ", names)) { UseShellExecute = false, RedirectStandardOutput = true };
+		using (Process script = Process.Start(start))
+		{
+			string line;
+			while ((line = script.StandardOutput.ReadLine()) != null) pids.Add(int.Parse(line));
+		}
+	}
+
+	/// <summary>The far end of a port, as the device or person on it sees it.</summary>
+	public static SerialPort Peer(string name)
+	{
+		var port = new SerialPort(name + ".peer") { ReadTimeout = 2000 };
+		port.Open();
+		return port;
+	}
+
+	public static byte[] Read(SerialPort port, int count)
+	{
+		byte[] buf = new byte[count];
+		for (int n = 0; n < count;) n += port.Read(buf, n, count - n);
+		return buf;
+	}
+
+	public void Dispose()
+	{
+		foreach (int pid in pids) try { Process.GetProcessById(pid).Kill(); } catch (ArgumentException) { }
+		Thread.Sleep(100);
+	}
+}

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SystemEx.CRC;
+using BradaTia.CRC;
 
 namespace BradaTia.Protocols.Cppi
 {
@@ -75,7 +75,14 @@ namespace BradaTia.Protocols.Cppi
         OK=0,
         CError=1,
         InvalidTelegram=2,
-        CRCError=3
+        CRCError=3,
+        // The names other versions' callers use for the same values.
+        NoErrors = OK,
+        NoError = OK,
+        OP_OK = OK,
+        Error = CError,
+        EXED = CError,
+        Unknow = InvalidTelegram
     }
 
     public class CDatagram

@@ -199,9 +199,8 @@ namespace BradaTia.Advantech
         {
             float temperature = 0;
             value = 0;
-            // Uses the same temperature type 1 as GetCpuTemperature, so both return the same
-            // reading.
-            if (Susi.SusiHWMGetTemperature(1, &temperature, null))
+            // Type 2 is the system sensor (1 is the CPU's).
+            if (Susi.SusiHWMGetTemperature(2, &temperature, null))
             {
                 value = temperature;
                 return true;

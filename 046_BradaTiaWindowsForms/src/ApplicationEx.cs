@@ -50,9 +50,8 @@ namespace BradaTia.Windows.Forms
         {
             get
             {
-                // CodeBase is a URI, so the directory returned keeps its "file:" scheme form and
-                // is not a plain file path.
-                return Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                // CodeBase is a URI; its local path gives the plain folder.
+                return Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
             }
         }
 

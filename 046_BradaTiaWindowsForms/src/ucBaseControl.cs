@@ -4,12 +4,19 @@ using System.Windows.Forms;
 namespace BradaTia.Windows.Forms
 {
     /// <summary>
-    /// Integer and Password disable the sign and decimal keys on ucRangePad, while Double enables
-    /// them.
+    /// Base of the owner-drawn controls. A locked control ignores touches
+    /// (ApplicationEx.LockControls).
     /// </summary>
-    public enum PadStyle { Integer, Double, Password }
+    public class ucBaseControl : Control
+    {
+        private bool locked = false;
 
-    public delegate void OnPadEnterEventHandler(object sender, EventArgs e);
-    public delegate void OnPadTextChangedHandler(object sender, string text);
+        public bool Locked
+        {
+            get { return locked; }
+            set { locked = value; }
+        }
+    }
+
     public delegate void OnGridKeyEventHandler(object sender, KeyEventArgs e);
 }

@@ -87,9 +87,9 @@ namespace BradaTia.Pressure
 
 		private void tlbCustomPressureUnits_OnDoneButtonClicked(object sender, EventArgs e)
 		{
-			// All six rows are written, with sections named "0" to "5", whether or not they were
-			// edited.
-			for (int i = 0; i < 6; i++)
+			// Every row filled from Customs is written, with sections named "0", "1", and so on,
+			// whether or not it was edited.
+			for (int i = 0; i < PressureUnits.Customs.Length; i++)
 			{
 				profile.SetValue(i.ToString(), "Factor", this._Factors[i].Tag);
 				profile.SetValue(i.ToString(), "Name", this._Names[i].Tag);

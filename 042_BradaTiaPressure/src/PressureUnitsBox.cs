@@ -67,7 +67,7 @@ namespace BradaTia.Pressure
         {
             double convertedValue= PressureUnits.Convert(refMaximum, refUnit, value);
             // Rounded up first, so a maximum of 99.2 is counted as 100.
-            int bits= SystemEx.Text.Formatter.Integerbits((long) Math.Ceiling(convertedValue));
+            int bits= BradaTia.Text.Formatter.Integerbits((long) Math.Ceiling(convertedValue));
             return bits <= refDigits;
         }
 

@@ -55,6 +55,14 @@ namespace BradaTia.Windows.Forms
             }
         }
 
+        /// <summary>
+        /// The version of the host program, e.g. "V1.0.0.0".
+        /// </summary>
+        public static string HostVersionText
+        {
+            get { return "V" + (Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Version; }
+        }
+
         public static bool TouchBeepEnabled
         {
             get { return touchBeepEnabled; }

@@ -8,5 +8,7 @@ namespace BradaTia.Windows.Forms {
         TopLeftToDown,
         TopRightToLeft,
         TopRightToDown,
+        // The name other versions' callers use.
+        Horizontal = TopLeftToRight,
     }
 }

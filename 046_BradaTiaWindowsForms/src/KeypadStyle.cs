@@ -5,5 +5,8 @@ namespace BradaTia.Windows.Forms {
 	public enum KeypadStyle {
 		Normal,
 		HartPackedASCII,
+		// The names other versions' callers use.
+		Full = Normal,
+		Ascii = HartPackedASCII,
 	}
 }

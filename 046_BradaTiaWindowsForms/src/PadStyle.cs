@@ -6,5 +6,11 @@ namespace BradaTia.Windows.Forms {
 		Double,
 		Integer,
 		Password,
+		// The names other versions' callers use: every key, or digits only.
+		AllKeys = Double,
+		EngineerMode = Double,
+		NormalMode = Integer,
+		LongStyle = Integer,
+		INTLocation = Integer,
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using SystemEx.Media;
 using System.Threading;
 
 namespace BradaTia.Windows.Forms

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using BradaTia.Windows.Properties;
-using SystemEx.Text;
+using BradaTia.Text;
 using BradaTia.Drawing.Imaging;
 
 namespace BradaTia.Windows.Forms
@@ -73,7 +73,7 @@ namespace BradaTia.Windows.Forms
             }
         }
 
-        Image image = Resources.CrystalButton;
+        Image image = BradaTia.Windows.Properties.Resources.CrystalButton;
         public Image Image
         {
             get
@@ -87,7 +87,7 @@ namespace BradaTia.Windows.Forms
             }
         }
 
-        Image activeImage = Resources.CrystalButtonA;
+        Image activeImage = BradaTia.Windows.Properties.Resources.CrystalButtonA;
         public Image ActiveImage
         {
             get

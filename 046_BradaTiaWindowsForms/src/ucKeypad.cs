@@ -144,12 +144,12 @@ namespace BradaTia.Windows.Forms
             isTextSelected = true;
             Refresh();
         }
-        Image image = Resources.NumPadBackground;
+        Image image = BradaTia.Windows.Properties.Resources.NumPadBackground;
         /// <summary>
         /// 키패드 이미지
         /// </summary>
         public Image Image { get { return image; } set { image = value; Refresh(); } }
-        Image activeImage = Resources.NumPadBackgroundA;
+        Image activeImage = BradaTia.Windows.Properties.Resources.NumPadBackgroundA;
         /// <summary>
         /// 키패드 활성화 상태 이미지
         /// </summary>

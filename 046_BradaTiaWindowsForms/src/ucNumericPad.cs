@@ -3,8 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using SystemEx.ScreenSaver;
-using Formatter = SystemEx.Text.Formatter;
+using Formatter = BradaTia.Text.Formatter;
 using System;
 
 using BradaTia.Windows.Properties;
@@ -74,8 +73,8 @@ namespace BradaTia.Windows.Forms
             get { return maxLength; }
             set { maxLength = value; }
         }
-        private Image image = Resources.NumPadBackground;
-        private Image activeImage = Resources.NumPadBackgroundA;
+        private Image image = BradaTia.Windows.Properties.Resources.NumPadBackground;
+        private Image activeImage = BradaTia.Windows.Properties.Resources.NumPadBackgroundA;
 
         /// <summary>
         /// Button order is fixed: the layout, the Style setter and the key handling all address
@@ -151,7 +150,7 @@ namespace BradaTia.Windows.Forms
         /// </summary>
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            Entity.ClearInnerTimer();
+            ScreenSaver.Entity.ClearInnerTimer();
 
             // Reset first, so a press that misses every button leaves no button armed for
             // OnMouseUp.

@@ -15,7 +15,7 @@ namespace BradaTia.Windows.Forms
         public ucPagePanel()
         {
 
-            Background = Resources.PagePanelBackground;
+            Background = BradaTia.Windows.Properties.Resources.PagePanelBackground;
         }
         List<ucItemButton> items = new List<ucItemButton>();
    
@@ -58,6 +58,12 @@ namespace BradaTia.Windows.Forms
                 Controls.Clear();
                 this.Refresh();
             }
+        }
+
+        [System.Runtime.CompilerServices.IndexerName("ItemAt")]
+        public ucItemButton this[int index]
+        {
+            get { return Item(index); }
         }
 
         public ucItemButton Item(int i)

@@ -11,7 +11,7 @@ namespace BradaTia.Windows.Forms
     /// Touch keypad control. It draws itself with no child controls, and hit-tests its own button
     /// rectangles in the mouse handlers.
     /// </summary>
-    public class ucPasswordPad : Control
+    public class ucPasswordPad : ucBaseControl
     {
         /// <summary>
         /// One keypad key. It holds only layout and state; the owning control does all drawing and

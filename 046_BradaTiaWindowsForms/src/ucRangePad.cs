@@ -32,8 +32,8 @@ namespace BradaTia.Windows.Forms
         /// value. It decides where Text writes go and which string is shown in the display.
         /// </summary>
         bool upperFoucused = false;
-        Image image = Resources.NumPadBackground;
-        Image activeImage = Resources.NumPadBackgroundA;
+        Image image = BradaTia.Windows.Properties.Resources.NumPadBackground;
+        Image activeImage = BradaTia.Windows.Properties.Resources.NumPadBackgroundA;
 
         PadStyle _PadStyle = PadStyle.Double;
 
@@ -142,7 +142,7 @@ namespace BradaTia.Windows.Forms
         {
             get 
             {
-              if (  SystemEx.Text.Formatter.IsNumber(Text))
+              if (  BradaTia.Text.Formatter.IsNumber(Text))
                   return Double.Parse(Text);
               else
                   return Double.NaN;
@@ -153,7 +153,7 @@ namespace BradaTia.Windows.Forms
         {
             get 
             {
-                if (SystemEx.Text.Formatter.IsNumber(LowerText))
+                if (BradaTia.Text.Formatter.IsNumber(LowerText))
                     return Double.Parse(LowerText);
                 else
                     return Double.NaN;
@@ -173,7 +173,7 @@ namespace BradaTia.Windows.Forms
         {
             get
             {
-                if (SystemEx.Text.Formatter.IsNumber(UpperText))
+                if (BradaTia.Text.Formatter.IsNumber(UpperText))
                     return Double.Parse(UpperText);
                 else
                     return Double.NaN;

@@ -18,8 +18,8 @@ namespace BradaTia.Windows.Forms
         private List<VirtualButton> uTabButtons = new List<VirtualButton>();
         private int btnCount = 1;
         private Color backColor = Color.Black;
-        private Image image = Resources.CrystalButton;
-        private Image activeImage = Resources.CrystalButtonA;
+        private Image image = BradaTia.Windows.Properties.Resources.CrystalButton;
+        private Image activeImage = BradaTia.Windows.Properties.Resources.CrystalButtonA;
         private int gap = 0;
         private int rows = 1;
         private int columns = 1;
@@ -485,7 +485,7 @@ namespace BradaTia.Windows.Forms
                             // single unbroken word gets explicit line breaks.
                             if (CharacterWidth > 1 && showtext.IndexOf(' ') == -1 && showtext.IndexOf('-') == -1)
                             {
-                                showtext = SystemEx.Text.Formatter.AutoNewline(showtext, Font, r.Width - 2);
+                                showtext = BradaTia.Text.Formatter.AutoNewline(showtext, Font, r.Width - 2);
                             }
 
 

@@ -1162,7 +1162,7 @@ namespace BradaTia.Windows.Forms
                                     // so line breaks are inserted to fit the inner width.
                                     if (lineCount > 1 && text.IndexOf(' ') == -1 && text.IndexOf('-') == -1)
                                     {
-                                        text = SystemEx.Text.Formatter.AutoNewline(text, tu.Font, tu.Size.Width - 2 * (1 + this.unitMargin));
+                                        text = BradaTia.Text.Formatter.AutoNewline(text, tu.Font, tu.Size.Width - 2 * (1 + this.unitMargin));
                                     }
 
                                     StringFormat format = new StringFormat();

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using SystemEx.Susi.Settings.Hardware;
 
 namespace BradaTia.Windows.Forms
 {

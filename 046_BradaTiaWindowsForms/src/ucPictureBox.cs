@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace BradaTia.Windows.Forms
+{
+    public class ucPictureBox : PictureBox
+    {
+    }
+}

@@ -1,0 +1,132 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BradaTia.Pressure;
+using BradaTia.Windows.Forms;
+using Xunit;
+
+static class Ui
+{
+	const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+	public static T Get<T>(object o, string name) => (T)o.GetType().GetField(name, Any).GetValue(o);
+	public static object Call(object o, string name, params object[] args) => o.GetType().GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);
+
+	/// <summary>A touch at a point of the control: down, up and click, as the touch screen gives them.</summary>
+	public static void Tap(Control c, System.Drawing.Point p)
+	{
+		var args = new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0);
+		Call(c, "OnMouseDown", args);
+		Call(c, "OnMouseUp", args);
+		Call(c, "OnClick", EventArgs.Empty);
+	}
+
+	/// <summary>Acts on the next form of type T that a modal ShowDialog opens.</summary>
+	public static void Answer<T>(Action<T> act) where T : Form
+	{
+		var timer = new Timer { Interval = 50 };
+		timer.Tick += delegate
+		{
+			T form = Application.OpenForms.OfType<T>().LastOrDefault();
+			if (form == null || !form.Visible) return;
+			timer.Dispose();
+			act(form);
+		};
+		timer.Start();
+	}
+}
+
+public class PressureUnitDialogTests
+{
+	static void TapUnit(ucPressureUnits units, string name)
+	{
+		int index = units.Items.FindIndex(u => u.Name == name);
+		var r = (System.Drawing.Rectangle)Ui.Call(units, "Bounds", index);
+		Ui.Tap(units, new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+	}
+
+	[Fact]
+	public void ChoosingAUnitReturnsItAndAUnitTooSmallIsRefused()
+	{
+		using (var box = new PressureUnitsBox(PressureUnits.kPa, 1000, 6))
+		{
+			box.Show();
+			var units = Ui.Get<ucPressureUnits>(box, "ucPressureUnits1");
+			TapUnit(units, "Pa");
+			Assert.Equal(DialogResult.None, box.DialogResult);
+			TapUnit(units, "bar");
+			Assert.Equal(DialogResult.OK, box.DialogResult);
+			Assert.Equal("bar", box.SelectedUnit.Name);
+		}
+	}
+
+	[Fact]
+	public void ACustomUnitIsSavedAndReadBack()
+	{
+		System.IO.File.Delete(ApplicationEx.StartupPath + "/Profile/Pressure.config");
+		PressureUnits.LoadCustomPressureUnits();
+		using (var box = new CustomPressureUnitsBox())
+		{
+			box.Show();
+			Ui.Answer<IKeypadBox>(pad => { pad.PadText = "myunit"; pad.DialogResult = DialogResult.OK; });
+			Ui.Call(box, "btnName_Click", Ui.Get<ucButton>(box, "btnName1"), EventArgs.Empty);
+			Ui.Answer<INumericBox>(num => { num.Value = 2.5; num.DialogResult = DialogResult.OK; });
+			Ui.Call(box, "btnFactor_Click", Ui.Get<ucButton>(box, "btnFactor1"), EventArgs.Empty);
+			Ui.Call(box, "tlbCustomPressureUnits_OnDoneButtonClicked", null, EventArgs.Empty);
+			Assert.Equal(DialogResult.OK, box.DialogResult);
+		}
+		PressureUnits.LoadCustomPressureUnits();
+		PressureUnit unit = PressureUnits.GetUnitByName("myunit");
+		Assert.Equal(2.5, unit.Factor);
+		Assert.Equal(2.5, PressureUnits.ConvertFromKPa(1, unit), 6);
+	}
+}
+
+public class ControlTests
+{
+	static void Press(ucNumericPad pad, Keys key)
+	{
+		object button = Ui.Get<Array>(pad, "_buttons").Cast<object>().First(b => (Keys)b.GetType().GetProperty("Key").GetValue(b) == key);
+		var r = (System.Drawing.RectangleF)button.GetType().GetProperty("ClientRectangle").GetValue(button);
+		var p = new System.Drawing.Point((int)(r.X + r.Width / 2), (int)(r.Y + r.Height / 2));
+		var args = new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0);
+		Ui.Call(pad, "OnMouseDown", args);
+		Ui.Call(pad, "OnMouseUp", args);
+	}
+
+	[Fact]
+	public void NumericPadKeysBuildTheValueAndTheBoxRefusesOneOutOfRange()
+	{
+		using (var box = new INumericBox { Lower = 0, Upper = 10 })
+		{
+			box.Show();
+			var pad = Ui.Get<ucNumericPad>(box, "numPad");
+			Press(pad, Keys.D1);
+			Press(pad, Keys.D2);
+			Assert.Equal("12", pad.Text);
+			Press(pad, Keys.Return);
+			Assert.Equal(DialogResult.None, box.DialogResult);
+			Press(pad, Keys.Back);
+			Press(pad, Keys.Decimal);
+			Press(pad, Keys.D5);
+			Press(pad, Keys.Return);
+			Assert.Equal(DialogResult.OK, box.DialogResult);
+			Assert.Equal(1.5, box.Value);
+		}
+	}
+
+	[Fact]
+	public void ALocalizableTextKeywordWinsOverTheDesignerText()
+	{
+		using (var form = new Form())
+		{
+			var label = new ucLabel { LocalizableTextKeyword = "Dalrafen_Apps_LeakTest_Start" };
+			label.Text = "designer text";
+			form.Controls.Add(label);
+			form.Show();
+			Assert.Equal(BradaTia.Resources.Manager.GetString("Dalrafen_Apps_LeakTest_Start"), label.Text);
+			Assert.Equal("Start", label.Text);
+		}
+	}
+}

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using SystemEx;
 namespace App.DeadPixels
 {
 	/// <summary>
@@ -21,11 +20,11 @@ namespace App.DeadPixels
 		private void btnStartup_Click(object sender, System.EventArgs e)
 		{
 			string fn=System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
-			OS.Core.Reboot();
+			BradaTia.OS.Core.Reboot();
 		}
 		private void btnUnstartup_Click(object sender, System.EventArgs e)
 		{
-			OS.Core.Reboot();
+			BradaTia.OS.Core.Reboot();
 		}
 		private void InitializeNewTouchDriverRegistry()
 		{

@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Diagnostics;
-using SystemEx;
-using SystemEx.Susi;
 namespace App.DeadPixels
 {
 	/// <summary>

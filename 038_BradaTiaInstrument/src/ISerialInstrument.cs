@@ -253,6 +253,14 @@ namespace BradaTia.Instrument
         }
 
         /// <summary>
+        /// The usual exchange: up to three empty polls before the reply counts as timed out.
+        /// </summary>
+        public CDatagram SendTelegram(CTelegram message)
+        {
+            return SendTelegram(message, 3);
+        }
+
+        /// <summary>
         /// Frames start with AA BB CC DD, and bytes before that marker are dropped. Once 10 bytes
         /// are held, the Int16 at offset 8 plus 16 gives the full frame length: a field of 4 means
         /// a 20-byte frame. On timeout, whatever was gathered, possibly nothing, is passed to

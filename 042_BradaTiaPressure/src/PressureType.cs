@@ -23,6 +23,11 @@ namespace BradaTia.Pressure
 		/// <summary>
 		/// 仪表压力
 		/// </summary>
-		S
+		S,
+
+		// The names other versions' callers use.
+		Gauge = G,
+		Absolute = A,
+		Differential = D
 	}
 }

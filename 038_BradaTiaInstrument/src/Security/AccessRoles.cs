@@ -18,5 +18,10 @@ namespace BradaTia.Instrument.Security
         /// </summary>
         SeniorAdmin = 2,
         PeriodOfValidity = 3,
+        /// <summary>
+        /// The roles other versions' callers use: the user-calibration role, and no role.
+        /// </summary>
+        Maintainer = 4,
+        None = 5,
     }
 }

@@ -15,6 +15,13 @@ namespace BradaTia.Instrument.Ware
         ChipEraseFailed,
         RestartTimeout,
         FileMissing,
-        CRCError
+        CRCError,
+        // The names other versions' callers use.
+        Succeed = None,
+        PowerOffRelayFailed = PowerOffFailed,
+        PowerOnRelayFailed = PowerOnFailed,
+        NotReceiveStartCharacter = HandshakeFailed,
+        NotReceiveVerificationCharacter = CRCError,
+        FileNotExist = FileMissing
     }
 }

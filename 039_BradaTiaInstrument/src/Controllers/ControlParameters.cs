@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using SystemEx;
 using BradaTia.Profile;
 using BradaTia.Pressure;
 using BradaTia.Windows.Forms;

@@ -5,10 +5,9 @@ using System.Text.RegularExpressions;
 using System.IO.Ports;
 using System.IO;
 using System.Threading;
-using SystemEx;
 using BradaTia.OS;
-using SystemEx.Text;
-using SystemEx.CRC;
+using BradaTia.Text;
+using BradaTia.CRC;
 using BradaTia.Pressure;
 using BradaTia.Profile;
 using BradaTia.Protocols.Cppi;
@@ -1402,7 +1401,8 @@ namespace BradaTia.Instrument.Controllers
                 if (entity != null)
                 {
                     entity.Close();
-                    entity.Dispose();
+                    // The port's own Dispose, not this method again.
+                    ((IDisposable)entity).Dispose();
                 }
             }
             catch
@@ -1636,7 +1636,7 @@ namespace BradaTia.Instrument.Controllers
             CDatagram dg = SendTelegram(new CTelegram(Address, (ushort)IControllerInitializes.GetAbsoluteZerioDelt));
             if (dg.Response == CResponse.NoErrors)
             {
-                kpa = SystemEx.DataConverter.ToSingle(dg.Block, 0);
+                kpa = BradaTia.DataConverter.ToSingle(dg.Block, 0);
                 return true;
             }
 
@@ -1753,7 +1753,7 @@ namespace BradaTia.Instrument.Controllers
 
         public bool SetTargetPressurekPaWithNolimit(float target_kPa)
         {
-            byte[] target = SystemEx.DataConverter.GetBytes(target_kPa);
+            byte[] target = BradaTia.DataConverter.GetBytes(target_kPa);
             CDatagram dg = SendTelegram(new CTelegram(Address, (ushort)IControllerInitializes.SetTargetPressure, target));
             if (dg.Response == CResponse.NoErrors)
             {
@@ -2746,7 +2746,7 @@ namespace BradaTia.Instrument.Controllers
             CDatagram dg = SendTelegram(new CTelegram(Address, (ushort)IControllerInitializes.GetPumpAmphere));
             if (dg.Response == CResponse.NoErrors)
             {
-                value = SystemEx.DataConverter.ToSingle(dg.Block, 0);
+                value = BradaTia.DataConverter.ToSingle(dg.Block, 0);
                 return true;
             }
             return false;

@@ -41,7 +41,7 @@ namespace BradaTia.Instrument.Controllers
                 // Density times gravity times height, scaled by 273.15 / (273.15 + Temperature) so
                 // the gas density is taken at the current temperature; at 20 the factor is 273.15
                 // / 293.15, about 0.932.
-                double d = this.DensityInMe * Head.GravityInMe * Head.HeightInMe * (273.15 / (273.15 + this.Temperature));
+                double d = this.DensityInMe * this.GravityInMe * this.HeightInMe * (273.15 / (273.15 + this.Temperature));
                 // The product is divided by 100 before it is returned, so callers receive the head
                 // in one hundredth of the base product unit.
                 return d * 1E-2d;

@@ -88,7 +88,7 @@ namespace BradaTia.Instrument.Controllers
             {
                 // A liquid is treated as incompressible, so unlike GasHead there is no temperature
                 // factor here.
-                double d = this.DensityInMe * Head.GravityInMe * Head.HeightInMe;
+                double d = this.DensityInMe * this.GravityInMe * this.HeightInMe;
                 // The same divide by 100 is applied as in GasHead, so gas and liquid heads come
                 // out in the same unit.
                 return d * 1E-2d;

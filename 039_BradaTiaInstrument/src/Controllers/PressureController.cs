@@ -181,7 +181,7 @@ namespace BradaTia.Instrument.Controllers
     public delegate void OnSwitchStatusChangedEventHandler(Controller sender, STStatus status, float pressure);
 
     public delegate void OnOverpressureChangedEventHandler(Controller sender, bool isOverrange);
-    public delegate void OnBradaTiaceptionOccurredEventHandler(Controller sender, IException exception);
+    public delegate void OnSystemExceptionOccurredEventHandler(Controller sender, IException exception);
 
     public delegate void OnPressureUnitChangedEventHandler(Controller sender, PressureUnit value);
     public delegate void OnPressureTypeChangedEventHandler(Controller sender, PressureType value);

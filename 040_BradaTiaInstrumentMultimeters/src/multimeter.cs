@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using BradaTia.Bus;
-using BradaTia.Bus.HART;
 
 namespace BradaTia.Instrument.Multimeters
 {
@@ -199,7 +197,15 @@ namespace BradaTia.Instrument.Multimeters
 		V = 0x02,
 		mV = 0x03,
         HART = 0x04,
-        Switch = 0x05   //开关信号
+        Switch = 0x05,   //开关信号
+        // The names other versions' callers use.
+        Hart = HART,
+        STC = Switch,
+        DCv = mA,
+        // Modes of other versions' boards, which this board does not offer.
+        Manometer = 0x06,
+        LPM = 0x07,
+        AuxiliaryMeasure = 0x08
 	}
 	
 	public class MeasuringMission

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 using System.Reflection;
-using SystemEx;
 using BradaTia.Windows.Forms;
 using Dalrafen;
 

@@ -9,7 +9,7 @@ cd "$here/../bin" || exit 1
 devices=""
 case "$1" in
 	App.Forward.exe) ports="COM3 COM4" ;;
-	Dalrafen.exe) ports="COM4"; devices="COM4" ;;
+	Dalrafen.exe) ports="COM1 COM4"; devices="COM1 COM4" ;;
 	*) ports="" ;;
 esac
 pids=$(sh "$here/ptys.sh" $ports)

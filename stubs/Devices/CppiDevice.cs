@@ -28,6 +28,14 @@ namespace Devices
         public abstract byte[] Answer(ushort code, byte[] data);
 
         /// <summary>
+        /// The code a reply carries: the command's own, unless a device answers for another.
+        /// </summary>
+        protected virtual ushort ReplyCode(ushort code)
+        {
+            return code;
+        }
+
+        /// <summary>
         /// Serves the port on a background thread until the port goes away (its socat ends).
         /// </summary>
         public Thread Serve(string path)
@@ -54,6 +62,7 @@ namespace Devices
                     try
                     {
                         reply = Answer(code, command.Block);
+                        code = ReplyCode(code);
                     }
                     catch (Refused refused)
                     {

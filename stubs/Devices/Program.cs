@@ -40,6 +40,8 @@ namespace Devices
             {
                 case "COM4":
                     return new ControllerDevice();
+                case "COM1":
+                    return new BoardDevice();
                 default:
                     return null;
             }

@@ -1,0 +1,79 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using BradaTia.Instrument.Multimeters;
+using Devices;
+using Xunit;
+
+/// <summary>The board stand-in on a COM1 pty pair, for the one Multimeter.Entity of the process.</summary>
+public sealed class BoardFixture : IDisposable
+{
+	public readonly Ptys Ptys = new Ptys("COM1");
+	public readonly BoardDevice Board = new BoardDevice();
+
+	public BoardFixture()
+	{
+		Board.Serve("COM1.peer");
+	}
+
+	public void Dispose() => Ptys.Dispose();
+}
+
+public class MultimeterTests : IClassFixture<BoardFixture>
+{
+	readonly BoardDevice board;
+	readonly Multimeter dmm = Multimeter.Entity;
+
+	public MultimeterTests(BoardFixture fixture)
+	{
+		board = fixture.Board;
+		dmm.PollingInterval = 50;
+	}
+
+	static bool Within(int ms, Func<bool> done)
+	{
+		for (var clock = Stopwatch.StartNew(); clock.ElapsedMilliseconds < ms; Thread.Sleep(20))
+			if (done()) return true;
+		return done();
+	}
+
+	[Fact]
+	public void AChosenModeIsReadFromTheBoardAndAnUnknownOneRefused()
+	{
+		Assert.True(dmm.Enabled);
+		MeasuringMission changed = null;
+		dmm.OnMeasurementChanged += (s, m) => changed = m;
+		board.LoopCurrent = 12.5f;
+		Assert.True(dmm.SetMeasurement(MeasuringMode.mA));
+		Assert.Equal(MeasuringMode.mA, changed.Mode);
+		Assert.True(Within(2000, () => dmm.PVText == "12.5000"));
+		Assert.Equal("mA", dmm.Mission.UnitName);
+
+		Assert.False(dmm.SetMeasurement(MeasuringMode.Manometer));
+		Assert.Equal(MeasuringMode.mA, dmm.Mission.Mode);
+	}
+
+	[Fact]
+	public void TheLoopSupplyAndRoutingAreSwitchedOnTheBoard()
+	{
+		Assert.True(dmm.Set24VStatus(Multimeter.DC24V.On24V));
+		Assert.True(dmm.SetBusConnectionMode(Multimeter.BusConnectMode.External));
+		Assert.Equal((byte)Multimeter.DC24V.On24V, board.Supply24V);
+		Assert.Equal(Multimeter.BusConnectMode.External, dmm.BusConnectionMode);
+		Assert.True(dmm.Set24VStatus(Multimeter.DC24V.OFF));
+		Assert.Equal(Multimeter.DC24V.Off24V, dmm.DC24VStatus);
+		Assert.Equal((byte)Multimeter.DC24V.Off24V, board.Supply24V);
+	}
+
+	[Fact]
+	public void AReadingBeyondTheAlarmLimitIsTold()
+	{
+		bool? overrange = null;
+		dmm.OnMeasureValueOverranged += (s, o) => overrange = o;
+		Assert.True(dmm.SetMeasurement(MeasuringMode.mA));
+		board.LoopCurrent = 35f;
+		Assert.True(Within(2000, () => overrange == true));
+		board.LoopCurrent = 4f;
+		Assert.True(Within(2000, () => overrange == false));
+	}
+}

@@ -2,9 +2,6 @@ using BradaTia.FieldBus.HART;
 using BradaTia.FieldBus.HART.Device;
 using BradaTia.FieldBus.HART.DataLink;
 
-using BradaTia.InstrumentEx.ClassUpdator;
-using BradaTia.InstrumentEx.Info;
-
 namespace BradaTia.Instrument.Multimeters
 {
     public class HartInfo

@@ -68,7 +68,8 @@ namespace BradaTia.Instrument.Multimeters
         public event OnMeasuringValueChangedEventHandler OnMeasuringValueChanged;
         public event OnMeasureValueOverrangedEventHandler OnMeasureValueOverranged;
 
-        private readonly FieldBus bus = FieldBus.Entity;
+        // Named with BaseBus: BradaTia.FieldBus is also a namespace (the HART stack).
+        private readonly BaseBus.FieldBus bus = BaseBus.FieldBus.Entity;
         private MeasuringMission mission = new MeasuringMission(MeasuringMode.None);
         private float value = float.NaN;
         private bool isOverrange = false;

@@ -20,7 +20,7 @@ namespace BradaTia.FieldBus.HART.Common.Unit {
             new HPressureUnit((byte)1, "inH2O@68°F", "INH2O@68F", "inH2O @ 68°F", 4.02185799382484),
             new HPressureUnit((byte)2, "inHg@0°C", "INHG", "inHg @ 0°C", 0.295299833),
             new HPressureUnit((byte)3, "ftH2O@68°F", "FTH2O@68F", "ftH2O @ 68°F", 0.335154529531354),
-            new HPressureUnit((byte)4, "mmH2O@68°F", "MMH2O@68@F", "mmH2O @ 68°F", 102.155100782),
+            new HPressureUnit((byte)4, "mmH2O@68°F", "MMH2O@68F", "mmH2O @ 68°F", 102.155100782),
             new HPressureUnit((byte)5, "mmHg@0°C", "HG", "mmHg @ 0°C", 7.500615758),
             new HPressureUnit((byte)6, "psi", "PSI", "psi", 0.1450377),
             new HPressureUnit((byte)7, "bar", "BAR", "bar", 0.01),

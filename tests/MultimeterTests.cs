@@ -8,7 +8,7 @@ using Xunit;
 /// <summary>The board stand-in on a COM1 pty pair, for the one Multimeter.Entity of the process.</summary>
 public sealed class BoardFixture : IDisposable
 {
-	public readonly Ptys Ptys = new Ptys("COM1");
+	readonly Ptys ptys = new Ptys("COM1");
 	public readonly BoardDevice Board = new BoardDevice();
 
 	public BoardFixture()
@@ -16,7 +16,7 @@ public sealed class BoardFixture : IDisposable
 		Board.Serve("COM1.peer");
 	}
 
-	public void Dispose() => Ptys.Dispose();
+	public void Dispose() => ptys.Dispose();
 }
 
 public class MultimeterTests : IClassFixture<BoardFixture>

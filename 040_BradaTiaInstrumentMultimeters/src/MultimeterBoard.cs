@@ -133,9 +133,20 @@ namespace BradaTia.Instrument.Multimeters
             get { return busConnectionMode; }
         }
 
+        /// <summary>
+        /// A command and its acknowledge, which no other user of the chassis may split.
+        /// </summary>
+        private CDatagram Exchange(Commands command, byte[] data)
+        {
+            lock (bus)
+            {
+                return bus.SendTelegram((ushort)command, data, 3);
+            }
+        }
+
         private bool Send(Commands command, params byte[] data)
         {
-            return bus.SendTelegram((ushort)command, data, 3).Response == CResponse.OK;
+            return Exchange(command, data).Response == CResponse.OK;
         }
 
         public bool SetMeasurement(MeasuringMode mode)
@@ -179,24 +190,33 @@ namespace BradaTia.Instrument.Multimeters
 
         public bool GetFirmwareVersion(out IVersion v)
         {
-            return bus.GetFirmwareVersion(out v);
+            lock (bus)
+            {
+                return bus.GetFirmwareVersion(out v);
+            }
         }
 
         public bool GetHardwareVersion(out IVersion v)
         {
-            return bus.GetHardwareVersion(out v);
+            lock (bus)
+            {
+                return bus.GetHardwareVersion(out v);
+            }
         }
 
         public bool GetSerialNumber(out string sn)
         {
-            return bus.GetSerialNumber(out sn);
+            lock (bus)
+            {
+                return bus.GetSerialNumber(out sn);
+            }
         }
 
         /// <summary>The reading of the current mode.</summary>
         public bool GetMeasuringValue(out float reading)
         {
             reading = float.NaN;
-            CDatagram dg = bus.SendTelegram((ushort)Commands.GetMeasuringValue, null, 3);
+            CDatagram dg = Exchange(Commands.GetMeasuringValue, null);
             if (dg.Response != CResponse.OK || dg.DataLength < 4) return false;
             reading = DataConverter.ToSingle(dg.Block, 0);
             return true;
@@ -206,7 +226,7 @@ namespace BradaTia.Instrument.Multimeters
         public bool GetMeasuringValue4Ch(out float[] values)
         {
             values = new float[4];
-            CDatagram dg = bus.SendTelegram((ushort)Commands.GetMeasuringValue4Ch, null, 3);
+            CDatagram dg = Exchange(Commands.GetMeasuringValue4Ch, null);
             if (dg.Response != CResponse.OK || dg.DataLength < 16) return false;
             for (int i = 0; i < 4; i++)
                 values[i] = DataConverter.ToSingle(dg.Block, i * 4);

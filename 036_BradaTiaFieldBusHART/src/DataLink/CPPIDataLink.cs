@@ -104,22 +104,26 @@ namespace BradaTia.FieldBus.HART.DataLink
         private byte[] Exchange(byte[] data, int emptyCount)
         {
             BaseBus.FieldBus bus = BaseBus.FieldBus.Entity;
-            CDatagram reply = bus.SendTelegram(FUN_SEND_FRAME, data, 3);
-            // FieldBus gives an OK datagram only when the acknowledge carries the reply; otherwise
-            // the modem may be busy, and the acknowledge is asked again while it says so.
-            for (int count = 0; reply.Response != CResponse.OK && count < emptyCount; count++)
+            // The exchange and its acknowledges are not split by another user of the chassis.
+            lock (bus)
             {
-                Thread.Sleep(BUSY_POLLING_TIME);
-                CDatagram ack = IBaseBus.IBaseEntity.SendTelegram(new CTelegram(bus.Address, FUN_ACKNOWLEDGE, null), 3);
-                if (ack.Response != CResponse.OK)
-                    break;
-                if (ack.Code == FUN_SEND_FRAME)
-                    reply = ack;
-                else if (ack.Code != FUN_ACKNOWLEDGE || ack.DataLength == 0 || ack.Block[0] != 0x01)
-                    break;
-            }
+                CDatagram reply = bus.SendTelegram(FUN_SEND_FRAME, data, 3);
+                // FieldBus gives an OK datagram only when the acknowledge carries the reply; otherwise
+                // the modem may be busy, and the acknowledge is asked again while it says so.
+                for (int count = 0; reply.Response != CResponse.OK && count < emptyCount; count++)
+                {
+                    Thread.Sleep(BUSY_POLLING_TIME);
+                    CDatagram ack = IBaseBus.IBaseEntity.SendTelegram(new CTelegram(bus.Address, FUN_ACKNOWLEDGE, null), 3);
+                    if (ack.Response != CResponse.OK)
+                        break;
+                    if (ack.Code == FUN_SEND_FRAME)
+                        reply = ack;
+                    else if (ack.Code != FUN_ACKNOWLEDGE || ack.DataLength == 0 || ack.Block[0] != 0x01)
+                        break;
+                }
 
-            return reply.Response == CResponse.OK ? reply.Block : null;
+                return reply.Response == CResponse.OK ? reply.Block : null;
+            }
         }
     }
 }

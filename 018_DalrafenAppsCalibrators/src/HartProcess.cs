@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using SystemEx;
 using BradaTia.Instrument.Multimeters;
 using BradaTia.Windows.Forms;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using SystemEx;
+using BradaTia;
 using BradaTia.Instrument.Multimeters;
 using BradaTia.Windows.Forms;
 

@@ -1,7 +1,6 @@
 using System;
 using BradaTia.Instrument.Controllers;
 using BradaTia.Instrument;
-using SystemEx;
 using System.Xml.Serialization;
 using BradaTia.Profile;
 

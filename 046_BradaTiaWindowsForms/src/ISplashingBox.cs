@@ -33,17 +33,18 @@ namespace BradaTia.Windows.Forms
             this.Controls.Add(label);
         }
 
-        public static void ShowBox(Form owner, string message)
+        /// <summary>Centred over the owner, a form or a control on one (the calibrator page).</summary>
+        public static void ShowBox(Control owner, string message)
         {
             CloseBox();
             box = new ISplashingBox(message);
             if (owner != null)
             {
                 box.StartPosition = FormStartPosition.Manual;
-                Rectangle r = owner.Bounds;
+                Rectangle r = owner.RectangleToScreen(owner.ClientRectangle);
                 box.Location = new Point(r.X + (r.Width - box.Width) / 2, r.Y + (r.Height - box.Height) / 2);
             }
-            box.Show(owner);
+            box.Show(owner == null ? null : owner.FindForm());
             box.Refresh();
         }
 

@@ -21,6 +21,9 @@ namespace BradaTia.Instrument.Controllers
         Vent = 0x02,
         Maintenance = 0x03,
         Test = 0x04,
+        // The names other versions' callers use.
+        Normal = Control,
+        已受控 = Control,
     }
     public enum VerifyModes : byte
     {
@@ -35,6 +38,10 @@ namespace BradaTia.Instrument.Controllers
         HighStableMode = 0x01,
         ///<summary>手动模式</summary>
         ManualMode = 0x02,
+        // The names other versions' callers use (Dalrafen_Setup_Control_WorkMode0..2).
+        Norm = FastMode,
+        Auto = HighStableMode,
+        Manual = ManualMode,
     }
 
 
@@ -83,6 +90,8 @@ namespace BradaTia.Instrument.Controllers
     {
         Open = 0x00,
         Closed = 0x01,
+        // The name other versions' callers use.
+        Off = Open,
     }
 
     public enum SetpointRule
@@ -108,6 +117,9 @@ namespace BradaTia.Instrument.Controllers
         Pump,
         Supply,
         Booster,
+        // The name other versions' callers use: the booster-driven controllers, the only ones
+        // whose work mode this driver reads (ControlModeSetupFor836 is their setup).
+        RC836S = Booster,
     }
 
     public enum TuningProgress
@@ -156,6 +168,9 @@ namespace BradaTia.Instrument.Controllers
     {
         Auto = 0x00,
         Manual = 0x01,
+        // The name other versions' callers use: "manual? no", the state in which the automatic
+        // helpers (separator, zero returner) drive the output.
+        否 = Auto,
     }
     /// <summary>
     /// Selects the auto-vent defaults in AutoVentParamManager.Init.
@@ -172,6 +187,8 @@ namespace BradaTia.Instrument.Controllers
         SPBP = 0x07,
         SBMH = 0x08,
         SBHH = 0x09,
+        // The name other versions' callers use: the category with the Box verify mode.
+        PPC = SPBP,
     }
     #endregion
 

@@ -1,6 +1,5 @@
 #region Using directives
 
-using Dalrafen.Apps.Appbase;
 using SystemEx;
 using BradaTia.Advantech;
 using BradaTia.Resources;

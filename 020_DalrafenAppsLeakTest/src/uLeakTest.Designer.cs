@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using BradaTia.Windows.Forms;
-using Dalrafen.Apps.Appbase;
 
 namespace Dalrafen.Apps.LeakTest
 {

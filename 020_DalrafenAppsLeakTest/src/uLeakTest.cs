@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using SystemEx;
 using BradaTia.Pressure;
 using BradaTia.Windows.Forms;
-using Dalrafen.Apps.Appbase;
 using BradaTia.Instrument.Controllers;
 using BradaTia.Instrument.PressureModules;
 using BradaTia.Profile;
@@ -15,7 +14,7 @@ using BradaTia.Advantech;
 
 namespace Dalrafen.Apps.LeakTest
 {
-    public partial class uLeakTest : Appbase.Appbase
+    public partial class uLeakTest : Appbase
     {
         iProfile profile;
         Controller controller = Controller.Entity;

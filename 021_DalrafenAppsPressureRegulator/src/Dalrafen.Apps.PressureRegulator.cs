@@ -4,7 +4,6 @@ namespace Dalrafen.Apps.PressureRegulator
     using System.Collections.Generic;
     using System.Drawing;
     using System.Windows.Forms;
-    using Dalrafen.Apps.Appbase;
     using BradaTia.Advantech;
     using BradaTia.Instrument;
     using BradaTia.Instrument.Controllers;
@@ -16,7 +15,7 @@ namespace Dalrafen.Apps.PressureRegulator
     using BradaTia.Windows.Forms;
     using Timer = System.Windows.Forms.Timer;
 
-    public partial class uPressureRegulator : Appbase.Appbase
+    public partial class uPressureRegulator : Appbase
     {
         private ucPanel ucPanel1;
         private Panel StagePanel;

@@ -43,8 +43,16 @@ namespace Dalrafen
             Calibrator.Location = Apps.Location = new Point(0, 75);
             Controls.Add(Calibrator);
             Controls.Add(Apps);
-            Apps.Load(app => !app.DMMRequired || Multimeter.Entity.Enabled);
+            Apps.Load(AppEnabled);
             ShowPage(Calibrator);
+        }
+
+        /// <summary>
+        /// An app that needs the multimeter is offered only when the multimeter answered.
+        /// </summary>
+        public static bool AppEnabled(Appbase app)
+        {
+            return !app.DMMRequired || Multimeter.Entity.Enabled;
         }
 
         private void Header_Click(object sender, EventArgs e)

@@ -58,6 +58,8 @@ public class ProfileTests
 	{
 		string file = NewFile("host.config");
 		new iProfile(file).SetValue("Features", "PROFIBUS", "false");
+		// Features is read once a process; the host tests may have read it, so it is read again.
+		typeof(Features).GetField("_entity", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, System.Activator.CreateInstance(typeof(Features), true));
 		Assert.False(Features.Entity.PROFIBUS);
 		Assert.True(Features.Entity.WLAN);
 		Features.Entity.PROFIBUS = true;

@@ -8,6 +8,7 @@ using Xunit;
 
 // The controller driver against the stand-in device on real ptys. Controller.Entity is one per
 // process, so every test makes its own port pair and device, and Dispose clears the Entity.
+[Collection("COM4")]
 public class ControllerTests : IDisposable
 {
 	readonly Ptys ptys = new Ptys("COM4");

@@ -5,28 +5,39 @@ using BradaTia.Instrument.Multimeters;
 using Devices;
 using Xunit;
 
-/// <summary>The board stand-in on a COM1 pty pair, for the one Multimeter.Entity of the process.</summary>
-public sealed class BoardFixture : IDisposable
+/// <summary>
+/// The board stand-in on a COM1 pty pair, for the one Multimeter.Entity of the process, which
+/// keeps COM1 open: made at first use and kept until the process ends.
+/// </summary>
+static class Board
 {
-	readonly Ptys ptys = new Ptys("COM1");
-	public readonly BoardDevice Board = new BoardDevice();
+	static BoardDevice device;
 
-	public BoardFixture()
+	public static BoardDevice Device
 	{
-		Board.Serve("COM1.peer");
+		get
+		{
+			lock (typeof(Board))
+			{
+				if (device == null)
+				{
+					new Ptys("COM1").EndWithProcess();
+					device = new BoardDevice();
+					device.Serve("COM1.peer");
+				}
+				return device;
+			}
+		}
 	}
-
-	public void Dispose() => ptys.Dispose();
 }
 
-public class MultimeterTests : IClassFixture<BoardFixture>
+public class MultimeterTests
 {
-	readonly BoardDevice board;
+	readonly BoardDevice board = Board.Device;
 	readonly Multimeter dmm = Multimeter.Entity;
 
-	public MultimeterTests(BoardFixture fixture)
+	public MultimeterTests()
 	{
-		board = fixture.Board;
 		dmm.PollingInterval = 50;
 	}
 

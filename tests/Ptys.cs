@@ -35,6 +35,13 @@ sealed class Ptys : IDisposable
 		return buf;
 	}
 
+	/// <summary>Leaves the ports to a watcher that ends them when this process ends, however it ends.</summary>
+	public void EndWithProcess()
+	{
+		string watch = string.Format("while kill -0 {0} 2>/dev/null; do sleep 1; done; kill {1}", Process.GetCurrentProcess().Id, string.Join(" ", pids));
+		Process.Start(new ProcessStartInfo("sh", "-c \"" + watch + "\"") { UseShellExecute = false });
+	}
+
 	public void Dispose()
 	{
 		foreach (int pid in pids) try { Process.GetProcessById(pid).Kill(); } catch (ArgumentException) { }

@@ -10,8 +10,14 @@ static class Ui
 {
 	const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 
-	public static T Get<T>(object o, string name) => (T)o.GetType().GetField(name, Any).GetValue(o);
-	public static object Call(object o, string name, params object[] args) => o.GetType().GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);
+	// Private members of base classes too (a form derived from a first-commit form).
+	static System.Collections.Generic.IEnumerable<Type> Types(object o)
+	{
+		for (Type t = o.GetType(); t != null; t = t.BaseType) yield return t;
+	}
+
+	public static T Get<T>(object o, string name) => (T)Types(o).Select(t => t.GetField(name, Any)).First(f => f != null).GetValue(o);
+	public static object Call(object o, string name, params object[] args) => Types(o).SelectMany(t => t.GetMethods(Any)).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);
 
 	/// <summary>A touch at a point of the control: down, up and click, as the touch screen gives them.</summary>
 	public static void Tap(Control c, System.Drawing.Point p)
@@ -23,13 +29,13 @@ static class Ui
 	}
 
 	/// <summary>Acts on the next form of type T that a modal ShowDialog opens.</summary>
-	public static void Answer<T>(Action<T> act) where T : Form
+	public static void Answer<T>(Action<T> act, Func<T, bool> ready = null) where T : Form
 	{
 		var timer = new Timer { Interval = 50 };
 		timer.Tick += delegate
 		{
 			T form = Application.OpenForms.OfType<T>().LastOrDefault();
-			if (form == null || !form.Visible) return;
+			if (form == null || !form.Visible || (ready != null && !ready(form))) return;
 			timer.Dispose();
 			act(form);
 		};
@@ -39,7 +45,7 @@ static class Ui
 
 public class PressureUnitDialogTests
 {
-	static void TapUnit(ucPressureUnits units, string name)
+	internal static void TapUnit(ucPressureUnits units, string name)
 	{
 		int index = units.Items.FindIndex(u => u.Name == name);
 		var r = (System.Drawing.Rectangle)Ui.Call(units, "Bounds", index);

@@ -86,8 +86,8 @@ namespace Devices
         private static readonly double[] SwitchPoints = new double[] { 1000, 500, 1500, 1800 };
         private const double SwitchHysteresis = 10;
 
-        private readonly string firmware = "MPC-SPMM V02.05.08.04";
-        private readonly string hardware = "MPC-SPMM V01.03.00.00";
+        private readonly string firmware;
+        private readonly string hardware;
         private string serial = "SPMM260001";
         private readonly string switchTestVersion = "SWT V01.02";
 
@@ -118,6 +118,21 @@ namespace Devices
         private readonly bool[] switchClosed = new bool[4];
         private readonly double[] switchAt = new double[4];
         private readonly byte[] outputs = new byte[4];
+
+        public ControllerDevice() : this("SPMM", PressureType.Gauge)
+        {
+        }
+
+        /// <summary>
+        /// Another model of the family (e.g. "SPBP", the category with the Box verify mode), with
+        /// the internal 0..2 MPa module gauge or absolute.
+        /// </summary>
+        public ControllerDevice(string category, PressureType internalType)
+        {
+            firmware = "MPC-" + category + " V02.05.08.04";
+            hardware = "MPC-" + category + " V01.03.00.00";
+            modules[1].Type = internalType;
+        }
 
         public override byte[] Answer(ushort code, byte[] data)
         {
@@ -355,7 +370,7 @@ namespace Devices
         /// </summary>
         private double Reading()
         {
-            return ModuleReading(1) - controllerZero;
+            return ModuleReading(1) - (modules[1].Type == PressureType.Absolute ? Atmosphere : 0) - controllerZero;
         }
 
         /// <summary>
@@ -363,7 +378,7 @@ namespace Devices
         /// </summary>
         private double ModuleReading(int address)
         {
-            double raw = address == 1 ? gauge : address == 3 ? Supply : Atmosphere;
+            double raw = address == 1 ? gauge + (modules[1].Type == PressureType.Absolute ? Atmosphere : 0) : address == 3 ? Supply : Atmosphere;
             return raw - modules[address].Zero;
         }
 

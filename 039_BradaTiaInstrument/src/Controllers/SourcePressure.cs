@@ -10,6 +10,8 @@ namespace BradaTia.Instrument.Controllers
     /// </summary>
     public class SourcePressure : Control
     {
+        private Controller controller = Controller.Entity;
+
         public SourcePressure()
         {
             BackColor = Color.Black;
@@ -20,25 +22,32 @@ namespace BradaTia.Instrument.Controllers
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
-            Controller.Entity.OnPressureValueChanged += Controller_OnPressureValueChanged;
+            controller.OnPressureValueChanged += Controller_OnPressureValueChanged;
         }
 
         protected override void OnHandleDestroyed(EventArgs e)
         {
-            Controller.Entity.OnPressureValueChanged -= Controller_OnPressureValueChanged;
+            controller.OnPressureValueChanged -= Controller_OnPressureValueChanged;
             base.OnHandleDestroyed(e);
         }
 
         void Controller_OnPressureValueChanged(Controller sender, float value)
         {
-            if (IsHandleCreated)
-                BeginInvoke(new MethodInvoker(Invalidate));
+            // The handle may go between the check and the call while the control closes.
+            try
+            {
+                if (IsHandleCreated)
+                    BeginInvoke(new MethodInvoker(Invalidate));
+            }
+            catch (InvalidOperationException)
+            {
+            }
         }
 
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            TextRenderer.DrawText(e.Graphics, Controller.Entity.SourcePressureT, Font, ClientRectangle, ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
+            TextRenderer.DrawText(e.Graphics, controller.SourcePressureT, Font, ClientRectangle, ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.IO.Ports;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using App.Forward;
@@ -8,8 +7,8 @@ using Xunit;
 
 public class AppForwardTests
 {
-	static object Get(object o, string name) => o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-	static void Call(object o, string name, params object[] args) => o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+	static object Get(object o, string name) => Ui.Get<object>(o, name);
+	static void Call(object o, string name, params object[] args) => Ui.Call(o, name, args);
 
 	[Fact]
 	public void ForwardsBothWaysBetweenPcAndBoard()

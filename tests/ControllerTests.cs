@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Threading;
 using BradaTia.Instrument.Controllers;
 using BradaTia.Pressure;
@@ -28,12 +27,6 @@ public class ControllerTests : IDisposable
 		ptys.Dispose();
 	}
 
-	static bool Within(int ms, Func<bool> done)
-	{
-		for (var clock = Stopwatch.StartNew(); clock.ElapsedMilliseconds < ms; Thread.Sleep(20))
-			if (done()) return true;
-		return done();
-	}
 
 	[Fact]
 	public void EntityProbesTheControllerAndInitializeReadsItsModules()
@@ -72,10 +65,10 @@ public class ControllerTests : IDisposable
 		controller.PollingInterval = 100;
 		controller.Start();
 		Assert.True(controller.SetTargetPressure(0.2f) && controller.SetControl());
-		Assert.True(Within(2000, () => controller.IsStabled && controller.Pressure > 0.19f));
+		Assert.True(Ptys.Within(2000, () => controller.IsStabled && controller.Pressure > 0.19f));
 
 		Assert.True(controller.Vent());
-		Assert.True(Within(2000, () => controller.Status == ControlStatus.Vent && controller.Pressure == 0f));
+		Assert.True(Ptys.Within(2000, () => controller.Status == ControlStatus.Vent && controller.Pressure == 0f));
 		Assert.Equal(0f, controller.TargetPressure);
 	}
 

@@ -2,13 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
 using App.DeadPixels;
 using Xunit;
 
 public class DeadPixelsTests
 {
-	static void Call(object o, string name, params object[] args) => o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+	static void Call(object o, string name, params object[] args) => Ui.Call(o, name, args);
 
 	[Fact]
 	public void EachTapShowsTheNextColourAndTheLastCloses()

@@ -81,12 +81,6 @@ public class Host : IDisposable
 		return Get(() => Ui.Get<Control>(Calibrator, control).Text);
 	}
 
-	public static bool Within(int ms, Func<bool> done)
-	{
-		for (var clock = Stopwatch.StartNew(); clock.ElapsedMilliseconds < ms; Thread.Sleep(20))
-			if (done()) return true;
-		return done();
-	}
 
 	/// <summary>
 	/// Stops the controller first, so no event comes to a closed page; the page stays subscribed to
@@ -150,7 +144,7 @@ public class HostTests : IClassFixture<Host>
 	void ControlTo(float target)
 	{
 		host.Do(() => { Dialogs.Enter(target); Ui.Call(host.Calibrator, "lblPressure_Click", null, EventArgs.Empty); });
-		Assert.True(Host.Within(5000, () => controller.IsStabled && Math.Abs(controller.Pressure - target) < 1e-4));
+		Assert.True(Ptys.Within(5000, () => controller.IsStabled && Math.Abs(controller.Pressure - target) < 1e-4));
 	}
 
 	void ChooseUnit(string handler, string unit)
@@ -167,8 +161,8 @@ public class HostTests : IClassFixture<Host>
 	{
 		Assert.Equal(new object[] { "SPMM260001", true, MeasuringMode.mA }, new object[] { controller.SerialNumber, Multimeter.Entity.Enabled, Multimeter.Entity.Mission.Mode });
 		Assert.True(ZeroReturner.Entity.Enabled && LiquidVaporSeperator.Entity.EnableLiquidVaporSeperatorWhenVented);
-		Assert.True(Host.Within(3000, () => host.Text("lblMultimeter") == "12.0000"));
-		Assert.True(Host.Within(3000, () => host.Text("lblPressure") == controller.PressureT));
+		Assert.True(Ptys.Within(3000, () => host.Text("lblMultimeter") == "12.0000"));
+		Assert.True(Ptys.Within(3000, () => host.Text("lblPressure") == controller.PressureT));
 		Assert.Equal("MPa", host.Text("lblPressureUnit"));
 		Assert.Equal("(0 ~ 2)MPa", host.Get(() => Ui.Get<ucDualButton>(host.Calibrator, "btnPressureNavi").TextLeft));
 
@@ -185,13 +179,13 @@ public class HostTests : IClassFixture<Host>
 	{
 		ControlTo(1.2f);
 		Assert.Equal(ControlStatus.Control, controller.Status);
-		Assert.True(Host.Within(2000, () => host.Text("lblPressure") == "1.20000"));
+		Assert.True(Ptys.Within(2000, () => host.Text("lblPressure") == "1.20000"));
 		Assert.Equal("1.20000 MPa", host.Get(() => Ui.Get<ucDualButton>(host.Calibrator, "btnPressureNavi").TextRight));
 
 		host.Tap("btnMeasure_Click");
-		Assert.True(Host.Within(2000, () => controller.Status == ControlStatus.Measure && host.Get(() => Ui.Get<ucButton>(host.Calibrator, "btnMeasure").Focused)));
+		Assert.True(Ptys.Within(2000, () => controller.Status == ControlStatus.Measure && host.Get(() => Ui.Get<ucButton>(host.Calibrator, "btnMeasure").Focused)));
 		host.Tap("btnVent_Click");
-		Assert.True(Host.Within(3000, () => controller.Status == ControlStatus.Vent && controller.Pressure == 0f));
+		Assert.True(Ptys.Within(3000, () => controller.Status == ControlStatus.Vent && controller.Pressure == 0f));
 	}
 
 	[Fact]
@@ -199,7 +193,7 @@ public class HostTests : IClassFixture<Host>
 	{
 		ControlTo(1.5f);
 		host.Tap("btnMeasure_Click");
-		Assert.True(Host.Within(2000, () => controller.Status == ControlStatus.Measure), controller.Status.ToString());
+		Assert.True(Ptys.Within(2000, () => controller.Status == ControlStatus.Measure), controller.Status.ToString());
 		// The control setup as the HART and Profibus apps load it from Dalrafen.exe by name.
 		host.Do(() =>
 		{
@@ -242,7 +236,7 @@ public class HostTests : IClassFixture<Host>
 		host.Tap("btnSteppingDown_Click");
 		host.Tap("btnSteppingDown_Click");
 		Assert.Equal(0.9f, controller.TargetPressure, 5);
-		Assert.True(Host.Within(3000, () => controller.IsStabled && Math.Abs(controller.Pressure - 0.9f) < 1e-4));
+		Assert.True(Ptys.Within(3000, () => controller.IsStabled && Math.Abs(controller.Pressure - 0.9f) < 1e-4));
 		host.Tap("btnVent_Click");
 	}
 
@@ -257,7 +251,7 @@ public class HostTests : IClassFixture<Host>
 
 		// Vented, it waits for stable and ten seconds more, then zeroes.
 		host.Tap("btnVent_Click");
-		Assert.True(Host.Within(3000, () => controller.Pressure == 0f));
+		Assert.True(Ptys.Within(3000, () => controller.Pressure == 0f));
 		host.Do(() => { Dialogs.Acknowledge(t => message = t); Ui.Call(host.Calibrator, "btnZero_Click", null, EventArgs.Empty); });
 		Assert.Equal(Manager.GetString("Dalrafen_Setup_Zeroing_ZeroSuccessfulMessage"), message);
 		Assert.Equal(ControlStatus.Vent, controller.Status);
@@ -278,7 +272,7 @@ public class HostTests : IClassFixture<Host>
 			ChooseUnit("btnPressureNavi_OnLeftClick", custom);
 			Assert.True(controller.PressureUnit.IsCustomized);
 			Assert.Equal(custom, host.Text("lblPressureUnit"));
-			Assert.True(Host.Within(2000, () => host.Text("lblPressure") == controller.PressureT));
+			Assert.True(Ptys.Within(2000, () => host.Text("lblPressure") == controller.PressureT));
 		}
 		finally
 		{
@@ -322,20 +316,20 @@ public class HostTests : IClassFixture<Host>
 		choose("btnSetV");
 		Assert.Equal(MeasuringMode.V, Multimeter.Entity.Mission.Mode);
 		Assert.Equal(new[] { "(-30 ~ 30)V", "V" }, new[] { host.Text("btnMultimeterNavi"), host.Text("lblMultimeterUnit") });
-		Assert.True(Host.Within(3000, () => host.Text("lblMultimeter") == "24.1000"));
+		Assert.True(Ptys.Within(3000, () => host.Text("lblMultimeter") == "24.1000"));
 		host.Tap("btnMultimeterZero_Click");
-		Assert.True(Host.Within(3000, () => host.Text("lblMultimeter") == "0.0000"));
+		Assert.True(Ptys.Within(3000, () => host.Text("lblMultimeter") == "0.0000"));
 
 		choose("btnSetSwitch");
 		Assert.True(host.Get(() => Ui.Get<ucTable>(host.Calibrator, "SwitchStatusTable").Visible && !Ui.Get<ucButton>(host.Calibrator, "btnMultimeterZero").Visible));
 		// The switch of channel 1 closes at 1 MPa; the page writes the trip into its table.
 		ControlTo(1.2f);
-		Assert.True(Host.Within(3000, () => host.Get(() => Ui.Get<ucTable>(host.Calibrator, "SwitchStatusTable").GetUnitText(1, 2)) == "1.00000"));
+		Assert.True(Ptys.Within(3000, () => host.Get(() => Ui.Get<ucTable>(host.Calibrator, "SwitchStatusTable").GetUnitText(1, 2)) == "1.00000"));
 		host.Tap("btnVent_Click");
 
 		board.LoopCurrent = 4.5f;
 		choose("btnSetmA");
-		Assert.True(Host.Within(3000, () => host.Text("lblMultimeter") == "4.5000"));
+		Assert.True(Ptys.Within(3000, () => host.Text("lblMultimeter") == "4.5000"));
 		board.LoopCurrent = 12f;
 	}
 
@@ -408,7 +402,7 @@ public class BoxHostTests : IClassFixture<BoxHost>
 		try
 		{
 			Assert.True(controller.SetPressureType(PressureType.Absolute));
-			Assert.True(Host.Within(2000, () => host.Text("lblPressure") == controller.PressureT && controller.Pressure > 0.1f));
+			Assert.True(Ptys.Within(2000, () => host.Text("lblPressure") == controller.PressureT && controller.Pressure > 0.1f));
 			Assert.Equal(controller.ControllingModule.GetRangeText(), host.Get(() => Ui.Get<ucTrebleButton>(host.Calibrator, "btnPressureNaviWithMode").TextLeft));
 		}
 		finally
@@ -458,7 +452,7 @@ public class BoxHostTests : IClassFixture<BoxHost>
 				Ui.Call(host.Calibrator, "btnZero_Click", null, EventArgs.Empty);
 			});
 			Assert.Equal(Manager.GetString("Dalrafen_Setup_Zeroing_ZeroSuccessfulMessage"), message);
-			Assert.True(Host.Within(2000, () => Math.Abs(controller.ControllingModule.Pressure - 101f) < 0.01f));
+			Assert.True(Ptys.Within(2000, () => Math.Abs(controller.ControllingModule.Pressure - 101f) < 0.01f));
 		}
 		finally
 		{

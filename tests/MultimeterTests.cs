@@ -1,6 +1,4 @@
 using System;
-using System.Diagnostics;
-using System.Threading;
 using BradaTia.Instrument.Multimeters;
 using Devices;
 using Xunit;
@@ -41,12 +39,6 @@ public class MultimeterTests
 		dmm.PollingInterval = 50;
 	}
 
-	static bool Within(int ms, Func<bool> done)
-	{
-		for (var clock = Stopwatch.StartNew(); clock.ElapsedMilliseconds < ms; Thread.Sleep(20))
-			if (done()) return true;
-		return done();
-	}
 
 	[Fact]
 	public void AChosenModeIsReadFromTheBoardAndAnUnknownOneRefused()
@@ -57,7 +49,7 @@ public class MultimeterTests
 		board.LoopCurrent = 12.5f;
 		Assert.True(dmm.SetMeasurement(MeasuringMode.mA));
 		Assert.Equal(MeasuringMode.mA, changed.Mode);
-		Assert.True(Within(2000, () => dmm.PVText == "12.5000"));
+		Assert.True(Ptys.Within(2000, () => dmm.PVText == "12.5000"));
 		Assert.Equal("mA", dmm.Mission.UnitName);
 
 		Assert.False(dmm.SetMeasurement(MeasuringMode.Manometer));
@@ -83,8 +75,8 @@ public class MultimeterTests
 		dmm.OnMeasureValueOverranged += (s, o) => overrange = o;
 		Assert.True(dmm.SetMeasurement(MeasuringMode.mA));
 		board.LoopCurrent = 35f;
-		Assert.True(Within(2000, () => overrange == true));
+		Assert.True(Ptys.Within(2000, () => overrange == true));
 		board.LoopCurrent = 4f;
-		Assert.True(Within(2000, () => overrange == false));
+		Assert.True(Ptys.Within(2000, () => overrange == false));
 	}
 }

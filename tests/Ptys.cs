@@ -28,6 +28,14 @@ sealed class Ptys : IDisposable
 		return port;
 	}
 
+	/// <summary>Whether the condition holds within the time, asked every 20 ms.</summary>
+	public static bool Within(int ms, Func<bool> done)
+	{
+		for (var clock = Stopwatch.StartNew(); clock.ElapsedMilliseconds < ms; Thread.Sleep(20))
+			if (done()) return true;
+		return done();
+	}
+
 	public static byte[] Read(SerialPort port, int count)
 	{
 		byte[] buf = new byte[count];

@@ -48,7 +48,7 @@ public class PressureUnitDialogTests
 	internal static void TapUnit(ucPressureUnits units, string name)
 	{
 		int index = units.Items.FindIndex(u => u.Name == name);
-		var r = (System.Drawing.Rectangle)Ui.Call(units, "Bounds", index);
+		var r = (System.Drawing.Rectangle)Ui.Call(units, "UnitBounds", index);
 		Ui.Tap(units, new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2));
 	}
 
@@ -95,10 +95,7 @@ public class ControlTests
 	{
 		object button = Ui.Get<Array>(pad, "_buttons").Cast<object>().First(b => (Keys)b.GetType().GetProperty("Key").GetValue(b) == key);
 		var r = (System.Drawing.RectangleF)button.GetType().GetProperty("ClientRectangle").GetValue(button);
-		var p = new System.Drawing.Point((int)(r.X + r.Width / 2), (int)(r.Y + r.Height / 2));
-		var args = new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0);
-		Ui.Call(pad, "OnMouseDown", args);
-		Ui.Call(pad, "OnMouseUp", args);
+		Ui.Tap(pad, new System.Drawing.Point((int)(r.X + r.Width / 2), (int)(r.Y + r.Height / 2)));
 	}
 
 	[Fact]

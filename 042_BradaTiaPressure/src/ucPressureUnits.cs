@@ -53,7 +53,7 @@ namespace BradaTia.Pressure
             set { selected = value; Invalidate(); }
         }
 
-        private Rectangle Bounds(int index)
+        private Rectangle UnitBounds(int index)
         {
             int columns = Math.Max(1, (items.Count + rows - 1) / rows);
             int w = Width / columns, h = Height / rows;
@@ -64,7 +64,7 @@ namespace BradaTia.Pressure
         {
             for (int i = 0; i < items.Count; i++)
             {
-                if (Bounds(i).Contains(p)) return items[i];
+                if (UnitBounds(i).Contains(p)) return items[i];
             }
             return null;
         }
@@ -93,7 +93,7 @@ namespace BradaTia.Pressure
             format.LineAlignment = StringAlignment.Center;
             for (int i = 0; i < items.Count; i++)
             {
-                Rectangle r = Bounds(i);
+                Rectangle r = UnitBounds(i);
                 Image face = items[i] == selected ? ActiveImage : Image;
                 if (face != null)
                     e.Graphics.DrawImage(face, r);

@@ -41,6 +41,9 @@ public class Host : IDisposable
 			File.Copy(file, file.Substring("../Dalrafen/data/".Length), true);
 		Device = device;
 		Device.Serve("COM4.peer");
+		// The helpers are bound to the controller of their process; each start here is a new run.
+		foreach (Type helper in new[] { typeof(LiquidVaporSeperator), typeof(ZeroReturner) })
+			helper.GetField("entity", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, Activator.CreateInstance(helper, true));
 		var shown = new ManualResetEvent(false);
 		ui = new Thread(() =>
 		{
@@ -55,6 +58,13 @@ public class Host : IDisposable
 	}
 
 	public uCalibrator Calibrator { get { return Form.Calibrator; } }
+
+	/// <summary>Enters the target on the page's pressure and waits until it is controlled stable.</summary>
+	public void ControlTo(float target)
+	{
+		Do(() => { Dialogs.Enter(target); Ui.Call(Calibrator, "lblPressure_Click", null, EventArgs.Empty); });
+		Assert.True(Ptys.Within(5000, () => Controller.Entity.IsStabled && Math.Abs(Controller.Entity.Pressure - target) < 1e-4));
+	}
 
 	/// <summary>Runs on the UI thread, where a handler's modal dialogs are answered (Ui.Answer).</summary>
 	public void Do(Action act)
@@ -141,12 +151,6 @@ public class HostTests : IClassFixture<Host>
 		this.host = host;
 	}
 
-	void ControlTo(float target)
-	{
-		host.Do(() => { Dialogs.Enter(target); Ui.Call(host.Calibrator, "lblPressure_Click", null, EventArgs.Empty); });
-		Assert.True(Ptys.Within(5000, () => controller.IsStabled && Math.Abs(controller.Pressure - target) < 1e-4));
-	}
-
 	void ChooseUnit(string handler, string unit)
 	{
 		host.Do(() =>
@@ -177,7 +181,7 @@ public class HostTests : IClassFixture<Host>
 	[Fact]
 	public void ATargetEnteredOnThePageIsControlledToThenMeasuredAndVented()
 	{
-		ControlTo(1.2f);
+		host.ControlTo(1.2f);
 		Assert.Equal(ControlStatus.Control, controller.Status);
 		Assert.True(Ptys.Within(2000, () => host.Text("lblPressure") == "1.20000"));
 		Assert.Equal("1.20000 MPa", host.Get(() => Ui.Get<ucDualButton>(host.Calibrator, "btnPressureNavi").TextRight));
@@ -191,7 +195,7 @@ public class HostTests : IClassFixture<Host>
 	[Fact]
 	public void ATargetOutsideTheLimitsOfTheControlSetupIsRefusedByThePage()
 	{
-		ControlTo(1.5f);
+		host.ControlTo(1.5f);
 		host.Tap("btnMeasure_Click");
 		Assert.True(Ptys.Within(2000, () => controller.Status == ControlStatus.Measure), controller.Status.ToString());
 		// The control setup as the HART and Profibus apps load it from Dalrafen.exe by name.
@@ -230,7 +234,7 @@ public class HostTests : IClassFixture<Host>
 		Assert.Equal("0.10000", host.Text("btnSteppingSize"));
 		Assert.Equal(100f, float.Parse(new iProfile(ApplicationEx.StartupPath + "\\Profile\\Calibrator.config").GetValue("Pressure", "SteppingSize")), 3);
 
-		ControlTo(1f);
+		host.ControlTo(1f);
 		host.Tap("btnSteppingUp_Click");
 		Assert.Equal(1.1f, controller.TargetPressure, 5);
 		host.Tap("btnSteppingDown_Click");
@@ -243,7 +247,7 @@ public class HostTests : IClassFixture<Host>
 	[Fact]
 	public void ZeroIsRefusedAwayFromZeroAndDoneOnceVented()
 	{
-		ControlTo(0.5f);
+		host.ControlTo(0.5f);
 		string message = null;
 		host.Do(() => { Dialogs.Acknowledge(t => message = t); Ui.Call(host.Calibrator, "btnZero_Click", null, EventArgs.Empty); });
 		Assert.Equal(string.Format(Manager.GetString("Dalrafen_Setup_Zeroing_ZeroingMessage1"), -0.02f, 0.02f, "MPa"), message);
@@ -323,7 +327,7 @@ public class HostTests : IClassFixture<Host>
 		choose("btnSetSwitch");
 		Assert.True(host.Get(() => Ui.Get<ucTable>(host.Calibrator, "SwitchStatusTable").Visible && !Ui.Get<ucButton>(host.Calibrator, "btnMultimeterZero").Visible));
 		// The switch of channel 1 closes at 1 MPa; the page writes the trip into its table.
-		ControlTo(1.2f);
+		host.ControlTo(1.2f);
 		Assert.True(Ptys.Within(3000, () => host.Get(() => Ui.Get<ucTable>(host.Calibrator, "SwitchStatusTable").GetUnitText(1, 2)) == "1.00000"));
 		host.Tap("btnVent_Click");
 

@@ -27,7 +27,10 @@ namespace Devices
         public const ushort ModuleOffline = 4;
 
         private const double MaxRate = 1000.0;   // kPa/s, slew type Max
-        private const double VentRate = 2000.0;  // kPa/s
+        // Venting, the flow falls with the pressure (VentDecay per second) down to a floor of
+        // VentRate, so a vent from 1 MPa passes the last 100 kPa in about a second.
+        private const double VentDecay = 3.0;
+        private const double VentRate = 20.0;    // kPa/s
         private const double Atmosphere = 101.325;
         private const double Supply = 2600.0;
 
@@ -125,13 +128,16 @@ namespace Devices
 
         /// <summary>
         /// Another model of the family (e.g. "SPBP", the category with the Box verify mode), with
-        /// the internal 0..2 MPa module gauge or absolute.
+        /// the internal 0..2 MPa module gauge or absolute, and with or without an external 0..700
+        /// kPa gauge module on the same output.
         /// </summary>
-        public ControllerDevice(string category, PressureType internalType)
+        public ControllerDevice(string category, PressureType internalType, bool external = false)
         {
             firmware = "MPC-" + category + " V02.05.08.04";
             hardware = "MPC-" + category + " V01.03.00.00";
             modules[1].Type = internalType;
+            if (external)
+                modules[2] = new Module("CDP700G-V2.15", "M260104", 0f, 700f, 0, PressureType.Gauge);
         }
 
         public override byte[] Answer(ushort code, byte[] data)
@@ -277,7 +283,7 @@ namespace Devices
             block.AddRange(DataConverter.GetBytes((float)FromGauge(switchAt[0])));
             block.Add(switchChannelType == 0 ? (byte)(switchClosed[0] ? 1 : 0) : SwitchBits());
             block.AddRange(DataConverter.GetBytes((float)ModuleReading(5)));
-            block.AddRange(DataConverter.GetBytes(0f));
+            block.AddRange(DataConverter.GetBytes(modules[2] == null ? 0f : (float)FromGauge(ModuleReading(2))));
             block.Add(0);
             return block.ToArray();
         }
@@ -302,7 +308,8 @@ namespace Devices
                 goal = target + modules[1].Zero + controllerZero;
             else if (status == ControlStatus.Vent)
                 goal = 0;
-            double step = (status == ControlStatus.Vent ? VentRate : slewType == SlewType.Max ? MaxRate : slewRate) * dt;
+            double step = status == ControlStatus.Vent ? (Math.Abs(gauge) + VentRate / VentDecay) * (1 - Math.Exp(-VentDecay * dt))
+                : (slewType == SlewType.Max ? MaxRate : slewRate) * dt;
             gauge += Math.Max(-step, Math.Min(step, goal - gauge));
             stable = Math.Abs(goal - gauge) <= stability / 100.0 * Span();
 
@@ -374,11 +381,12 @@ namespace Devices
         }
 
         /// <summary>
-        /// A module's reading in kPa of its own type.
+        /// A module's reading in kPa of its own type; the internal and external modules read the
+        /// output pressure.
         /// </summary>
         private double ModuleReading(int address)
         {
-            double raw = address == 1 ? gauge + (modules[1].Type == PressureType.Absolute ? Atmosphere : 0) : address == 3 ? Supply : Atmosphere;
+            double raw = address <= 2 ? gauge + (modules[address].Type == PressureType.Absolute ? Atmosphere : 0) : address == 3 ? Supply : Atmosphere;
             return raw - modules[address].Zero;
         }
 

@@ -3,7 +3,6 @@ using System.Runtime;
 using System.Net.Sockets;
 
 using BradaTia.Protocols.Cppi;
-using BradaTia.Instrument.IPC.Data;
 
 using BradaTia.FieldBus.Profibus.Common;
 using BradaTia.FieldBus.Profibus.Devices;

@@ -19,7 +19,7 @@ namespace BradaTia.FieldBus.Profibus.Commands
         /// <returns></returns>
         public static ReadParamPACommand GetInstance(Param param)
         {
-            if (param == null) return null;
+            if (param == null || param.Address == null) return null;
             byte[] addBytes = param.Address.ToBigEndianBytes();
             // Only addresses that encode to exactly four bytes get a command; otherwise the caller
             // receives null.

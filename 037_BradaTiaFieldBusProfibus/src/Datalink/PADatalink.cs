@@ -157,8 +157,10 @@ namespace BradaTia.FieldBus.Profibus.Datalink
         internal PAError Send(PACommand paCommand, Int32 emptyCount)
         {
             // Allows one exchange at a time, so the send and poll telegrams of two callers cannot
-            // interleave on the link.
+            // interleave on the link, nor with the exchanges of the other users of the chassis
+            // (multimeter, HART modem).
             lock (synObject)
+            lock (BaseBus.FieldBus.Entity)
             {
                 if (paCommand == null)
                     return PAError.ArgumentNullError;
@@ -216,11 +218,11 @@ namespace BradaTia.FieldBus.Profibus.Datalink
                                         isResponsed = true;
                                         break;
                                     }
-                                    else if (resDatagram.Code == 0x0A04)
+                                    else if (resDatagram.Code == 0x0A04 && resDatagram.DataLength > 0)
                                     {
                                         // In a 0x0A04 reply, first byte 0x01 keeps polling. 0x00
                                         // ends this attempt, so the request is sent again. Any
-                                        // other value also keeps polling.
+                                        // other value, or none, also keeps polling.
                                         if (resDatagram.Block[0] == 0x01)
                                             continue;
                                         else if (resDatagram.Block[0] == 0x00)

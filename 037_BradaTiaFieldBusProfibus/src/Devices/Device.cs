@@ -758,7 +758,9 @@ namespace BradaTia.FieldBus.Profibus.Devices
                     catch (Exception ex)
                     {
                         // Restores the param from the property's current value so both agree after
-                        // a failed write; a PAException keeps its own error.
+                        // a failed write; a PAException, which reflection wraps, keeps its own error.
+                        if (ex is System.Reflection.TargetInvocationException)
+                            ex = ex.InnerException;
                         Object previousData = 
                             propertyAddressing.Property.GetValue(this, null);
 
@@ -775,6 +777,9 @@ namespace BradaTia.FieldBus.Profibus.Devices
                     // A struct member is not written alone: its bytes are merged into the parent's
                     // encoding and the whole struct is sent to the parent's address.
                     byte[] buffer = param.ToBigEndianBytes(data);
+                    // Data the param cannot encode is not sent as an empty write.
+                    if (buffer == null)
+                        return PAError.ParamParseError;
                     byte[] bufferStruct = buffer;
 
                     if (param.Parent != null)

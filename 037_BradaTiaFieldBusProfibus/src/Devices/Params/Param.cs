@@ -5,8 +5,6 @@ namespace BradaTia.FieldBus.Profibus.Devices.Params
 
     using BradaTia.FieldBus.Profibus.Devices;
 
-    using Configurator;
-
     /// <summary>
     /// Base for one device parameter: fixed byte size, optional limits, storage class, status and
     /// an addressing that may come from a parent parameter.

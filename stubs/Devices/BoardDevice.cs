@@ -33,6 +33,11 @@ namespace Devices
         private ushort lastCode;
         private byte[] lastResult;
 
+        /// <summary>
+        /// The Profibus PA module with its device (PaDevice.cs), which answers its own polls.
+        /// </summary>
+        public readonly PaModule Pa = new PaModule();
+
         private float Reading(MeasuringMode m)
         {
             switch (m)
@@ -53,7 +58,9 @@ namespace Devices
         public override byte[] Answer(ushort code, byte[] data)
         {
             if (code == Acknowledge)
-                return lastResult;
+                return Pa.Polled ? Pa.Poll(out lastCode) : lastResult;
+            if (Pa.Take(code, data))
+                return null;
             lastCode = code;
             lastResult = Result(code, data);
             return null;

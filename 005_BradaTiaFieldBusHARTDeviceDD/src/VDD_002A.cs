@@ -1,5 +1,4 @@
 using BradaTia.FieldBus.HART;
-using BradaTia.FieldBus.HART.Protocol.Serial;
 
 namespace BradaTia.FieldBus.HART.Device.DD
 {

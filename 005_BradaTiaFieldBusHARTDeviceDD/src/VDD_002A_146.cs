@@ -1,6 +1,5 @@
 using System;
 using BradaTia.FieldBus.HART;
-using BradaTia.FieldBus.HART.Protocol.Serial;
 
 namespace BradaTia.FieldBus.HART.Device.DD
 {

@@ -1,7 +1,5 @@
 using System;
-using SystemEx.IO.Ports;
 using BradaTia.FieldBus.HART;
-using BradaTia.FieldBus.HART.Device.Telecommunicator;
 
 namespace BradaTia.FieldBus.HART.Device.DD
 {
@@ -87,7 +85,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
 			set
 			{
 				// Restore sends the single byte written to this property as the whole payload.
-				CommandHandlerIDType commID = 223;
+				byte commID = 223;
 				HartError error;
 				byte[] data = new byte[1];
 				data[0] = value;

@@ -22,6 +22,7 @@ namespace Devices
         public float Voltage = 24.1f;
         public float Millivolts = 18.5f;
         public bool SwitchClosed = false;
+        public HartDevice Transmitter = new HartDevice();
 
         private readonly float[] zero = new float[9];
         private MeasuringMode mode = MeasuringMode.None;
@@ -98,6 +99,8 @@ namespace Devices
                 case 0x0208:
                     FanSpeed = data[0];
                     return null;
+                case 0x0301:
+                    return Transmitter.Answer(data);
                 default:
                     throw new Refused(UnknownCommand);
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Devices;
 using System.Linq;
 using System.Text;
 using BradaTia.FieldBus.HART;
@@ -81,5 +82,120 @@ public class HartTests
 		{
 			hart.Dispose();
 		}
+	}
+}
+
+/// <summary>
+/// The HART stack on the board stand-in's modem (CPPIDataLink, COM1) with its transmitter on
+/// loop channel 0 at polling address 0.
+/// </summary>
+public class HartDeviceTests : System.IDisposable
+{
+	readonly HartDevice transmitter = Board.Device.Transmitter = new HartDevice();
+	readonly Hart hart = Hart.GetInstance<CPPIDataLink>(null);
+
+	public HartDeviceTests()
+	{
+		Assert.True(hart.Initialize());
+	}
+
+	public void Dispose()
+	{
+		hart.Dispose();
+	}
+
+	static float PV(HartUniversalDevice device)
+	{
+		float pv;
+		Assert.True(HartError.IsNullOrNoError(device.ReadPV(true, out pv)));
+		return pv;
+	}
+
+	HartCommonDevice Connect()
+	{
+		Assert.NotNull(hart.StartPolling(0));
+		return (HartCommonDevice)hart.ConnectToDeviceDescription(0);
+	}
+
+	[Fact]
+	public void PollingFindsTheTransmitterAtItsAddressOnlyAndReadsItsPV()
+	{
+		Assert.Null(hart.StartPolling(1));
+		HartUniversalDevice device = hart.StartPolling(0);
+		Assert.Equal("Rosemount", device.Manufacturer);
+		Assert.Equal(new byte[] { 0x26, 0x01, 0x0A, 0x1B, 0x2C }, device.IdentifierInfo.UniqueAddress);
+		transmitter.Pressure = 300f;
+		Assert.Equal(300f, PV(device));
+		Assert.Equal("kPa", device.PVUnit);
+		Assert.Equal(4f + 16f * 0.3f, device.Current, 4);
+	}
+
+	[Fact]
+	public void TheTagWrittenIsReadBack()
+	{
+		Assert.NotNull(hart.StartPolling(0));
+		HartUniversalDevice device = hart.ConnectToDefaultDeviceDescription(0);
+		Assert.Equal(typeof(HartCommonDevice), device.GetType());
+		Assert.NotNull(device.DeviceDescription.SelectSingleNode("/DD/Node[@usage='UI' and @label='Process']/Node[@property='PV']"));
+		Assert.Equal("LOOP 1          ", device.Descriptor);
+		device.Tag = "pt-7";
+		hart.ClearAllConnectedDevices();
+		Assert.Equal("PT-7    ", hart.StartPolling(0).Tag);
+	}
+
+	[Fact]
+	public void AReRangeMovesTheRangeAndTheLoopCurrentAndASpanBeyondTheSensorIsRefused()
+	{
+		HartCommonDevice device = Connect();
+		transmitter.Pressure = 300f;
+		Assert.Equal(12, device.PVUnitCode);
+		Assert.True(HartError.IsNullOrNoError(device.WriteRange(7, 0f, 6f)));
+		Assert.Equal(6f, device.URV);
+		Assert.Equal(4f + 16f * 0.5f, device.Current, 4);
+
+		HartError refused = device.WriteRange(7, 0f, 25f);
+		Assert.Equal(HartErrorCode.CommandError, refused.ErrorCode);
+		Assert.False(refused.IsWarning);
+		HartException warned = Assert.Throws<HartException>(() => device.URV = 5f);
+		Assert.True(warned.Error.IsWarning);
+		// Taken: 300 kPa is far above the new range, the current saturates.
+		Assert.Equal(20.5f, transmitter.Current);
+	}
+
+	[Fact]
+	public void ASensorTrimGoesThroughTheDriverOfTheDeviceDescription()
+	{
+		var device = (BradaTia.FieldBus.HART.Device.DD.VDD_0026_82)Connect();
+		Assert.Same(device, hart.OnlineDevice);
+		Assert.Equal("PT-001  ", device.Tag);
+		transmitter.Pressure = 0f;
+		Assert.Equal(12, device.PVUnitCode);
+		device.LowTrimPoint = 1f;
+		Assert.Equal(1f, PV(device));
+		transmitter.Pressure = 500f;
+		device.HighTrimPoint = 499f;
+		Assert.Equal(499f, PV(device));
+		device.TrimRestore = 1;
+		Assert.Equal(500f, PV(device));
+	}
+
+	[Fact]
+	public void ARawRequestIsForwardedAndItsReplyGivenBackUnparsed()
+	{
+		byte[] reply;
+		Assert.True(HartError.IsNullOrNoError(((CPPIDataLink)hart.DataLink).ForwardHARTCmd(new HartFrame(0).ToBuffer(), out reply, 2, 8)));
+		Assert.Equal(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0x06, 0x00, 0, 14, 0, 0, 254, 0x26, 0x01 }, reply.Take(14).ToArray());
+		Assert.Equal(HartErrorCode.NoResponse, ((CPPIDataLink)hart.DataLink).ForwardHARTCmd(new HartFrame(4).ToBuffer(), out reply, 2, 8).ErrorCode);
+	}
+
+	[Fact]
+	public void AnUnknownCommandIsACommandErrorAndAGarbledReplyIsNoFrame()
+	{
+		HartUniversalDevice device = hart.StartPolling(0);
+		Assert.Equal(HartErrorCode.NoDevice_Or_InValidCmd, device.SendCommand(200, null).ErrorCode);
+		Assert.Null(hart.ConnectToDeviceDescription(3));
+		transmitter.Garbled = true;
+		Assert.Equal(HartErrorCode.FrameParse, device.SendCommand(1, null).ErrorCode);
+		Assert.Throws<HartException>(() => device.Tag);
 	}
 }

@@ -33,8 +33,6 @@ namespace BradaTia.FieldBus.HART.Device.DD
 			}
 			set
 			{
-				// The result of SendCommand is never checked here, so a device error on the low
-				// point raises no exception, unlike every other setter in this set.
 				HartError error = HartError.NoError;
 
 				byte[] charBuff = new byte[5];
@@ -43,6 +41,8 @@ namespace BradaTia.FieldBus.HART.Device.DD
 				Array.Copy((Array)Hart.FloatToBytes(value), 0, (Array)charBuff, 1, 4);
 
 				error = SendCommand(0x91, charBuff);
+				if (!HartError.IsNullOrNoError(error))
+					throw new HartException(error);
 			}
 		}
 

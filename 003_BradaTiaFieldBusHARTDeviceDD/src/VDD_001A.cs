@@ -72,7 +72,7 @@ namespace BradaTia.FieldBus.HART.Device.DD
 			set
 			{
 				// Sends no data bytes. The assigned value is not used.
-				HartError error = base.SendCommand((byte)139,null);
+				HartError error = base.SendCommand((byte)134,null);
 				if (!HartError.IsNullOrNoError(error))
 					throw new HartException(error);
 			}

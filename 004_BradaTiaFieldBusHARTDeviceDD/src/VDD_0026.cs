@@ -81,6 +81,8 @@ namespace BradaTia.FieldBus.HART.Device.DD
         {
             SensorTrimCommandParsers[131] = Command131_Parser;
             SensorTrimCommandParsers[138] = Command138_Parser;
+            SensorTrimCommandParsers[82] = Command131_Parser;
+            SensorTrimCommandParsers[170] = Command131_Parser;
         }
 
         public HartError Command131_Parser(HartFrame rcvFrame)
@@ -138,8 +140,6 @@ namespace BradaTia.FieldBus.HART.Device.DD
             set
             {
                 HartError error = SendCommand(138, new byte[1]);
-                // Command 82 is never registered in SensorTrimCommandParsers here, while 131 is,
-                // although the trim setters send 82.
                 if (!HartError.IsNullOrNoError(error))
                     throw new HartException(error);
             }

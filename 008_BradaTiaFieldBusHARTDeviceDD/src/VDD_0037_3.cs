@@ -66,7 +66,9 @@ namespace BradaTia.FieldBus.HART.Device.DD
             set
             {
                 // The assigned value goes out as one data byte of command 172.
-                SendCommand(172, new byte[] { value });
+                HartError error = SendCommand(172, new byte[] { value });
+                if (!HartError.IsNullOrNoError(error))
+                    throw new HartException(error);
             }
         }
     }

@@ -10,6 +10,8 @@ namespace BradaTia.FieldBus.HART.Device.DD
             // Replies to command 138 are accepted without looking at the frame, so any response
             // counts as success.
             this.SensorTrimCommandParsers[138] = Command138_Parser;
+            this.SensorTrimCommandParsers[130] = Command138_Parser;
+            this.SensorTrimCommandParsers[131] = Command138_Parser;
         }
 
         public HartError Command138_Parser(HartFrame rcvFrame)

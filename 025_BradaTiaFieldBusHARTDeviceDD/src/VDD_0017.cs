@@ -10,6 +10,8 @@ namespace BradaTia.FieldBus.HART.Device.DD
         {
             // Registers a parser that accepts any command 133 reply as success.
             SensorTrimCommandParsers[133] = new CommandParserHandler(Command133_Parser);
+            SensorTrimCommandParsers[130] = new CommandParserHandler(Command133_Parser);
+            SensorTrimCommandParsers[131] = new CommandParserHandler(Command133_Parser);
         }
 
         public HartError Command133_Parser(HartFrame rcvFrame)

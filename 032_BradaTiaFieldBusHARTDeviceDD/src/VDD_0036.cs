@@ -11,6 +11,8 @@ namespace BradaTia.FieldBus.HART.Device.DD
             // Registering under 192 makes the reply to the restore command go through this parser
             // rather than any base handling for that number.
             base.SensorTrimCommandParsers[192] = Command192_Parser;
+            base.SensorTrimCommandParsers[130] = Command192_Parser;
+            base.SensorTrimCommandParsers[131] = Command192_Parser;
         }
         public HartError Command192_Parser(HartFrame rcvFrame)
         {

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Xml;
 using BradaTia.FieldBus.HART.DataLink;
 using BradaTia.FieldBus.HART.Device;
+using BradaTia.Windows.Forms;
 
 namespace BradaTia.FieldBus.HART
 {
@@ -12,6 +15,12 @@ namespace BradaTia.FieldBus.HART
     /// </summary>
     public class Hart : IDisposable
     {
+        /// <summary>
+        /// The polling addresses of a loop.
+        /// </summary>
+        public const byte POLLING_ADDRESS_MIN = 0;
+        public const byte POLLING_ADDRESS_MAX = 15;
+
         /// <summary>
         /// GetInstance builds a new one once this is disposed.
         /// </summary>
@@ -96,9 +105,31 @@ namespace BradaTia.FieldBus.HART
         }
 
         /// <summary>
+        /// Set to stop a search between two polling addresses; the search itself asks it.
+        /// </summary>
+        public bool IsPollingAbort { get; set; }
+
+        /// <summary>
+        /// Forgets the devices polling has found; the online device stays online.
+        /// </summary>
+        public void ClearAllConnectedDevices()
+        {
+            lock (this.devices)
+                this.devices.Clear();
+        }
+
+        /// <summary>
+        /// StartPolling on loop channel 0.
+        /// </summary>
+        public HartUniversalDevice StartPolling(byte pollingAddress)
+        {
+            return StartPolling(0, pollingAddress);
+        }
+
+        /// <summary>
         /// Asks the device at pollingAddress (0..15) on a loop channel who it is (command 0, short
         /// frame) and adds it to Devices. A device already listed is given back, now with this
-        /// channel and address. Null when nothing answers.
+        /// channel and address, and so is the online device. Null when nothing answers.
         /// </summary>
         public HartUniversalDevice StartPolling(ushort channel, byte pollingAddress)
         {
@@ -120,6 +151,12 @@ namespace BradaTia.FieldBus.HART
             lock (this.devices)
             {
                 HartUniversalDevice device = this.devices.Find(d => identifier.IsEqual(d.IdentifierInfo));
+                // The online device gets the replies to its address, so it is the object for it.
+                if (device == null && this.onlineDevice != null && identifier.IsEqual(this.onlineDevice.IdentifierInfo))
+                {
+                    device = this.onlineDevice;
+                    this.devices.Add(device);
+                }
                 if (device == null)
                 {
                     device = new HartUniversalDevice(this, identifier);
@@ -131,6 +168,79 @@ namespace BradaTia.FieldBus.HART
                 }
                 device.Channel = channel;
                 return device;
+            }
+        }
+
+        /// <summary>
+        /// Makes the device found at pollingAddress online with its device description,
+        /// Devices\HART\{manufacturer id:X4}\{expanded device type:X4}.xml in the program's
+        /// folder. Null when no device was found there or it has no description.
+        /// </summary>
+        public HartUniversalDevice ConnectToDeviceDescription(byte pollingAddress)
+        {
+            HartUniversalDevice device = FindPolledDevice(pollingAddress);
+            if (device == null) return null;
+
+            UniqueIdentifier id = device.IdentifierInfo;
+            return ConnectTo(device, string.Format(@"{0:X4}\{1:X4}.xml", id.Manufacture_Id, id.Device_Type));
+        }
+
+        /// <summary>
+        /// The same with the generic description Devices\HART\Default.xml.
+        /// </summary>
+        public HartUniversalDevice ConnectToDefaultDeviceDescription(byte pollingAddress)
+        {
+            HartUniversalDevice device = FindPolledDevice(pollingAddress);
+            return device == null ? null : ConnectTo(device, "Default.xml");
+        }
+
+        /// <summary>
+        /// Makes the device online again, in Devices in place of the object polling made for it.
+        /// </summary>
+        public HartUniversalDevice ConnectToDevice(HartUniversalDevice device)
+        {
+            lock (this.devices)
+            {
+                int index = this.devices.FindIndex(d => device.IdentifierInfo.IsEqual(d.IdentifierInfo));
+                if (index >= 0)
+                    this.devices[index] = device;
+            }
+            this.onlineDevice = device;
+            return device;
+        }
+
+        private HartUniversalDevice FindPolledDevice(byte pollingAddress)
+        {
+            lock (this.devices)
+                return this.devices.Find(d => d.IdentifierInfo.Polling_Address == pollingAddress);
+        }
+
+        /// <summary>
+        /// The description's root names in its class attribute the device class (a driver
+        /// VDD_*, HartCommonDevice, ...); the new object takes over what the polled one read.
+        /// </summary>
+        private HartUniversalDevice ConnectTo(HartUniversalDevice device, string file)
+        {
+            XmlDocument description = new XmlDocument();
+            try
+            {
+                string path = string.Format(@"{0}\Devices\HART\{1}", ApplicationEx.StartupPath, file);
+                if (!File.Exists(path)) return null;
+                description.Load(path);
+
+                Type type = typeof(HartCommonDevice);
+                string className = description.DocumentElement.GetAttribute("class");
+                if (!string.IsNullOrEmpty(className))
+                    type = typeof(Hart).Assembly.GetType(className, true);
+
+                HartUniversalDevice connected = (HartUniversalDevice)Activator.CreateInstance(type, this, device.IdentifierInfo);
+                connected.MemberwiseCopy(device);
+                connected.DeviceDescription = description;
+                return ConnectToDevice(connected);
+            }
+            catch (Exception)
+            {
+                return null;
             }
         }
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace BradaTia.FieldBus.HART
 {
     /// <summary>
@@ -21,6 +23,29 @@ namespace BradaTia.FieldBus.HART
         public string Message
         {
             get { return message; }
+        }
+
+        public HartErrorCode ErrorCode
+        {
+            get { return errorCode; }
+        }
+
+        /// <summary>
+        /// A warning of the device: the command was carried out.
+        /// </summary>
+        public virtual bool IsWarning
+        {
+            get { return false; }
+        }
+
+        /// <summary>
+        /// Key: the name of the error, which the program's string table may translate (with a
+        /// prefix of its own); Value: the message. Null counts as NoError.
+        /// </summary>
+        public static KeyValuePair<string, string> GetErrorMessage(HartError error)
+        {
+            if (error == null) error = NoError;
+            return new KeyValuePair<string, string>(error.errorCode.ToString(), error.message);
         }
 
         public static bool IsNullOrNoError(HartError error)

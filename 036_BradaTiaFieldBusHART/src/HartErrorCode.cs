@@ -21,6 +21,12 @@ namespace BradaTia.FieldBus.HART
         /// <summary>The device saw a garbled request (status byte 0, bit 7 set).</summary>
         CommunicationError,
         /// <summary>The device answered with a non-zero response code.</summary>
-        CommandError
+        CommandError,
+        /// <summary>Response code 32: the device is busy.</summary>
+        DeviceBusy,
+        /// <summary>Response code 64: the device has no such command.</summary>
+        NoDevice_Or_InValidCmd,
+        /// <summary>The name another version gives CommunicationError.</summary>
+        CommunicationFailure = CommunicationError
     }
 }

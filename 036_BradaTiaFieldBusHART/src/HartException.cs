@@ -7,9 +7,17 @@ namespace BradaTia.FieldBus.HART
     /// </summary>
     public class HartException : Exception
     {
+        private readonly HartError error;
+
         public HartException(HartError error)
             : base(error == null ? "HART error" : error.Message)
         {
+            this.error = error;
+        }
+
+        public HartError Error
+        {
+            get { return error; }
         }
     }
 }

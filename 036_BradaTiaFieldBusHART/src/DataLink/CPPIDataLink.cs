@@ -91,6 +91,31 @@ namespace BradaTia.FieldBus.HART.DataLink
         }
 
         /// <summary>
+        /// Passes a HART request as it is (preambles to check byte) to loop 0 and gives back the
+        /// reply bytes as the modem received them, unparsed; tried up to 1 + retries times while
+        /// no reply comes.
+        /// </summary>
+        public HartError ForwardHARTCmd(byte[] rawCommand, out byte[] reply, int retries, int emptyCount)
+        {
+            reply = null;
+            if (!IBaseBus.IBaseEntity.IsOpen) return HartError.DatalinkNotReadyError;
+
+            byte[] data = new byte[rawCommand.Length + 1];
+            Array.Copy(rawCommand, 0, data, 1, rawCommand.Length);
+            lock (syncObject)
+            {
+                for (int attempt = 0; attempt <= retries; attempt++)
+                {
+                    reply = Exchange(data, emptyCount);
+                    if (reply != null && reply.Length > 0)
+                        return HartError.NoError;
+                }
+            }
+            HartFrame request = HartFrame.Parse(rawCommand, 0, rawCommand.Length, false, null);
+            return HartError.NoResponseError(request == null ? (byte)0 : request.Command);
+        }
+
+        /// <summary>
         /// The modem passes on replies to requests only; burst frames are not kept.
         /// </summary>
         public override HartError GetBurstFrame(HartFrame frame)

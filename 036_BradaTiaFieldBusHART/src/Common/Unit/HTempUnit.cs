@@ -32,9 +32,8 @@ namespace BradaTia.FieldBus.HART.Common.Unit
         {
             if (destUnit is HTempUnit)
             {
-                // Every temperature destination yields 0.0; the Celsius handlers are not called
-                // here.
-                return 0.0;
+                // Through degrees Celsius.
+                return ((HTempUnit)destUnit).ConvertFromeCelsiusHandle(ConvertToCelsiusHandle(source));
             }
             else
                 return double.NaN;
@@ -45,6 +44,10 @@ namespace BradaTia.FieldBus.HART.Common.Unit
         /// </summary>
         static HTempUnit[] UnitCollection = new HTempUnit[]
         {
+            new HTempUnit(32, "°C", "DEGC", "degrees Celsius", c => c, t => t),
+            new HTempUnit(33, "°F", "DEGF", "degrees Fahrenheit", c => c * 1.8 + 32, t => (t - 32) / 1.8),
+            new HTempUnit(34, "°R", "DEGR", "degrees Rankine", c => (c + 273.15) * 1.8, t => t / 1.8 - 273.15),
+            new HTempUnit(35, "K", "K", "Kelvin", c => c + 273.15, t => t - 273.15),
         };
 
         public static HUnit GetUnitByCode(byte code)

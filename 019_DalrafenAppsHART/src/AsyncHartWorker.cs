@@ -208,7 +208,7 @@ namespace Dalrafen.Apps.HART
         #endregion
 
         /// <summary>
-        /// Leaves this instance without a queue and resets the singleton, so Entity then builds a
+        /// Empties the queue, stops the thread and resets the singleton, so Entity then builds a
         /// new worker.
         /// </summary>
         public void Dispose()
@@ -216,7 +216,7 @@ namespace Dalrafen.Apps.HART
             try
             {
                 ClearList();
-                this.callList = null;
+                // The queue stays: an aborted thread runs on to its next lock.
                 Stop();
             }
             catch

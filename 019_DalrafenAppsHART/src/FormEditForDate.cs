@@ -2,11 +2,11 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using SysEx = SystemEx;
+using SysEx = BradaTia;
 using BradaTia.Resources;
 using BradaTia.FieldBus.HART;
 using BradaTia.Windows.Forms;
-using except = SystemEx;
+using except = BradaTia;
 
 
 namespace Dalrafen.Apps.HART

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-using SystemEx;
+using BradaTia;
 using BradaTia.Windows.Forms;
 using BradaTia.FieldBus.HART;
 

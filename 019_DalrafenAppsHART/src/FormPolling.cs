@@ -3,15 +3,12 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using SystemEx;
+using BradaTia;
 using BradaTia.Advantech;
 using BradaTia.FieldBus.HART;
 using BradaTia.FieldBus.HART.Device;
-using SystemEx.IO;
 using BradaTia.Windows.Forms;
 using BradaTia.Pressure;
-using BradaTia.Instrument.Controller;
-using BradaTia.Instrument.Multimeter;
 
 namespace Dalrafen.Apps.HART
 {
@@ -177,7 +174,7 @@ namespace Dalrafen.Apps.HART
             // device online the user confirms first. Stopping needs no confirmation.
             if (!IsPollingStart && !(Owner is FormPollSetting) && uHARTApp.HartEntity.OnlineDevice != null)
             {
-                if (DialogResult.No == IMessageBox.Show(Resources.Manager.GetString("Dalrafen_Apps_HART_DisconOnlineDeviceAndResearch"), "HART", MessageBoxButtons.YesNo, MessageBoxIcon.Warning))
+                if (DialogResult.No == IMessageBox.Show(BradaTia.Resources.Manager.GetString("Dalrafen_Apps_HART_DisconOnlineDeviceAndResearch"), "HART", MessageBoxButtons.YesNo, MessageBoxIcon.Warning))
                 {
                     return;
                 }
@@ -289,7 +286,7 @@ namespace Dalrafen.Apps.HART
             }
             else
             {
-                if (DialogResult.OK == IMessageBox.Show(Resources.Manager.GetString("Dalrafen_Apps_HART_DDNotFound"), "HART", MessageBoxButtons.OK, MessageBoxIcon.Warning))
+                if (DialogResult.OK == IMessageBox.Show(BradaTia.Resources.Manager.GetString("Dalrafen_Apps_HART_DDNotFound"), "HART", MessageBoxButtons.OK, MessageBoxIcon.Warning))
                 {
                     FormList.ClearFormListBuffer();
                     itemDevice = uHARTApp.HartEntity.ConnectToDefaultDeviceDescription(itemDevice.IdentifierInfo.Polling_Address);

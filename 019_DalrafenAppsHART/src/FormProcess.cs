@@ -1,6 +1,6 @@
 #region Using directives
 
-using SystemEx;
+using BradaTia;
 using BradaTia.Advantech;
 using BradaTia.Resources;
 using BradaTia.Windows.Forms;

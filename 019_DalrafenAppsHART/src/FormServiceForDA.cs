@@ -6,7 +6,7 @@ using BradaTia.FieldBus;
 using BradaTia.FieldBus.HART;
 using BradaTia.Windows.Forms;
 using BradaTia.Advantech;
-using SystemEx.Text;
+using BradaTia.Text;
 using Dalrafen.Apps.HART;
 using BradaTia.Instrument.Multimeters;
 
@@ -292,6 +292,8 @@ namespace Dalrafen.Apps.HART
             }
             catch (Exception ex)
             {
+                // Reflection wraps what the device property throws.
+                if (ex is TargetInvocationException) ex = ex.InnerException;
 
                 if (ex is HartException)
                 {

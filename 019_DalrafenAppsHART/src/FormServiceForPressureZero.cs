@@ -3,8 +3,8 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 
-using SystemEx;
-using SystemEx.Text;
+using BradaTia;
+using BradaTia.Text;
 using BradaTia.Windows.Forms;
 using BradaTia.FieldBus.HART;
 
@@ -125,6 +125,8 @@ namespace Dalrafen.Apps.HART
             }
             catch (Exception ex)
             {
+                // Reflection wraps what the device property throws.
+                if (ex is TargetInvocationException) ex = ex.InnerException;
                 if (ex is HartException)
                 {
                     HartException eHart = (HartException)ex;

@@ -10,7 +10,6 @@ using BradaTia.Windows.Forms;
 using System.Reflection;
 using System.Xml;
 using BradaTia.Instrument.Controllers;
-using SystemEx.WpfApplication;
 
 namespace Dalrafen.Apps.HART
 {
@@ -576,9 +575,9 @@ namespace Dalrafen.Apps.HART
                     {
                         float fval = (float)prop.GetGetMethod().Invoke(uHARTApp.HartEntity.OnlineDevice, null);
                         if (string.Equals(prop.Name, "PV", StringComparison.OrdinalIgnoreCase))
-                            val = SystemEx.Text.Formatter.Format(fval, 6, uHARTApp.HartEntity.OnlineDevice.PVDecimal);
+                            val = BradaTia.Text.Formatter.Format(fval, 6, uHARTApp.HartEntity.OnlineDevice.PVDecimal);
                         else
-                            val = SystemEx.Text.Formatter.Format(fval, 6, 4);
+                            val = BradaTia.Text.Formatter.Format(fval, 6, 4);
                     }
                     else if (prop.PropertyType == typeof(string))
                     {
@@ -588,6 +587,8 @@ namespace Dalrafen.Apps.HART
             }
             catch (Exception e)
             {
+                // Reflection wraps what the device property throws.
+                if (e is TargetInvocationException) e = e.InnerException;
                 if (e is BradaTia.FieldBus.HART.HartException)
                 {
                     BradaTia.FieldBus.HART.HartException he = (BradaTia.FieldBus.HART.HartException)e;

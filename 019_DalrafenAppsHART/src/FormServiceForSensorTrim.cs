@@ -4,13 +4,13 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
-using SystemEx;
+using BradaTia;
 using BradaTia.Advantech;
 using BradaTia.Instrument.Controllers;
 using BradaTia.Instrument.PressureModules;
 using BradaTia.Pressure;
 using BradaTia.Resources;
-using SystemEx.Text;
+using BradaTia.Text;
 using BradaTia.Windows.Forms;
 using BradaTia.FieldBus.HART;
 using BradaTia.FieldBus.HART.Common.Unit;
@@ -564,6 +564,8 @@ namespace Dalrafen.Apps.HART
             }
             catch (Exception ex)
             {
+                // Reflection wraps what the device property throws.
+                if (ex is TargetInvocationException) ex = ex.InnerException;
                 if (ex is HartException)
                 {
                     HartException hex = (HartException)ex;

@@ -134,8 +134,8 @@ namespace Dalrafen.Apps.HART
             catch (Exception ex)
             {
                 // Exceptions go into e.Result rather than e.Error, and that is what turns a failed
-                // write into an Abort result.
-                e.Result = ex;
+                // write into an Abort result. Reflection wraps what the device property throws.
+                e.Result = ex is TargetInvocationException ? ex.InnerException : ex;
             }
         }
 

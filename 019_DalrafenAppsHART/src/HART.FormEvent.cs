@@ -5,39 +5,24 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Text;
 using System.Xml;
-using SystemEx;
+using BradaTia;
 using BradaTia.Drawing;
-using SystemEx.Text;
+using BradaTia.Text;
 using BradaTia.OS;
-using SystemEx.IO;
 using BradaTia.Resources;
 using BradaTia.Windows;
 using BradaTia.Windows.Forms;
-using SystemEx.Barcodes;
-using BradaTia.Windows.Forms.DataVisualization;
-using SystemEx.DigitalIO;
 using BradaTia.Instrument;
 using BradaTia.Instrument.Multimeters;
 using BradaTia.Pressure;
 using BradaTia.Protocols;
 using BradaTia.Protocols.SCPI;
-using SystemEx.Charting;
-using SystemEx.Byte;
-using BradaTia.Instrument.PowerSupply;
 using BradaTia.Instrument.Controllers;
-using BradaTia.Instrument.Controller;
 using BradaTia.Advantech;
-using Dalrafen.Module.Pressure.Advantech;
 using Dalrafen.Module.Pressure;
-using SystemEx.Database;
-using SystemEx.IO.Ports;
 using BradaTia.FieldBus.HART;
-using BradaTia.FieldBus.HART.Data;
 using BradaTia.FieldBus.HART.DataLink;
-using BradaTia.FieldBus.HART.Command;
 using BradaTia.FieldBus.HART.Device;
-using BradaTia.FieldBus.HART.Universal;
-using SystemEx.Math;
 using BradaTia.Profile;
 
 namespace Dalrafen.Apps.HART
@@ -94,6 +79,7 @@ namespace Dalrafen.Apps.HART
         }
         #endregion
 
+#if SCPI
         #region SCPI
         private void InitializeSCPICommands()
         {
@@ -1784,5 +1770,9 @@ namespace Dalrafen.Apps.HART
             ScpiListener.Entity.AddItemToErrorQueue(err, ErrorType.Command);
         }
         #endregion
+#else
+        // Until the SCPI engine is in the library: no remote commands.
+        private void InitializeSCPICommands() { }
+#endif
     }
 }

@@ -4,36 +4,23 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Reflection;
 using System.Xml;
-using SystemEx;
+using BradaTia;
 using BradaTia.Drawing;
-using SystemEx.Text;
+using BradaTia.Text;
 using BradaTia.Resources;
 using BradaTia.Windows;
 using BradaTia.Windows.Forms;
-using SystemEx.Barcodes;
-using BradaTia.Windows.Forms.DataVisualization;
-using SystemEx.DigitalIO;
 using BradaTia.Instrument;
 using BradaTia.Instrument.Multimeters;
 using BradaTia.Pressure;
 using BradaTia.Protocols;
 using BradaTia.Protocols.SCPI;
-using SystemEx.Charting;
-using SystemEx.Byte;
-using BradaTia.Instrument.PowerSupply;
 using BradaTia.Instrument.Controllers;
-using BradaTia.Instrument.Controller;
 using BradaTia.Advantech;
-using Dalrafen.Module.Pressure.Advantech;
 using Dalrafen.Module.Pressure;
-using SystemEx.Database;
-using SystemEx.IO.Ports;
 using BradaTia.FieldBus.HART;
 using BradaTia.FieldBus.HART.DataLink;
-using BradaTia.FieldBus.HART.Command;
 using BradaTia.FieldBus.HART.Device;
-using BradaTia.FieldBus.HART.Universal;
-using SystemEx.Math;
 using BradaTia.Profile;
 using BradaTia.OS;
 
@@ -89,7 +76,7 @@ namespace Dalrafen.Apps.HART
 
             if (HartEntity != null && HartEntity.OnlineDevice != null)
             {
-                if (DialogResult.No == IMessageBox.Show(Resources.Manager.GetString("Dalrafen_Apps_HART_ADeviceConnected_And_ReSearch"), "HART", MessageBoxButtons.YesNo, MessageBoxIcon.Question))
+                if (DialogResult.No == IMessageBox.Show(BradaTia.Resources.Manager.GetString("Dalrafen_Apps_HART_ADeviceConnected_And_ReSearch"), "HART", MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                 {
                     isResearch = false;
                 }
@@ -146,7 +133,7 @@ namespace Dalrafen.Apps.HART
                     // Only the UI path shows a message. SCPI callers turn false into an
                     // error-queue entry.
                     if (isUI)
-                        IMessageBox.Show(Resources.Manager.GetString("Dalrafen_Apps_HART_InitFail"), "HART", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        IMessageBox.Show(BradaTia.Resources.Manager.GetString("Dalrafen_Apps_HART_InitFail"), "HART", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 
                     return false;
                 }
@@ -154,7 +141,9 @@ namespace Dalrafen.Apps.HART
             if (isUI)
             {
                 // Every handler added here is removed in ClearMemory, so the two lists must stay
-                // in step.
+                // in step. They invoke on the screen's handle, which Mono drops when a dialog
+                // closes, so it is made again first.
+                if (!IsHandleCreated) CreateHandle();
                 _Controller.OnPressureUnitChanged += new OnPressureUnitChangedEventHandler(_Controller_OnPressureUnitChanged);
                 _Controller.OnTargetPressureChanged += new OnTargetPressureChangedEventHandler(_Controller_OnTargetPressureChanged);
                 _Controller.OnPressureStabledChanged += new OnPressureStabledChangedEventHandler(_Controller_OnPressureStabledChanged);
@@ -200,7 +189,7 @@ namespace Dalrafen.Apps.HART
             // string.
             if (!string.IsNullOrEmpty(key))
             {
-                string result = Resources.Manager.GetString(key);
+                string result = BradaTia.Resources.Manager.GetString(key);
 
                 if (!string.IsNullOrEmpty(result))
                     return result;
@@ -222,7 +211,7 @@ namespace Dalrafen.Apps.HART
             {
                 // The key is the process text with the "Dalrafen_Apps_HART_" prefix, e.g. "PV" looks up
                 // "Dalrafen_Apps_HART_PV".
-                string result = Resources.Manager.GetString("Dalrafen_Apps_HART_" + processText);
+                string result = BradaTia.Resources.Manager.GetString("Dalrafen_Apps_HART_" + processText);
 
                 if (!string.IsNullOrEmpty(result))
                     return result;
@@ -244,7 +233,7 @@ namespace Dalrafen.Apps.HART
             {
                 // DD labels use their own "Dalrafen_Apps_HART_Label_" prefix, so a label and a process
                 // name with the same text map to separate entries.
-                string result = Resources.Manager.GetString("Dalrafen_Apps_HART_Label_" + label);
+                string result = BradaTia.Resources.Manager.GetString("Dalrafen_Apps_HART_Label_" + label);
 
                 if (!string.IsNullOrEmpty(result))
                     return result;
@@ -263,9 +252,9 @@ namespace Dalrafen.Apps.HART
         public static string GetHartErrorMessage(HartError error)
         {
             // The error's key is looked up under the same "Dalrafen_Apps_HART_" prefix as process
-            // texts.
+            // texts; without a translation the error's own message is shown.
             KeyValuePair<string, string> keyvalue = HartError.GetErrorMessage(error);
-            string result = GetHartString("Dalrafen_Apps_HART_" + keyvalue.Key);
+            string result = BradaTia.Resources.Manager.GetString("Dalrafen_Apps_HART_" + keyvalue.Key);
 
             if (string.IsNullOrEmpty(result))
                 return keyvalue.Value;
@@ -315,6 +304,8 @@ namespace Dalrafen.Apps.HART
             }
             catch (Exception ex )
             {
+                // Reflection wraps what the device property throws.
+                if (ex is TargetInvocationException) ex = ex.InnerException;
                 if (ex is HartException)
                 {
                     HartException err = (HartException)ex;
@@ -523,6 +514,7 @@ namespace Dalrafen.Apps.HART
             // list are reloaded, after Cancel the previous reads resume, and any other result
             // leaves reads stopped.
             AsyncHartWorker.Entity.ClearList();
+            FormPolling.Entity.hartApp = this;
             DialogResult result = FormPolling.Entity.ShowDialog();
 
             if (result == DialogResult.OK)
@@ -762,7 +754,7 @@ namespace Dalrafen.Apps.HART
             }
         }
 
-        private void OnControllingModuleChanged(Controller sender, PressureModules.PressureModule module)
+        private void OnControllingModuleChanged(Controller sender, BradaTia.Instrument.PressureModules.PressureModule module)
         {
             ISusi.Beep();
 
@@ -864,6 +856,10 @@ namespace Dalrafen.Apps.HART
             else
             {
                 PressureUnit oldUnit = PressureUnits.GetUnitByName(lblPressureUnit.Text);
+                // The stepping size, kept in kPa, follows the unit (the device's PV unit once
+                // connected).
+                stepSize = (float)PressureUnits.ConvertFromKPa(float.Parse(profile.GetValue("Pressure", "SteppingSize", "1")), _Controller.PressureUnit);
+                btnSteppingSize.Text = string.Format("{0:F" + _Controller.Decimals + "}", stepSize);
 
                 lblPressureUnit.Text = _Controller.PressureUnitName;
                 btnPressureNavi.TextLeft = _Controller.ControllingModule.GetRangeText();
@@ -976,7 +972,7 @@ namespace Dalrafen.Apps.HART
             frmNumericBox.Lower = Math.Round(_Controller.SetpointLower, _Controller.Decimals);
             frmNumericBox.Upper = Math.Round(_Controller.SetpointUpper, _Controller.Decimals);
             // Placeholder order is title, lower, upper, unit, giving e.g. "Setpoint (0 ~ 60)MPa".
-            frmNumericBox.Title = string.Format("{3} ({0:0.####} ~ {1:0.####}){2}", frmNumericBox.Lower, frmNumericBox.Upper, _Controller.PressureUnitName, Resources.Manager.GetString("Dalrafen_Setup_Control_Setpoint"));
+            frmNumericBox.Title = string.Format("{3} ({0:0.####} ~ {1:0.####}){2}", frmNumericBox.Lower, frmNumericBox.Upper, _Controller.PressureUnitName, BradaTia.Resources.Manager.GetString("Dalrafen_Setup_Control_Setpoint"));
 
             if (frmNumericBox.ShowDialog() == DialogResult.OK)
             {
@@ -1119,7 +1115,7 @@ namespace Dalrafen.Apps.HART
             }
             // The largest step spans the whole setpoint range, e.g. -0.1 to 60 gives 60.1.
             frmNumericBox.Upper = Math.Round(_Controller.SetpointUpper - _Controller.SetpointLower, _Controller.Decimals);
-            frmNumericBox.Title = string.Format("{2} ({0} ~ {1})", frmNumericBox.Lower, frmNumericBox.Upper, Resources.Manager.GetString("Dalrafen_Setup_Control_SteppingSize"));
+            frmNumericBox.Title = string.Format("{2} ({0} ~ {1})", frmNumericBox.Lower, frmNumericBox.Upper, BradaTia.Resources.Manager.GetString("Dalrafen_Setup_Control_SteppingSize"));
 
             if (frmNumericBox.ShowDialog() == DialogResult.OK)
             {

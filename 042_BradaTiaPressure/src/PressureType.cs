@@ -28,6 +28,7 @@ namespace BradaTia.Pressure
 		// The names other versions' callers use.
 		Gauge = G,
 		Absolute = A,
-		Differential = D
+		Differential = D,
+		Vacuum = A
 	}
 }

@@ -40,7 +40,11 @@ namespace BradaTia.Windows.Forms
             StaticVariable,
             StaticEnumVariable,
             DynamicVariable,
-            Method
+            Method,
+            // The names other versions' callers use (the HART app's menus).
+            Node = UI,
+            Editable = StaticVariable,
+            Enumerable = StaticEnumVariable,
         }
 
         #endregion

@@ -24,6 +24,12 @@ namespace BradaTia.Instrument.Controllers
         // The names other versions' callers use.
         Normal = Control,
         已受控 = Control,
+        On_Measure = Measure,
+        On_Controller = Control,
+        On_Vent = Vent,
+        Measuring = Measure,
+        Controlling = Control,
+        Venting = Vent,
     }
     public enum VerifyModes : byte
     {
@@ -42,6 +48,9 @@ namespace BradaTia.Instrument.Controllers
         Norm = FastMode,
         Auto = HighStableMode,
         Manual = ManualMode,
+        // The HART app's mode while it drives the controller (SetWorkModeForApps accepts it
+        // without a command).
+        Apps = HighStableMode,
     }
 
 
@@ -120,6 +129,8 @@ namespace BradaTia.Instrument.Controllers
         // The name other versions' callers use: the booster-driven controllers, the only ones
         // whose work mode this driver reads (ControlModeSetupFor836 is their setup).
         RC836S = Booster,
+        // The HART app's name for a controller driven from a computer; this driver never detects one.
+        Computer,
     }
 
     public enum TuningProgress

@@ -1,0 +1,189 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using BradaTia.FieldBus.HART;
+using BradaTia.Windows.Forms;
+using Dalrafen.Apps.HART;
+using Devices;
+using Xunit;
+
+/// <summary>
+/// Dalrafen.exe with the HART app (019) as the apps page opens it, on the board stand-in's
+/// transmitter. The app's dialogs are modal: a handler that opens one is posted to the UI thread,
+/// and the dialog is then acted on from the test.
+/// </summary>
+public class HartHost : Host
+{
+	public readonly HartDevice Transmitter = Board.Device.Transmitter = new HartDevice();
+
+	/// <summary>
+	/// Mono posts the completions of a WinForms synchronization context (those of FormWaiting's
+	/// BackgroundWorker) through one control made on the first UI thread of the process; here it
+	/// is made on the UI thread of this run.
+	/// </summary>
+	public HartHost()
+	{
+		Do(() =>
+		{
+			var control = new Control();
+			control.CreateControl();
+			typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, control);
+		});
+	}
+
+	public void Post(Action act)
+	{
+		Form.BeginInvoke(act);
+	}
+
+	/// <summary>The form of type T once it is shown and ready.</summary>
+	public T Wait<T>(Func<T, bool> ready = null) where T : Form
+	{
+		T form = null;
+		Assert.True(Ptys.Within(15000, () => (form = Get(() => Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && (ready == null || ready(f))))) != null), typeof(T).Name + " not shown over " + string.Join(", ", Get(() => Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.Text).ToArray())));
+		return form;
+	}
+
+	public bool Shown<T>() where T : Form
+	{
+		return Get(() => Application.OpenForms.OfType<T>().Any(f => f.Visible));
+	}
+
+	/// <summary>From the apps page: the loop power setting, the search and the first device found.</summary>
+	public uHARTApp OpenAndConnect()
+	{
+		Do(() => Ui.Call(Form, "Header_Click", Ui.Get<ucButton>(Form, "btnApps"), EventArgs.Empty));
+		Control button = Get(() => Ui.Get<ucPanel>(Form.Apps, "ucPanel1").Controls.Cast<Control>().Single(b => b.Tag is uHARTApp));
+		Post(() => Ui.Call(Form.Apps, "ub_Click", button, EventArgs.Empty));
+		FormPollSetting setting = Wait<FormPollSetting>();
+		Post(() => Ui.Call(setting, "btnDone_Click", null, EventArgs.Empty));
+		FormPolling polling = Wait<FormPolling>(f => Ui.Get<ucPagePanel>(f, "pnlDeviceList").Count > 0);
+		Post(() => Ui.Call(polling, "deviceBtn_Click", Ui.Get<ucPagePanel>(polling, "pnlDeviceList").Item(0), EventArgs.Empty));
+		return Wait<uHARTApp>();
+	}
+
+	public uHARTApp Connected()
+	{
+		return Shown<uHARTApp>() ? Wait<uHARTApp>() : OpenAndConnect();
+	}
+
+	/// <summary>The Setup or Service menu of the main screen, its items read from the device.</summary>
+	public FormList Menu(string button)
+	{
+		uHARTApp app = Connected();
+		Post(() => Ui.Call(app, button + "_Click", Ui.Get<ucButton>(app, button), EventArgs.Empty));
+		return Wait<FormList>(f => Ui.Get<ucPagePanel>(f, "pnlPageList").Count > 0);
+	}
+
+	public ucPropertyItemButton Item(FormList menu, string label)
+	{
+		return Get(() => Ui.Get<ucPagePanel>(menu, "pnlPageList").Items.Cast<ucPropertyItemButton>().Single(b => b.XPath.EndsWith("[@label='" + label + "']")));
+	}
+
+	public T Field<T>(string name)
+	{
+		return Ui.Get<T>(Transmitter, name);
+	}
+
+	/// <summary>Exit on the main screen, back to the apps page.</summary>
+	public void Exit()
+	{
+		if (!Shown<uHARTApp>()) return;
+		uHARTApp app = Wait<uHARTApp>();
+		Do(() => Ui.Call(app, "ExitButton_Click", null, EventArgs.Empty));
+		Assert.True(Ptys.Within(5000, () => !Shown<uHARTApp>()));
+	}
+
+	public new void Dispose()
+	{
+		Exit();
+		base.Dispose();
+	}
+}
+
+[Collection("COM4")]
+public class HartAppTests : IClassFixture<HartHost>
+{
+	readonly HartHost host;
+
+	public HartAppTests(HartHost host)
+	{
+		this.host = host;
+	}
+
+	[Fact]
+	public void TheAppPollsConnectsAndShowsThePVThenExitsBackToTheAppsPage()
+	{
+		host.Exit();
+		uHARTApp app = host.OpenAndConnect();
+		// Internal power: the board's 24 V loop supply on, the bus on the external terminals.
+		Assert.Equal(1, uHARTApp.SupplyMode);
+		Assert.Equal(new[] { "3051", "PV" }, host.Get(() => new[] { Ui.Get<ucDualButton>(app, "btnHartNavi").TextLeft, Ui.Get<ucDualButton>(app, "btnHartNavi").TextRight }));
+		float pv;
+		Assert.True(Ptys.Within(5000, () => float.TryParse(host.Get(() => Ui.Get<ucLabel>(app, "lblProcess").Text), out pv) && pv == 250f));
+		Assert.Equal("kPa", host.Get(() => Ui.Get<ucLabel>(app, "lblUnit").Text));
+		// The controller follows the device's PV unit; the step of 1 kPa with it.
+		Assert.Equal("kPa", host.Get(() => Ui.Get<ucLabel>(app, "lblPressureUnit").Text));
+		Assert.Equal("1.00", host.Get(() => Ui.Get<ucButton>(app, "btnSteppingSize").Text));
+
+		host.Exit();
+		Assert.False(host.Shown<FormPollSetting>());
+		Assert.Null(uHARTApp.HartEntity);
+		Assert.Equal(3, uHARTApp.SupplyMode);
+	}
+
+	[Fact]
+	public void TheTagEditedInTheSetupMenuIsWrittenToTheTransmitter()
+	{
+		FormList menu = host.Menu("HartSetupButton");
+		ucPropertyItemButton tag = host.Item(menu, "Tag");
+		Assert.True(Ptys.Within(5000, () => host.Get(() => tag.ValueText) == "PT-001  "));
+		host.Post(() => Ui.Call(menu, "deviceBtn_Edit_Click", tag, EventArgs.Empty));
+		FormEditForCharacter edit = host.Wait<FormEditForCharacter>();
+		host.Do(() => edit.KeyboardText = "pt-9");
+		host.Do(() => Ui.Call(edit, "btnDone_Click", null, EventArgs.Empty));
+		Assert.False(host.Shown<FormEditForCharacter>());
+
+		byte[] tagDescriptorDate = host.Field<byte[]>("tagDescriptorDate");
+		Assert.Equal("PT-9    ", Encoding.ASCII.GetString(PackedASCII.Decode(tagDescriptorDate, 0, 6)));
+		Assert.True(Ptys.Within(5000, () => host.Get(() => tag.ValueText) == "PT-9    "));
+		host.Do(() => Ui.Call(menu, "btnClose_Click", null, EventArgs.Empty));
+	}
+
+	[Fact]
+	public void AReRangeTakesThePVAsUpperRangeValueAndAValueBeyondTheSensorIsRefused()
+	{
+		FormList menu = host.Menu("HartServiceButton");
+		ucPropertyItemButton urv = host.Item(menu, "ReRangeURV");
+		host.Post(() => Ui.Call(menu, "deviceBtn_Method_Click", urv, EventArgs.Empty));
+		FormServiceForReRange reRange = host.Wait<FormServiceForReRange>();
+		try
+		{
+			// Its reads start when it is activated, which Mono without a window manager never reports.
+			host.Do(() => Ui.Call(reRange, "FormServiceForReRange_Activated", null, EventArgs.Empty));
+			Assert.True(Ptys.Within(5000, () => host.Get(() => Ui.Get<ucPropertyItemButton>(reRange, "btnPV").ValueText) == "250.00"));
+			host.Do(() => Ui.Call(reRange, "btnFetch_Click", null, EventArgs.Empty));
+			// The write runs behind the waiting box, which closes when it is done.
+			host.Do(() => Ui.Call(reRange, "btnSend_Click", null, EventArgs.Empty));
+			Assert.Equal(250f, host.Field<float>("urv"));
+			Assert.Equal(20f, host.Transmitter.Current);
+
+			string message = null;
+			host.Do(() => Ui.Get<ucNumericPad>(reRange, "ucNumericPad1").Text = "5000");
+			host.Do(() =>
+			{
+				Dialogs.Acknowledge(t => message = t);
+				Ui.Call(reRange, "btnSend_Click", null, EventArgs.Empty);
+			});
+			Assert.Equal("Command 35: response code 11", message);
+			Assert.Equal(250f, host.Field<float>("urv"));
+		}
+		finally
+		{
+			host.Do(() => Ui.Call(reRange, "btnClose_Click", null, EventArgs.Empty));
+			host.Do(() => Ui.Call(menu, "btnClose_Click", null, EventArgs.Empty));
+		}
+	}
+}

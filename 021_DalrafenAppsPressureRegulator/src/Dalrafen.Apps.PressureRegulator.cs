@@ -11,7 +11,7 @@ namespace Dalrafen.Apps.PressureRegulator
     using BradaTia.Pressure;
     using BradaTia.Profile;
     using BradaTia.Resources;
-    using SystemEx.Text;
+    using BradaTia.Text;
     using BradaTia.Windows.Forms;
     using Timer = System.Windows.Forms.Timer;
 
@@ -154,7 +154,7 @@ namespace Dalrafen.Apps.PressureRegulator
             string values = "";
             for (int i = 0; i < this.highParameterGroup.Setpoint.Length; i++)
             {
-                values += this.highParameterGroup.Setpoint[i].ToString();
+                values += (i > 0 ? "," : "") + this.highParameterGroup.Setpoint[i].ToString();
             }
             string temp = iProfile.GetValue("High", "SetPoints", values);
             string[] sps = temp.Split(',');
@@ -185,7 +185,7 @@ namespace Dalrafen.Apps.PressureRegulator
             values = "";
             for (int i = 0; i < this.lowParameterGroup.Setpoint.Length; i++)
             {
-                values += this.lowParameterGroup.Setpoint[i].ToString();
+                values += (i > 0 ? "," : "") + this.lowParameterGroup.Setpoint[i].ToString();
             }
             temp = iProfile.GetValue("Low", "SetPoints", values);
             sps = temp.Split(',');
@@ -528,7 +528,12 @@ namespace Dalrafen.Apps.PressureRegulator
                 if (!isTesting)
                 {
                     this.isTesting = true;
-                    CheckSetpoint();
+                    // A set point out of range was reported: the stage does not start.
+                    if (!CheckSetpoint())
+                    {
+                        this.isTesting = false;
+                        return;
+                    }
                 }
                 if (this.stage == TestStage.Leakage)
                 {
@@ -558,7 +563,8 @@ namespace Dalrafen.Apps.PressureRegulator
         /// <summary>
         /// 第一次执行测试时对测试设定点检测一次即可
         /// </summary>
-        private void CheckSetpoint()
+        /// <returns>false when a set point is out of range (reported)</returns>
+        private bool CheckSetpoint()
         {
             #region 检测高压设定点
             // High setpoints are checked against the internal module, which is module 0.
@@ -583,7 +589,7 @@ namespace Dalrafen.Apps.PressureRegulator
                                         Manager.GetString("Dalrafen_Apps_PressureRegulator_HighPressure"),
                                         MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         this.canEntry = true;
-                        return;
+                        return false;
                     }
                 }
             }
@@ -610,7 +616,7 @@ namespace Dalrafen.Apps.PressureRegulator
                                         Manager.GetString("Dalrafen_Apps_PressureRegulator_LowPressure"),
                                         MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         this.canEntry = true;
-                        return;
+                        return false;
                     }
                 }
             }
@@ -622,6 +628,7 @@ namespace Dalrafen.Apps.PressureRegulator
             this.btnDone.Enabled = true;
             this.btnResult.Visible = false;
             #endregion
+            return true;
         }
 
         /// <summary>
@@ -742,9 +749,11 @@ namespace Dalrafen.Apps.PressureRegulator
                     this.btnExecute.Active = false;
                     OSThread.Sleep(500);
                     float tmAimPressure = (float)PressureUnits.ConvertFromKPa(300, this.controller.PressureUnit);
-                    while (this.controller.Pressure > tmAimPressure)
+                    // A vent that has not brought the pressure down in about 30 s ends the wait
+                    // as a cleared isVenting does, so the screen does not hang.
+                    for (int waitCount = 0; this.controller.Pressure > tmAimPressure; waitCount++)
                     {
-                        if (!this.isVenting)
+                        if (!this.isVenting || waitCount == 150)
                         {
                             this.canEntry = true;
                             return;
@@ -914,9 +923,11 @@ namespace Dalrafen.Apps.PressureRegulator
                     this.btnExecute.Active = false;
                     OSThread.Sleep(500);
                     float tmAimPressure = (float)PressureUnits.ConvertFromKPa(300, this.controller.PressureUnit);
-                    while (this.controller.Pressure > tmAimPressure)
+                    // A vent that has not brought the pressure down in about 30 s ends the wait
+                    // as a cleared isVenting does, so the screen does not hang.
+                    for (int waitCount = 0; this.controller.Pressure > tmAimPressure; waitCount++)
                     {
-                        if (!this.isVenting)
+                        if (!this.isVenting || waitCount == 150)
                         {
                             this.canEntry = true;
                             return;

@@ -5,11 +5,11 @@ using System.Text;
 using System.Windows.Forms;
 using System.Resources;
 
-using SystemEx;
+using BradaTia;
 using BradaTia.Windows.Forms;
 using BradaTia.Instrument;
 using BradaTia.Instrument.Controllers;
-using SystemEx.Text;
+using BradaTia.Text;
 
 namespace Dalrafen.Apps.PressureRegulator
 {

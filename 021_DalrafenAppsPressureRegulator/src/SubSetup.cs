@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-using SystemEx;
+using BradaTia;
 using Dalrafen.Apps.PressureRegulator;
 using BradaTia.Advantech;
 using BradaTia.Pressure;
@@ -82,8 +82,8 @@ namespace Dalrafen.Apps.PressureRegulator
 			tlbPressureRegulator.Text = parameterGroup.Name;
 			btnIndicatorError.Text = parameterGroup.IndicatorError.ToString();
 			btnPoint.Text = parameterGroup.Point.ToString();
-			btnLowPressure.Text = SystemEx.Text.Formatter.Format(parameterGroup.Lower, Controller.Entity.Decimals);
-			btnHighPressure.Text = SystemEx.Text.Formatter.Format(parameterGroup.Upper, Controller.Entity.Decimals);
+			btnLowPressure.Text = BradaTia.Text.Formatter.Format(parameterGroup.Lower, Controller.Entity.Decimals);
+			btnHighPressure.Text = BradaTia.Text.Formatter.Format(parameterGroup.Upper, Controller.Entity.Decimals);
 			unitLabel3.Text = Controller.Entity.PressureUnitName;
 			SetPointsTabButtonList.ButtonsCount = parameterGroup.Point;
 			string[] sp = new string[parameterGroup.Point];
@@ -167,7 +167,7 @@ namespace Dalrafen.Apps.PressureRegulator
 
 				if (vBox.ShowDialog() == DialogResult.OK)
 				{
-					btnLowPressure.Text = SystemEx.Text.Formatter.Format(vBox.Value, Controller.Entity.Decimals);
+					btnLowPressure.Text = BradaTia.Text.Formatter.Format(vBox.Value, Controller.Entity.Decimals);
 
 					// 顯示顏色回白色
 					btnHighPressure.ForeColor = Color.White;
@@ -224,7 +224,7 @@ namespace Dalrafen.Apps.PressureRegulator
 
 				if (vBox.ShowDialog() == DialogResult.OK)
 				{
-					btnHighPressure.Text = SystemEx.Text.Formatter.Format(vBox.Value, Controller.Entity.Decimals);
+					btnHighPressure.Text = BradaTia.Text.Formatter.Format(vBox.Value, Controller.Entity.Decimals);
 					// 顯示顏色回白色
 					btnHighPressure.ForeColor = Color.White;
 					btnLowPressure.ForeColor = Color.White;

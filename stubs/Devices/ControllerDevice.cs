@@ -119,6 +119,11 @@ namespace Devices
         private readonly double[] switchAt = new double[4];
         private readonly byte[] outputs = new byte[4];
 
+        /// <summary>
+        /// The safety valve on the output side; its opening pressure may be set (SafetyValve.cs).
+        /// </summary>
+        public readonly SafetyValve SafetyValve = new SafetyValve();
+
         public ControllerDevice() : this("SPMM", PressureType.Gauge)
         {
         }
@@ -304,6 +309,7 @@ namespace Devices
                 goal = 0;
             double step = (status == ControlStatus.Vent ? VentRate : slewType == SlewType.Max ? MaxRate : slewRate) * dt;
             gauge += Math.Max(-step, Math.Min(step, goal - gauge));
+            gauge = SafetyValve.Output(gauge, dt);
             stable = Math.Abs(goal - gauge) <= stability / 100.0 * Span();
 
             // A switch changes exactly at its point, so that is the pressure it reports.

@@ -42,6 +42,9 @@ namespace BradaTia.Instrument.Controllers
         Norm = FastMode,
         Auto = HighStableMode,
         Manual = ManualMode,
+        // The name the pressure-regulator app asks for: the stable mode (SetWorkModeForApps
+        // accepts it without a command).
+        QUPS = HighStableMode,
     }
 
 
@@ -120,6 +123,8 @@ namespace BradaTia.Instrument.Controllers
         // The name other versions' callers use: the booster-driven controllers, the only ones
         // whose work mode this driver reads (ControlModeSetupFor836 is their setup).
         RC836S = Booster,
+        // The name the pressure-regulator app uses for the supply-driven controllers (MPC-SP...).
+        SUSI = Supply,
     }
 
     public enum TuningProgress
@@ -171,6 +176,9 @@ namespace BradaTia.Instrument.Controllers
         // The name other versions' callers use: "manual? no", the state in which the automatic
         // helpers (separator, zero returner) drive the output.
         否 = Auto,
+        // The name the pressure-regulator app uses while it drives output 2 itself (venting the
+        // low side): as Manual, the automatic helpers leave the output alone.
+        Vent = Manual,
     }
     /// <summary>
     /// Selects the auto-vent defaults in AutoVentParamManager.Init.

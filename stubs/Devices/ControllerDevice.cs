@@ -122,6 +122,11 @@ namespace Devices
         private readonly double[] switchAt = new double[4];
         private readonly byte[] outputs = new byte[4];
 
+        /// <summary>
+        /// The safety valve on the output side; its opening pressure may be set (SafetyValve.cs).
+        /// </summary>
+        public readonly SafetyValve SafetyValve = new SafetyValve();
+
         public ControllerDevice() : this("SPMM", PressureType.Gauge)
         {
         }
@@ -311,6 +316,7 @@ namespace Devices
             double step = status == ControlStatus.Vent ? (Math.Abs(gauge) + VentRate / VentDecay) * (1 - Math.Exp(-VentDecay * dt))
                 : (slewType == SlewType.Max ? MaxRate : slewRate) * dt;
             gauge += Math.Max(-step, Math.Min(step, goal - gauge));
+            gauge = SafetyValve.Output(gauge, dt);
             stable = Math.Abs(goal - gauge) <= stability / 100.0 * Span();
 
             // A switch changes exactly at its point, so that is the pressure it reports.

@@ -10,5 +10,7 @@ namespace BradaTia.Protocols.SCPI
         ExecutionError,
         DeviceSpecificError,
         QueryError,
+        // The name the apps use.
+        Command = CommandError,
     }
 }

@@ -61,6 +61,12 @@ namespace BradaTia.Protocols.SCPI
         Out_of_memory=-291,
         Referenced_name_does_not_exist=-292,
         Referenced_name_already_exists=-293,
-        Incompatible_type=-294
+        Incompatible_type=-294,
+        // The names the apps use: the standard numbers of a command error and a data type error,
+        // and two numbers of this block that have no standard name.
+        Command_error=-100,
+        DATA_TYPE_error=-104,
+        Invalid_parameter=-228,
+        Invalid_operation=-209
     }
 }

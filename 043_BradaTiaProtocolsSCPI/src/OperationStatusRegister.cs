@@ -24,6 +24,8 @@ namespace BradaTia.Protocols.SCPI
         UserDefined4 = 0x0800,
         UserDefined5 = 0x1000,
         InstrumentSummary = 0x2000,
-        ProgramRunning = 0x4000
+        ProgramRunning = 0x4000,
+        // PACE's name for the bit its enable mask 16 lets through.
+        Setpoint_changed = Measuring
     }
 }

@@ -15,5 +15,8 @@ namespace BradaTia.Protocols.SCPI
         UnquoStr,
         NumericList,
         BlockData,
+        // The names the apps use.
+        Number = Numeric,
+        Quotestring = QuoteStr,
     }
 }

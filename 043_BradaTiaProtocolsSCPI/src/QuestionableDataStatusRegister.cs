@@ -25,5 +25,10 @@ namespace BradaTia.Protocols.SCPI
         UserDefined4 = 0x1000,
         InstrumentSummary = 0x2000,
         CommandWarning = 0x4000,
+        // PACE's names for the bits its enable mask 515 (0x0203) lets through: the measured value's
+        // (primary and auxiliary) and the pressure's overflow.
+        Primary_overrange = Voltage,
+        Auxiliary_overrange = Current,
+        Pressure_overrange = UserDefined1,
     }
 }

@@ -16,6 +16,9 @@ namespace BradaTia.Protocols.SCPI
         ExecutionError = 0x10,
         CommandError = 0x20,
         UserRequest = 0x40,
-        PowerOn = 0x80
+        PowerOn = 0x80,
+        // The names PACE uses.
+        PowerLost = PowerOn,
+        Operation_complete = OperationComplete
     }
 }

@@ -18,5 +18,7 @@ namespace BradaTia.Protocols.SCPI
         Frequency,
         Second,
         Temperature,
+        // The name PACE's units use.
+        Volt = Voltage,
     }
 }

@@ -94,6 +94,7 @@ public class Host : IDisposable
 			typeof(Multimeter).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Multimeter.Entity, null);
 		Form.BeginInvoke(new Action(Form.Close));
 		ui.Join(5000);
+		Program.Stop();
 		ptys.Dispose();
 	}
 }

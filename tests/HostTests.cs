@@ -83,18 +83,19 @@ public class Host : IDisposable
 
 
 	/// <summary>
-	/// Stops the controller first, so no event comes to a closed page; the page stays subscribed to
+	/// Stops the remote control while the controller it lets go of still stands, then the
+	/// controller, so no event comes to a closed page; the page stays subscribed to
 	/// the process-wide multimeter, so its events are let go before the form closes.
 	/// </summary>
 	public void Dispose()
 	{
+		Program.Stop();
 		Controller.Entity.Dispose();
 		Thread.Sleep(300);
 		foreach (string name in new[] { "OnMeasurementChanged", "OnMeasuringValueChanged" })
 			typeof(Multimeter).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Multimeter.Entity, null);
 		Form.BeginInvoke(new Action(Form.Close));
 		ui.Join(5000);
-		Program.Stop();
 		ptys.Dispose();
 	}
 }

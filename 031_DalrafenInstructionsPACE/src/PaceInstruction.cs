@@ -1,9 +1,5 @@
 using Dalrafen.Instructions.Base;
-using Dalrafen.Interface;
-using Dalrafen.Runtime;
 using Dalrafen.Sockets;
-using Dalrafen.SocketServer;
-using Dalrafen.SocketServer.v1_0;
 
 namespace Dalrafen.Instructions.PACE
 {

@@ -5,16 +5,15 @@ using System.Reflection;
 using System.Text;
 using System.Diagnostics;
 using System.Threading;
-using SystemEx;
+using BradaTia;
 using BradaTia.Net.WIFI;
 using BradaTia.Instrument;
 using BradaTia.Instrument.Ware;
 using BradaTia.Instrument.Controllers;
 using BradaTia.Instrument.Multimeters;
 using BradaTia.Instrument.PressureModules;
-using BradaTia.Instrument.PressureSupplies;
 using BradaTia.Pressure;
-using SystemEx.Text;
+using BradaTia.Text;
 using BradaTia.Profile;
 using BradaTia.BaseBus;
 using BradaTia.Protocols.SCPI;
@@ -189,7 +188,7 @@ namespace Dalrafen.Instructions.PACE
 
                 #region 供气部子系统
                 new SCommand(":OUTPut#(1:2):STATe?", new OnCommandEventHandler(GetOutputState)),
-                new SCommand(":OUTPut#(1:2):STATe <Numeric>", new OnCommandEventHandler(SetOutputState)),
+                new SCommand(":OUTPut#(1:2):STATe <Boolean>", new OnCommandEventHandler(SetOutputState)),
 
                 new SCommand(":SOURce#(1:2)[:PRESsure]:COMPensate#(1:2)?", new OnCommandEventHandler(QueryCompensate)),
                 new SCommand(":SOURce#(1:2)[:PRESsure]:INLimits <Numeric>", new OnCommandEventHandler(SetPressureTolerance)),
@@ -610,7 +609,7 @@ namespace Dalrafen.Instructions.PACE
             switch (commandInfo.NumericSuffix[0])
             {
                 case 2:
-                    response = string.Format("{0} {1}", "MPC-HOST", Assembly.GetExecutingAssembly().GetName().Version.ToString());
+                    response = string.Format("{0} {1}", "MPC-HOST", Assembly.GetEntryAssembly().GetName().Version.ToString());
                     break;
                 case 3:
                     response = Controller.Entity.FwVersion.ToString();
@@ -1316,7 +1315,7 @@ namespace Dalrafen.Instructions.PACE
 
         private void QueryStandardEventStatusEnableRegister(CommandInfo commandInfo)
         {
-            ScpiListener.Entity.WriteToOutBuffer(string.Format("*IDN {0}", (int)ScpiListener.Entity.StandardEventStatusEnable));
+            ScpiListener.Entity.WriteToOutBuffer(string.Format("{0}", (int)ScpiListener.Entity.StandardEventStatusEnable));
         }
 
         /// <summary>
@@ -1353,7 +1352,7 @@ namespace Dalrafen.Instructions.PACE
         /// <summary>
         /// Without the reboot helper next to the application, the operating system is rebooted.
         /// With it, the wireless adapter is reset first when open and the helper is started with
-        /// this assembly's location as its argument.
+        /// the program's location as its argument.
         /// </summary>
         private void Reset(CommandInfo commandInfo)
         {
@@ -1369,7 +1368,7 @@ namespace Dalrafen.Instructions.PACE
                     WLAN.Entity.NetworkReset();
                     WLAN.Entity.SoftwareReset();
                 }
-                Process.Start(filePath, Assembly.GetExecutingAssembly().GetName().CodeBase);
+                Process.Start(filePath, Assembly.GetEntryAssembly().GetName().CodeBase);
             }
         }
 
@@ -1449,11 +1448,17 @@ namespace Dalrafen.Instructions.PACE
         private void SetCustomUnits(CommandInfo commandInfo)
         {
             int index = commandInfo.NumericSuffix[1] - 1;
+            if (index >= PressureUnits.Customs.Length)
+            {
+                AddMessageToErrorQueue(ExecutionError.Data_out_of_range, commandInfo);
+                return;
+            }
             double factor = double.Parse(commandInfo.ParamInfo[1].Value);
-            PressureUnits.Customs[index].Name = commandInfo.ParamInfo[0].Value;
+            string name = commandInfo.ParamInfo[0].Value.Trim('"');
+            PressureUnits.Customs[index].Name = name;
             PressureUnits.Customs[index].Factor = factor;
             iProfile _iProfile = new iProfile(string.Format("{0}\\Profile\\Pressure.config", ApplicationEx.StartupPath));
-            _iProfile.SetValue(index.ToString(), "Name", commandInfo.ParamInfo[0].Value);
+            _iProfile.SetValue(index.ToString(), "Name", name);
             _iProfile.SetValue(index.ToString(), "Factor", factor);
         }
 
@@ -1463,6 +1468,11 @@ namespace Dalrafen.Instructions.PACE
         private void QueryCustomUnits(CommandInfo commandInfo)
         {
             string temp = IsRespHeaderWithPace ? ":UNIT:PRES:DEF " : string.Empty;
+            if (commandInfo.NumericSuffix[1] > PressureUnits.Customs.Length)
+            {
+                AddMessageToErrorQueue(ExecutionError.Data_out_of_range, commandInfo);
+                return;
+            }
             ScpiListener.Entity.WriteToOutBuffer(string.Format("{0}{1},{2}",
                                                                temp,
                                                                PressureUnits.Customs[commandInfo.NumericSuffix[1] - 1].Name,
@@ -1557,8 +1567,8 @@ namespace Dalrafen.Instructions.PACE
         }
 
         /// <summary>
-        /// Takes a medium (AIR, NITRogen or a custom density) and a height. Both numbers are
-        /// multiplied by 100 before the range check. The custom density must end up between 0 and
+        /// Takes a medium (AIR, NITRogen or a custom density in kg/m³) and a height in m, which is
+        /// multiplied by 100 before the range check. The custom density must be between 0 and
         /// 10, or the English-unit equivalent; the height must end up within ±1000, or its English
         /// equivalent. Either failure queues an out-of-range error and saves nothing. Medium names
         /// are compared exactly as written, so only the full "NITRogen" and "AIR" spellings are
@@ -1583,7 +1593,7 @@ namespace Dalrafen.Instructions.PACE
             {
                 double densityMin =  0;
                 double densityMax = aGasHead.Dimension==Dimension.Metric?10:Head.DensityMetrictoEng(10);
-                double density = double.Parse(commandInfo.ParamInfo[0].Value) * 100;
+                double density = double.Parse(commandInfo.ParamInfo[0].Value);
                 if (density >= densityMin && density <= densityMax)
                 {
                     aGasHead.CustomDensity = density;
@@ -1625,7 +1635,7 @@ namespace Dalrafen.Instructions.PACE
         /// </summary>
         private void getAtmosphere(CommandInfo commandInfo)
         {
-            string SendStr = SystemEx.Text.Formatter.Format(Controller.Entity.AtmospherehPa, 1).ToString();
+            string SendStr = BradaTia.Text.Formatter.Format(Controller.Entity.AtmospherehPa, 1).ToString();
             ScpiListener.Entity.WriteToOutBuffer(":SENS:PRES:BAR "+SendStr);
         }
 
@@ -1804,7 +1814,7 @@ namespace Dalrafen.Instructions.PACE
         }
 
         /// <summary>
-        /// The reply reflects GasHead.Enabled, which is the head correction state.
+        /// The reply reflects GasHead.ValueType, which :OFFSet:STATe sets.
         /// </summary>
         public void PACE_QueryPressureOFFSetState(CommandInfo commandInfo)
         {
@@ -1813,7 +1823,7 @@ namespace Dalrafen.Instructions.PACE
             //本机数据
             GasHead aGasHead = new GasHead();
             aGasHead.Load();
-            ScpiListener.Entity.WriteToOutBuffer(temp + (aGasHead.Enabled ? "1" : "0"));
+            ScpiListener.Entity.WriteToOutBuffer(temp + (aGasHead.ValueType == 1 ? "1" : "0"));
         }
         #endregion
 

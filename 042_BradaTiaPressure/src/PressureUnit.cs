@@ -26,10 +26,10 @@ namespace BradaTia.Pressure
         }
 
         public int Guid { get; private set; }
-        public string Name { get; private set; }
+        public string Name { get; set; }
         public string Alias { get; private set; }
         public string Official { get; private set; }
-        public double Factor { get; private set; }
+        public double Factor { get; set; }
         public bool IsCustomized { get; private set; }
         public PressureUnit Reference { get; set; }
 

@@ -120,6 +120,9 @@ namespace BradaTia.Instrument.Controllers
         // The name other versions' callers use: the booster-driven controllers, the only ones
         // whose work mode this driver reads (ControlModeSetupFor836 is their setup).
         RC836S = Booster,
+        // PACE's name for an outside pressure source with no limit of its own; this driver never
+        // detects one.
+        External,
     }
 
     public enum TuningProgress
@@ -142,6 +145,8 @@ namespace BradaTia.Instrument.Controllers
     {
         Max = 0,
         Custom = 1,
+        // The name PACE uses.
+        Line = Custom,
     }
     public enum DensityType
     {
@@ -149,6 +154,8 @@ namespace BradaTia.Instrument.Controllers
         Air = 1,
         HydraulicOil = 2,
         Other = 3,
+        // The name PACE uses.
+        Custom = Other,
     }
 
     public enum Dimension

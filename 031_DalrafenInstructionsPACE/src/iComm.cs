@@ -1442,7 +1442,8 @@ namespace Dalrafen.Instructions.PACE
 
         /// <summary>
         /// The second numeric suffix 1–6 selects a slot, stored 0-based: DEF3 writes slot 2 and the
-        /// profile section "2". The name and factor are changed in memory first and then written to
+        /// profile section "2"; a slot past the custom units (5 by default) is out of range. The name,
+        /// without its quotes, and the factor are changed in memory first and then written to
         /// Pressure.config.
         /// </summary>
         private void SetCustomUnits(CommandInfo commandInfo)

@@ -93,11 +93,13 @@ public class Host : IDisposable
 
 
 	/// <summary>
-	/// Stops the controller first, so no event comes to a closed page; the page stays subscribed to
+	/// Stops the remote control while the controller it lets go of still stands, then the
+	/// controller, so no event comes to a closed page; the page stays subscribed to
 	/// the process-wide multimeter, so its events are let go before the form closes.
 	/// </summary>
 	public void Dispose()
 	{
+		Program.Stop();
 		Controller.Entity.Dispose();
 		Thread.Sleep(300);
 		foreach (string name in new[] { "OnMeasurementChanged", "OnMeasuringValueChanged" })

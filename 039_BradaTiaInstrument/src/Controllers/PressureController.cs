@@ -125,6 +125,9 @@ namespace BradaTia.Instrument.Controllers
         RC836S = Booster,
         // The name the pressure-regulator app uses for the supply-driven controllers (MPC-SP...).
         SUSI = Supply,
+        // PACE's name for an outside pressure source with no limit of its own; this driver never
+        // detects one.
+        External = 4,
     }
 
     public enum TuningProgress
@@ -147,6 +150,8 @@ namespace BradaTia.Instrument.Controllers
     {
         Max = 0,
         Custom = 1,
+        // The name PACE uses.
+        Line = Custom,
     }
     public enum DensityType
     {
@@ -154,6 +159,8 @@ namespace BradaTia.Instrument.Controllers
         Air = 1,
         HydraulicOil = 2,
         Other = 3,
+        // The name PACE uses.
+        Custom = Other,
     }
 
     public enum Dimension

@@ -336,9 +336,9 @@ public class HostTests : IClassFixture<Host>
 	[Fact]
 	public void TheAppsPageListsTheAppsWhoseAssemblyIsPresentAndSkipsTheOthers()
 	{
-		// As shipped, app.config lists the five sub-apps, none of whose DLLs is built yet.
-		Assert.Equal(0, uApplication.GetAppsCount());
-		Assert.Empty(host.Get(() => Ui.Get<ucPanel>(host.Form.Apps, "ucPanel1").Controls.Cast<Control>().ToArray()));
+		// As shipped, app.config lists the five sub-apps, of whose DLLs only LeakTest's is built yet.
+		Assert.Equal(1, uApplication.GetAppsCount());
+		Assert.Single(host.Get(() => Ui.Get<ucPanel>(host.Form.Apps, "ucPanel1").Controls.Cast<Control>().ToArray()));
 
 		string config = ApplicationEx.StartupPath + "/apps/app.config";
 		string shipped = File.ReadAllText(config);

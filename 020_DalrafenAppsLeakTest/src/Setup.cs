@@ -3,12 +3,12 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using SystemEx;
+using BradaTia;
 using BradaTia.Advantech;
 using BradaTia.Instrument.Controllers;
 using BradaTia.Profile;
 using BradaTia.Resources;
-using SystemEx.Text;
+using BradaTia.Text;
 using BradaTia.Windows;
 using BradaTia.Windows.Forms;
 using BradaTia.Pressure;

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Data;
 using System.Text;
 using System.Windows.Forms;
-using SystemEx;
+using BradaTia;
 using BradaTia.Pressure;
 using BradaTia.Windows.Forms;
 using BradaTia.Instrument.Controllers;
@@ -230,7 +230,7 @@ namespace Dalrafen.Apps.LeakTest
 
         void SetMessageLabel()
         {
-            string pressure = SystemEx.Text.Formatter.Format((double)this.setupParameter.SetPoint, controller.Decimals);
+            string pressure = BradaTia.Text.Formatter.Format((double)this.setupParameter.SetPoint, controller.Decimals);
             string testStatus = "";
             if (this.setupParameter.IsInternelPressure)
             {
@@ -259,7 +259,7 @@ namespace Dalrafen.Apps.LeakTest
                     // Rounding once to the controller's decimals keeps the stored value in step
                     // with the label text that is copied into the start pressure label.
                     realPressure = (float)Math.Round(value, Controller.Entity.Decimals);
-                    lblRealPressure.Text = SystemEx.Text.Formatter.Format((double)realPressure, controller.Digits, controller.Decimals);
+                    lblRealPressure.Text = BradaTia.Text.Formatter.Format((double)realPressure, controller.Digits, controller.Decimals);
                     if (timer1.Enabled)
                     {
                         // The first point after the timer starts fixes the time origin at x = 0.
@@ -294,10 +294,10 @@ namespace Dalrafen.Apps.LeakTest
                 }
                 else
                 {
-                    // Stabilization starts the timer only while a run is active. With zero wait
+                    // The first stabilization of an active run starts the timer. With zero wait
                     // time, the start pressure is taken here. Otherwise timer1_Tick takes it when
                     // the wait countdown reaches zero.
-                    if (stabled && isExecuted)
+                    if (stabled && isExecuted && !timer1.Enabled)
                     {
                         if (this.setupParameter.WaitTime == 0)
                         {
@@ -435,10 +435,10 @@ namespace Dalrafen.Apps.LeakTest
             if (this.setupParameter.TestTime > this.testTime.TotalSecond)
             {
                 leakage = startPressure - endPre;
-                lblLeakage.Text = SystemEx.Text.Formatter.Format((double)leakage, controller.Digits, controller.Decimals);
+                lblLeakage.Text = BradaTia.Text.Formatter.Format((double)leakage, controller.Digits, controller.Decimals);
 
                 leakrate = leakage / (setupParameter.TestTime - this.testTime.TotalSecond);
-                lblLeakRate.Text = SystemEx.Text.Formatter.Format((double)leakrate, controller.Digits, controller.Decimals + 1);
+                lblLeakRate.Text = BradaTia.Text.Formatter.Format((double)leakrate, controller.Digits, controller.Decimals + 1);
             }
 
             // End pressure is shown only when a start pressure was captured. Before stabilization
@@ -446,7 +446,7 @@ namespace Dalrafen.Apps.LeakTest
             if (lblStartPressure.Text != "-")
             {
                 this.endPressre = endPre;
-                lblEndPressure.Text = SystemEx.Text.Formatter.Format((double)endPre, controller.Digits, controller.Decimals);
+                lblEndPressure.Text = BradaTia.Text.Formatter.Format((double)endPre, controller.Digits, controller.Decimals);
             }
 
             this.AppSetupButton.Enabled = true;
@@ -511,10 +511,10 @@ namespace Dalrafen.Apps.LeakTest
                             // means the pressure fell. For example, TestTime 60 with 50 remaining
                             // gives 10 s elapsed, so a leakage of 0.5 gives 0.05 per second.
                             this.leakage = this.startPressure - this.realPressure;
-                            this.lblLeakage.Text = SystemEx.Text.Formatter.Format((double)this.leakage, controller.Digits, controller.Decimals);
+                            this.lblLeakage.Text = BradaTia.Text.Formatter.Format((double)this.leakage, controller.Digits, controller.Decimals);
 
                             this.leakrate = this.leakage / (this.setupParameter.TestTime - this.testTime.TotalSecond);
-                            this.lblLeakRate.Text = SystemEx.Text.Formatter.Format((double)this.leakrate, controller.Digits, controller.Decimals + 1);
+                            this.lblLeakRate.Text = BradaTia.Text.Formatter.Format((double)this.leakrate, controller.Digits, controller.Decimals + 1);
                         }
                     }
                 }
@@ -532,10 +532,10 @@ namespace Dalrafen.Apps.LeakTest
                     else
                     {
                         this.leakage = this.startPressure - this.realPressure;
-                        this.lblLeakage.Text = SystemEx.Text.Formatter.Format((double)this.leakage, controller.Digits, controller.Decimals);
+                        this.lblLeakage.Text = BradaTia.Text.Formatter.Format((double)this.leakage, controller.Digits, controller.Decimals);
 
                         this.leakrate = this.leakage / (this.setupParameter.TestTime - this.testTime.TotalSecond);
-                        this.lblLeakRate.Text = SystemEx.Text.Formatter.Format((double)this.leakrate, controller.Digits, controller.Decimals + 1);
+                        this.lblLeakRate.Text = BradaTia.Text.Formatter.Format((double)this.leakrate, controller.Digits, controller.Decimals + 1);
                     }
                 }
             }
@@ -583,25 +583,25 @@ namespace Dalrafen.Apps.LeakTest
                     if (lblStartPressure.Text != "-")
                     {
                         this.startPressure = (float)PressureUnits.Convert(this.startPressure, oldUnit, this.setupParameter.Unit);
-                        this.lblStartPressure.Text = SystemEx.Text.Formatter.Format((double)this.startPressure, controller.Digits, controller.Decimals);
+                        this.lblStartPressure.Text = BradaTia.Text.Formatter.Format((double)this.startPressure, controller.Digits, controller.Decimals);
                     }
 
                     if (lblEndPressure.Text != "-")
                     {
                         this.endPressre = (float)PressureUnits.Convert(this.endPressre, oldUnit, this.setupParameter.Unit);
-                        this.lblEndPressure.Text = SystemEx.Text.Formatter.Format((double)this.endPressre, controller.Digits, controller.Decimals);
+                        this.lblEndPressure.Text = BradaTia.Text.Formatter.Format((double)this.endPressre, controller.Digits, controller.Decimals);
                     }
 
                     if (lblLeakage.Text != "-")
                     {
                         this.leakage = (float)PressureUnits.Convert(this.leakage, oldUnit, this.setupParameter.Unit);
-                        this.lblLeakage.Text = SystemEx.Text.Formatter.Format((double)this.leakage, controller.Digits, controller.Decimals);
+                        this.lblLeakage.Text = BradaTia.Text.Formatter.Format((double)this.leakage, controller.Digits, controller.Decimals);
                     }
 
                     if (lblLeakRate.Text != "-")
                     {
                         this.leakrate = (float)PressureUnits.Convert(this.leakrate, oldUnit, this.setupParameter.Unit);
-                        this.lblLeakRate.Text = SystemEx.Text.Formatter.Format((double)this.leakrate, controller.Digits, controller.Decimals);
+                        this.lblLeakRate.Text = BradaTia.Text.Formatter.Format((double)this.leakrate, controller.Digits, controller.Decimals + 1);
                     }
                 }
 
@@ -620,13 +620,13 @@ namespace Dalrafen.Apps.LeakTest
                     if (lblStartPressure.Text != "-")
                     {
                         this.startPressure += atmos;
-                        this.lblStartPressure.Text = SystemEx.Text.Formatter.Format((double)this.startPressure, controller.Digits, controller.Decimals);
+                        this.lblStartPressure.Text = BradaTia.Text.Formatter.Format((double)this.startPressure, controller.Digits, controller.Decimals);
                     }
 
                     if (lblEndPressure.Text != "-")
                     {
                         this.endPressre += atmos;
-                        this.lblEndPressure.Text = SystemEx.Text.Formatter.Format((double)this.endPressre, controller.Digits, controller.Decimals);
+                        this.lblEndPressure.Text = BradaTia.Text.Formatter.Format((double)this.endPressre, controller.Digits, controller.Decimals);
                     }
                 }
        

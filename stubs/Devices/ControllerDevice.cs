@@ -14,9 +14,10 @@ namespace Devices
 {
     /// <summary>
     /// The output pressure is kept as true gauge kPa. While controlling it moves toward the set
-    /// point at the slew rate and is stable within the stability band; while venting it moves to
-    /// zero; measuring holds it. Readings are the true pressure less the module zero and the
-    /// controller zero, plus the barometer reading when the pressure type is absolute.
+    /// point at the slew rate and is stable after a second within the stability band; while
+    /// venting it moves to zero; measuring holds it (less the set leak). Readings are the true
+    /// pressure less the module zero and the controller zero, plus the barometer reading when the
+    /// pressure type is absolute.
     /// </summary>
     public class ControllerDevice : CppiDevice
     {
@@ -98,6 +99,8 @@ namespace Devices
         private double target = 0;
         private ControlStatus status = ControlStatus.Vent;
         private bool stable = true;
+        private double inBandSince = double.NegativeInfinity;
+        private const double SettleTime = 1.0;  // s within the band before it reports stable
         private double controllerZero = 0;
 
         private PressureType pressureType = PressureType.Gauge;
@@ -118,6 +121,12 @@ namespace Devices
         private readonly bool[] switchClosed = new bool[4];
         private readonly double[] switchAt = new double[4];
         private readonly byte[] outputs = new byte[4];
+
+        /// <summary>
+        /// The leak of the pressure system in kPa/s: while measuring (holding) the pressure falls
+        /// at this rate, down to zero.
+        /// </summary>
+        public double Leak { get; set; }
 
         public ControllerDevice() : this("SPMM", PressureType.Gauge)
         {
@@ -295,6 +304,9 @@ namespace Devices
             else if (jog < 0)
                 target = Math.Max(target - jogRate * dt, jogLimit);
 
+            if (status == ControlStatus.Measure)
+                gauge = Math.Max(0, gauge - Leak * dt);
+
             // The controller controls its own reading, so the true pressure it aims at carries the
             // module and controller zeros.
             double goal = gauge;
@@ -304,7 +316,11 @@ namespace Devices
                 goal = 0;
             double step = (status == ControlStatus.Vent ? VentRate : slewType == SlewType.Max ? MaxRate : slewRate) * dt;
             gauge += Math.Max(-step, Math.Min(step, goal - gauge));
-            stable = Math.Abs(goal - gauge) <= stability / 100.0 * Span();
+            if (Math.Abs(goal - gauge) > stability / 100.0 * Span())
+                inBandSince = double.PositiveInfinity;
+            else if (double.IsPositiveInfinity(inBandSince))
+                inBandSince = time;
+            stable = time - inBandSince >= SettleTime;
 
             // A switch changes exactly at its point, so that is the pressure it reports.
             double reading = Reading();

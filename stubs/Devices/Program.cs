@@ -39,7 +39,8 @@ namespace Devices
             switch (name)
             {
                 case "COM4":
-                    return new ControllerDevice();
+                    // CONTROLLER_LEAK: a leak in kPa/s while measuring (ControllerDevice.Leak).
+                    return new ControllerDevice { Leak = double.Parse(Environment.GetEnvironmentVariable("CONTROLLER_LEAK") ?? "0", System.Globalization.CultureInfo.InvariantCulture) };
                 case "COM1":
                     return new BoardDevice();
                 default:

@@ -42,6 +42,8 @@ namespace BradaTia.Instrument.Controllers
         Norm = FastMode,
         Auto = HighStableMode,
         Manual = ManualMode,
+        // The name LeakTest uses for the slow, stable mode it sets for its run.
+        GaugeSlow = HighStableMode,
     }
 
 
@@ -120,6 +122,8 @@ namespace BradaTia.Instrument.Controllers
         // The name other versions' callers use: the booster-driven controllers, the only ones
         // whose work mode this driver reads (ControlModeSetupFor836 is their setup).
         RC836S = Booster,
+        // A driving of other versions' models, which this driver never reports.
+        CPC,
     }
 
     public enum TuningProgress
@@ -189,6 +193,9 @@ namespace BradaTia.Instrument.Controllers
         SBHH = 0x09,
         // The name other versions' callers use: the category with the Box verify mode.
         PPC = SPBP,
+        // Categories of other versions' models, which this driver never reports.
+        ManualController = SBHH + 1,
+        AF,
     }
     #endregion
 

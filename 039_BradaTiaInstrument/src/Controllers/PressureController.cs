@@ -45,6 +45,8 @@ namespace BradaTia.Instrument.Controllers
         // The name the pressure-regulator app asks for: the stable mode (SetWorkModeForApps
         // accepts it without a command).
         QUPS = HighStableMode,
+        // The name LeakTest uses for the slow, stable mode it sets for its run.
+        GaugeSlow = HighStableMode,
     }
 
 
@@ -128,6 +130,8 @@ namespace BradaTia.Instrument.Controllers
         // PACE's name for an outside pressure source with no limit of its own; this driver never
         // detects one.
         External = 4,
+        // A driving of other versions' models, which this driver never reports.
+        CPC = 5,
     }
 
     public enum TuningProgress
@@ -204,6 +208,9 @@ namespace BradaTia.Instrument.Controllers
         SBHH = 0x09,
         // The name other versions' callers use: the category with the Box verify mode.
         PPC = SPBP,
+        // Categories of other versions' models, which this driver never reports.
+        ManualController = SBHH + 1,
+        AF,
     }
     #endregion
 

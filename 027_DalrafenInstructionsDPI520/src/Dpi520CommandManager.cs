@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Net.Sockets;
+using BradaTia;
 using BradaTia.Profile;
 using BradaTia.Windows.Forms;
 using BradaTia.Instrument.Controllers;
@@ -200,10 +201,15 @@ namespace Dalrafen.Instructions.DPI520
                             cmd.CommandHandler(cmd);
                         }
                     }
+                    catch (Exception e)
+                    {
+                        // A failing handler, or a reply to a client that has gone, is logged and
+                        // the loop goes on with the next command.
+                        LogHelper.WriteError(GetType(), String.Format("RunCommandLoop: Exception={0}", e.Message));
+                    }
                     finally
                     {
-                        // The command is dequeued even when its handler throws. Any exception
-                        // still leaves the loop, because there is no catch here.
+                        // The command is dequeued even when its handler throws.
                         Commands.RemoveAt(0);
                     }
 
@@ -411,11 +417,11 @@ namespace Dalrafen.Instructions.DPI520
 
                 for (int i = 0; i < resolvableStr.Length; i++)
                 {
-                    // A cut is made before every character that is not a letter, '/', '@' or '*'.
-                    // For example, "AB1" splits into "AB" and "1". Each piece is handed to
+                    // A cut is made before every command character: a letter, '/', '@' or '*'.
+                    // For example, "SU133" splits into "S" and "U133". Each piece is handed to
                     // CreateCommand, which keeps only pieces whose first character has a handler.
-                    if (!Char.IsLetter(resolvableStr[i]) && !resolvableStr[i].Equals('/')
-                      && !resolvableStr[i].Equals('@')&& !resolvableStr[i].Equals('*'))
+                    if (Char.IsLetter(resolvableStr[i]) || resolvableStr[i].Equals('/')
+                      || resolvableStr[i].Equals('@') || resolvableStr[i].Equals('*'))
                     {
                         length = i - start;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Net.Sockets;
-using SystemEx;
+using BradaTia;
 using BradaTia.Profile;
 using BradaTia.Pressure;
 using BradaTia.Advantech;

@@ -5,7 +5,7 @@ using Dalrafen.Libs;
 using BradaTia.Instrument.Controllers;
 using Controller = BradaTia.Instrument.Controllers.Controller;
 
-using SystemEx;
+using BradaTia.Text;
 namespace Dalrafen.Instructions.DPI520
 {
     /// <summary>
@@ -79,10 +79,10 @@ namespace Dalrafen.Instructions.DPI520
             {
                 try
                 {
-                    string var = Controller.Entity.Rates[0].ToString("N7");
+                    string var = Formatter.Format(Controller.Entity.Rates[0], 7);
 
-                    // "N7" gives seven decimals, so the text is cut to seven characters; a short
-                    // string is left-padded so the field is always "V" plus seven characters.
+                    // Seven decimals with no group separator, so the text is cut to seven characters;
+                    // a short string is left-padded so the field is always "V" plus seven characters.
                     if (var.Length > 7)
                     {
                         return "V" + var.Substring(0, 7);
@@ -109,7 +109,7 @@ namespace Dalrafen.Instructions.DPI520
 
                 // Unlike VariableRate this has no catch, so a failure here propagates to
                 // GetResponse's handler.
-                string tareValue = Controller.Entity.HeadCorrection.Pressure.ToString("N7");
+                string tareValue = Formatter.Format(Controller.Entity.HeadCorrection.Pressure, 7);
                 if (tareValue.Length > 7)
                 {
                     return "B" + tareValue.Substring(0, 7);
@@ -204,17 +204,17 @@ namespace Dalrafen.Instructions.DPI520
 
         public string Unit
         {
-            // Unit name is right-aligned in six characters; a longer name is not truncated and
-            // widens the field.
-            get { return "U" + Controller.Entity.ControllingModule.PressureUnit.Name.PadLeft(6, ' '); }
+            // The display unit, in which OutValue is given, right-aligned in six characters; a
+            // longer name is not truncated and widens the field.
+            get { return "U" + Controller.Entity.PressureUnit.Name.PadLeft(6, ' '); }
         }
         public string FullScale
         {
             get { 
-                // Span is URV minus LRV, converted from the controller's current unit to bar, then
+                // Span is URV minus LRV, converted from the module's unit to bar, then
                 // right-padded with '0' to at least eight characters.
                 float fullScale = Controller.Entity.ControllingModule.URV-Controller.Entity.ControllingModule.LRV;
-                return PressureUnits.Convert(fullScale, Controller.Entity.PressureUnit, PressureUnits.GetUnitByName("Bar")).ToString().PadRight(8,'0') + "bar" + Controller.Entity.ControllingModule.Type.ToString().ToLower();
+                return PressureUnits.Convert(fullScale, Controller.Entity.ControllingModule.PressureUnit, PressureUnits.GetUnitByName("Bar")).ToString().PadRight(8,'0') + "bar" + Controller.Entity.ControllingModule.Type.ToString().ToLower();
                 }
          }
 
@@ -302,7 +302,7 @@ namespace Dalrafen.Instructions.DPI520
             else if (value < min)
                 return min.ToString();
             // Seven decimals then cut to length: 12.5 becomes "12.5000000" and then "12.5000".
-            string var = value.ToString("N7");
+            string var = Formatter.Format(value, 7);
 
 
             if (var.Length > length)

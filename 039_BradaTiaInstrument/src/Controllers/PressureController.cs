@@ -24,6 +24,7 @@ namespace BradaTia.Instrument.Controllers
         // The names other versions' callers use.
         Normal = Control,
         已受控 = Control,
+        Controling = Control,
     }
     public enum VerifyModes : byte
     {

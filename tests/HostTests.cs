@@ -336,15 +336,15 @@ public class HostTests : IClassFixture<Host>
 	[Fact]
 	public void TheAppsPageListsTheAppsWhoseAssemblyIsPresentAndSkipsTheOthers()
 	{
-		// As shipped, app.config lists the five sub-apps, none of whose DLLs is built yet.
-		Assert.Equal(0, uApplication.GetAppsCount());
-		Assert.Empty(host.Get(() => Ui.Get<ucPanel>(host.Form.Apps, "ucPanel1").Controls.Cast<Control>().ToArray()));
+		// As shipped, app.config lists the five sub-apps; those whose DLL is built get a button each.
+		Assert.Equal(uApplication.GetAppsCount(), host.Get(() => Ui.Get<ucPanel>(host.Form.Apps, "ucPanel1").Controls.Count));
+		Assert.Equal("Auto Step", host.Get(() => Ui.Get<ucPanel>(host.Form.Apps, "ucPanel1").Controls[0].Text));
 
 		string config = ApplicationEx.StartupPath + "/apps/app.config";
 		string shipped = File.ReadAllText(config);
 		try
 		{
-			File.WriteAllText(config, "[apps]\nSubapps = Missing,Base\n\n[Missing]\nType = Dalrafen.Apps.AutoStep.uAutoStep\nAssembly = Dalrafen.Apps.AutoStep.dll\nVisible = True\n\n"
+			File.WriteAllText(config, "[apps]\nSubapps = Missing,Base\n\n[Missing]\nType = Dalrafen.Apps.Missing.uMissing\nAssembly = Dalrafen.Apps.Missing.dll\nVisible = True\n\n"
 				+ "[Base]\nType = Dalrafen.Apps.Appbase\nAssembly = Dalrafen.Apps.dll\nVisible = True\n");
 			Assert.Equal(1, uApplication.GetAppsCount());
 			host.Do(() =>

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 
-using SystemEx;
 using BradaTia.Windows.Forms;
 using BradaTia.Resources;
 using BradaTia.Advantech;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
 
-using SystemEx;
 using BradaTia.Resources;
 using BradaTia.Pressure;
 using BradaTia.Windows.Forms;
@@ -283,6 +282,7 @@ namespace Dalrafen.Apps.AutoStep
             this.btnPressureNavi.TextLeft = "(0 ~ 60)MPa";
             this.btnPressureNavi.TextRight = "Setpoint: 0";
             this.btnPressureNavi.OnLeftClick += new BradaTia.Windows.Forms.OnDualButtonClickedEventHandler(this.ucDualButton1_OnLeftClick);
+            this.btnPressureNavi.OnRightClick += new BradaTia.Windows.Forms.OnDualButtonClickedEventHandler(this.ucDualButton1_OnRightClick);
             // 
             // lblPressure
             // 

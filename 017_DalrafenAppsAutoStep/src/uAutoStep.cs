@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
 
-using SystemEx;
 using BradaTia.Resources;
 using BradaTia.Pressure;
 using BradaTia.Windows.Forms;
@@ -321,10 +320,10 @@ namespace Dalrafen.Apps.AutoStep
             }
             else
             {
-                // In auto mode a controller exception pauses the run: the timer stops, and the
-                // label and pauseFlag flip as in the pause branch of btnStartControl_Click. Either
-                // mode then switches to measure.
-                if (stepParameters.RunMode == runMode.A)
+                // In auto mode a controller exception pauses a running, unpaused run: the timer
+                // stops, and the label and pauseFlag flip as in the pause branch of
+                // btnStartControl_Click. Either mode then switches to measure.
+                if (stepParameters.RunMode == runMode.A && timer != null && !pauseFlag)
                 {
                     //自动模式下暂停
                     if (timer != null) timer.Enabled = false;
@@ -455,14 +454,15 @@ namespace Dalrafen.Apps.AutoStep
             }
             else
             {
-                // In auto mode the dwell timer runs only while pressure is stable. It starts when
+                // In auto mode the dwell timer runs only while pressure is stable and the run is not
+                // paused. It starts when
                 // stability is reached and stops when stability is lost, so each point's StepTime
                 // is counted from stabilisation. Losing stability discards the time already
                 // counted.
                 if (stabled)
                 {
                     BradaTia.Advantech.ISusi.Beep();
-                    if (stepParameters.RunMode == runMode.A && timer != null)
+                    if (stepParameters.RunMode == runMode.A && timer != null && !pauseFlag)
                     {
                         timer.Enabled = true;
                     }
@@ -534,7 +534,7 @@ namespace Dalrafen.Apps.AutoStep
                 }
                 stepParameters.ListPointValue = null;
                 stepParameters.ListPointValue = lstTemp;
-                lbstepRange.Text = string.Format("{0:F" + _Controller.Decimals + "} ~ {1:F" + _Controller.Decimals + "}", stepParameters.StartPoint, stepParameters.EndPoint);
+                lbstepRange.Text = stepParameters.StepMode == stepMode.custom ? "" : string.Format("{0:F" + _Controller.Decimals + "} ~ {1:F" + _Controller.Decimals + "}", stepParameters.StartPoint, stepParameters.EndPoint);
                 stepParameters.PressureUnit = _Controller.PressureUnit;
                 // Regenerate the setpoints from the converted values.
                 CalculatePoints();
@@ -885,10 +885,13 @@ namespace Dalrafen.Apps.AutoStep
                         {
                             BradaTia.Advantech.ISusi.BeepError();
                             // A failed resume ends the run without Stop, so no measure command is
-                            // sent.
+                            // sent; setDefalt clears entryFlag.
                             setDefalt();
                             return;
                         }
+                        // Already stable at the held point, no stabled event comes: the dwell
+                        // restarts now.
+                        timer.Enabled = _Controller.IsStabled;
                     }
                     else
                     {
@@ -908,6 +911,7 @@ namespace Dalrafen.Apps.AutoStep
                     if (targetPoints.Count == 0)
                     {
                         IMessageBox.Show("TargetPoin ==0", "Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        setDefalt();
                         return;
                     }
                     if (stepParameters.RunMode == runMode.A)
@@ -1179,6 +1183,7 @@ namespace Dalrafen.Apps.AutoStep
             targetIndex = 0;
             loopCount = 0;
             pauseFlag = false;
+            entryFlag = false;
             btnStart.LocalizableTextKeyword = "Dalrafen_Apps_AutoStep_Start";
             this.btnStart.Refresh();
             btnStop.Visible = false;
@@ -1215,24 +1220,11 @@ namespace Dalrafen.Apps.AutoStep
             {
                 // Parameters saved under one pressure type are shifted by Atmosphere when the
                 // controller uses the other; a 0 gauge point becomes 101.3 if Atmosphere is 101.3.
-                // Only start, end and the first and last custom points move. The list must hold at
-                // least one value here.
-                if (_Controller.PressureType == PressureType.Vaccum)
-                {
-                    //表压->[(表压-大气压)真空压力]
-                    stepParameters.StartPoint += _Controller.Atmosphere;
-                    stepParameters.EndPoint += _Controller.Atmosphere;
-                    stepParameters.ListPointValue[0] = (float)(stepParameters.ListPointValue[0] + _Controller.Atmosphere);
-                    stepParameters.ListPointValue[stepParameters.ListPointValue.Count-1] = (float)(stepParameters.ListPointValue[stepParameters.ListPointValue.Count - 1] + _Controller.Atmosphere);
-                }
-                else
-                {
-                    //[(表压-大气压)真空压力]->表压
-                    stepParameters.StartPoint -= _Controller.Atmosphere;
-                    stepParameters.EndPoint -= _Controller.Atmosphere;
-                    stepParameters.ListPointValue[0] = (float)(stepParameters.ListPointValue[0] - _Controller.Atmosphere);
-                    stepParameters.ListPointValue[stepParameters.ListPointValue.Count - 1] = (float)(stepParameters.ListPointValue[stepParameters.ListPointValue.Count - 1] - _Controller.Atmosphere);
-                }
+                // Start, end and every custom point move.
+                float shift = _Controller.PressureType == PressureType.Vaccum ? _Controller.Atmosphere : -_Controller.Atmosphere;
+                //表压->[(表压-大气压)真空压力], [(表压-大气压)真空压力]->表压
+                stepParameters.StartPoint += shift;
+                stepParameters.EndPoint += shift;
                 //调整后的参数有效性
                 if (stepParameters.StartPoint < _Controller.SetpointLower) stepParameters.StartPoint = _Controller.SetpointLower;
                 else if (stepParameters.StartPoint > _Controller.SetpointUpper) stepParameters.StartPoint = _Controller.SetpointUpper;
@@ -1241,22 +1233,19 @@ namespace Dalrafen.Apps.AutoStep
                 if (stepParameters.EndPoint < _Controller.SetpointLower) stepParameters.EndPoint = _Controller.SetpointLower;
                 else if (stepParameters.EndPoint > _Controller.SetpointUpper) stepParameters.EndPoint = _Controller.SetpointUpper;
 
-                if (stepParameters.ListPointValue[0] < _Controller.SetpointLower)
+                for (int i = 0; i < stepParameters.ListPointValue.Count; i++)
                 {
-                    stepParameters.ListPointValue[0] = _Controller.SetpointLower;
+                    float point = stepParameters.ListPointValue[i] + shift;
+                    if (point < _Controller.SetpointLower)
+                    {
+                        point = _Controller.SetpointLower;
+                    }
+                    else if (point > _Controller.SetpointUpper)
+                    {
+                        point = _Controller.SetpointUpper;
+                    }//else无需调整
+                    stepParameters.ListPointValue[i] = point;
                 }
-                else if (stepParameters.ListPointValue[0] > _Controller.SetpointUpper)
-                {
-                    stepParameters.ListPointValue[0] = _Controller.SetpointUpper;
-                }//else无需调整
-                if (stepParameters.ListPointValue[stepParameters.ListPointValue.Count - 1] < _Controller.SetpointLower)
-                {
-                    stepParameters.ListPointValue[stepParameters.ListPointValue.Count - 1] = _Controller.SetpointLower;
-                }
-                else if (stepParameters.ListPointValue[stepParameters.ListPointValue.Count - 1] > _Controller.SetpointUpper)
-                {
-                    stepParameters.ListPointValue[stepParameters.ListPointValue.Count - 1] = _Controller.SetpointUpper;
-                }//else无需调整
 
                 // Recording the controller's type stops the offset from being applied again on a
                 // later call.

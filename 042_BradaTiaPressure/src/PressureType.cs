@@ -28,6 +28,9 @@ namespace BradaTia.Pressure
 		// The names other versions' callers use.
 		Gauge = G,
 		Absolute = A,
+		// AutoStep's two spellings: points on the vacuum (absolute) scale, atmosphere added.
+		Vacuum = A,
+		Vaccum = A,
 		Differential = D
 	}
 }

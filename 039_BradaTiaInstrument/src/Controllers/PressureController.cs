@@ -24,6 +24,8 @@ namespace BradaTia.Instrument.Controllers
         // The names other versions' callers use.
         Normal = Control,
         已受控 = Control,
+        // Neither controlling nor venting (AutoStep).
+        Idle = Measure,
     }
     public enum VerifyModes : byte
     {
@@ -42,6 +44,8 @@ namespace BradaTia.Instrument.Controllers
         Norm = FastMode,
         Auto = HighStableMode,
         Manual = ManualMode,
+        // "Fixed set point", the plain set-point control that AutoStep asks for (WorkMode0).
+        固定设定点 = FastMode,
     }
 
 
@@ -120,6 +124,10 @@ namespace BradaTia.Instrument.Controllers
         // The name other versions' callers use: the booster-driven controllers, the only ones
         // whose work mode this driver reads (ControlModeSetupFor836 is their setup).
         RC836S = Booster,
+        // The names of AutoStep's two revisions for the same models: besides its range, a set
+        // point may be the vent threshold (0, or 100 kPa when absolute).
+        NumberGauge = Booster,
+        DualVoltage = Booster,
     }
 
     public enum TuningProgress

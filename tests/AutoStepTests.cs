@@ -26,7 +26,7 @@ public class AutoStepTests : IClassFixture<Host>
 	}
 
 	/// <summary>The step settings the app loads on opening, 0.5 to 1.5 MPa in three points.</summary>
-	static void Saved(runMode run, Action<StepParameter> more = null)
+	internal static void Saved(runMode run, Action<StepParameter> more = null)
 	{
 		StepParameter p = StepParameter.Entity;
 		p.RunMode = run;
@@ -60,6 +60,20 @@ public class AutoStepTests : IClassFixture<Host>
 		Assert.True(loaded.WaitOne(10000));
 		host.Do(() => app.Load -= done);
 		return app;
+	}
+
+	/// <summary>The points a run of the settings saved goes through, as the app worked them out on opening.</summary>
+	internal float[] TargetPoints()
+	{
+		uAutoStep app = Open();
+		try
+		{
+			return host.Get(() => Ui.Get<List<float>>(app, "targetPoints").ToArray());
+		}
+		finally
+		{
+			Exit(app);
+		}
 	}
 
 	void Press(uAutoStep app, string handler)
@@ -289,6 +303,34 @@ public class AutoStepTests : IClassFixture<Host>
 				Ui.Call(app, "lblPressureUnit_Click", null, EventArgs.Empty);
 			});
 			Exit(app);
+		}
+	}
+}
+
+[Collection("COM4")]
+public class AutoStepBoxTests : IClassFixture<BoxHost>
+{
+	readonly AutoStepTests app;
+
+	public AutoStepBoxTests(BoxHost host)
+	{
+		app = new AutoStepTests(host);
+	}
+
+	[Fact]
+	public void CustomPointsSavedAsGaugeAllMoveByTheAtmosphereOnAnAbsoluteController()
+	{
+		AutoStepTests.Saved(runMode.M, p => { p.StepMode = stepMode.custom; p.ListPointText = "0.2,0.5,0.8"; });
+		Controller controller = Controller.Entity;
+		Assert.True(controller.SetPressureType(PressureType.Absolute));
+		try
+		{
+			float atmosphere = controller.Atmosphere;
+			Assert.Equal(new[] { 0.2f, 0.5f, 0.8f }.Select(p => Math.Round(p + atmosphere, 4)), app.TargetPoints().Select(p => Math.Round(p, 4)));
+		}
+		finally
+		{
+			controller.SetPressureType(PressureType.Gauge);
 		}
 	}
 }

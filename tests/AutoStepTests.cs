@@ -107,6 +107,7 @@ public class AutoStepTests : IClassFixture<Host>
 	public void TheAppsPageOpensAutoStepFromItsDllAndExitReturnsToThePage()
 	{
 		Saved(runMode.A);
+		host.Do(() => Ui.Call(host.Form, "Header_Click", Ui.Get<ucButton>(host.Form, "btnApps"), EventArgs.Empty));
 		uAutoStep app = Open();
 		try
 		{
@@ -118,7 +119,7 @@ public class AutoStepTests : IClassFixture<Host>
 		{
 			Exit(app);
 		}
-		Assert.True(host.Get(() => host.Form.Apps.Visible || host.Calibrator.Visible));
+		Assert.True(host.Get(() => host.Form.Apps.Visible && !host.Calibrator.Visible));
 	}
 
 	[Fact]

@@ -455,10 +455,9 @@ namespace Dalrafen.Apps.AutoStep
             else
             {
                 // In auto mode the dwell timer runs only while pressure is stable and the run is not
-                // paused. It starts when
-                // stability is reached and stops when stability is lost, so each point's StepTime
-                // is counted from stabilisation. Losing stability discards the time already
-                // counted.
+                // paused. It starts when stability is reached and stops when stability is lost, so
+                // each point's StepTime is counted from stabilisation. Losing stability discards the
+                // time already counted.
                 if (stabled)
                 {
                     BradaTia.Advantech.ISusi.Beep();

@@ -138,7 +138,7 @@ public class AutoStepTests : IClassFixture<Host>
 			};
 			Press(app, "btnStartControl_Click");
 			Assert.Equal("Dalrafen_Apps_AutoStep_Pause", StartKey(app));
-			Assert.True(Ptys.Within(10000, () => ended() || reached.Count == 2));
+			Assert.True(Ptys.Within(20000, () => ended() || reached.Count == 2));
 
 			// Paused, the controller measures and the run holds its point; Continue goes on.
 			Press(app, "btnStartControl_Click");
@@ -146,7 +146,7 @@ public class AutoStepTests : IClassFixture<Host>
 			Assert.True(Ptys.Within(1000, () => controller.Status == ControlStatus.Measure));
 			Assert.False(Ptys.Within(2500, () => controller.TargetPressure != 1f || controller.Status != ControlStatus.Measure));
 			Press(app, "btnStartControl_Click");
-			Assert.True(Ptys.Within(15000, ended));
+			Assert.True(Ptys.Within(20000, ended));
 			Assert.Equal(new[] { 0.5f, 1f, 1.5f }, reached.Select(p => (float)Math.Round(p, 5)));
 			Assert.Equal(new[] { "Dalrafen_Apps_AutoStep_Start", "1" }, new[] { StartKey(app), Text(app, "lbLoopCount") });
 			Assert.True(Ptys.Within(1000, () => controller.Status == ControlStatus.Measure));

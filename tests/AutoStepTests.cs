@@ -104,7 +104,7 @@ public class AutoStepTests : IClassFixture<Host>
 	}
 
 	[Fact]
-	public void TheAppsPageOpensAutoStepFromItsDllAndExitReturnsToThePage()
+	public void TheAppsPageOpensAutoStepFromItsDllItsNaviButtonControlsToATargetAndExitReturns()
 	{
 		Saved(runMode.A);
 		host.Do(() => Ui.Call(host.Form, "Header_Click", Ui.Get<ucButton>(host.Form, "btnApps"), EventArgs.Empty));
@@ -114,6 +114,11 @@ public class AutoStepTests : IClassFixture<Host>
 			Assert.Equal("Dalrafen.Apps.AutoStep.dll", System.IO.Path.GetFileName(app.GetType().Assembly.Location));
 			Assert.Equal(new[] { "MPa", "(0 ~ 2)MPa", "0.50000 ~ 1.50000" }, new[] { Text(app, "lblPressureUnit"), host.Get(() => Ui.Get<ucDualButton>(app, "btnPressureNavi").TextLeft), Text(app, "lbstepRange") });
 			Assert.True(Ptys.Within(3000, () => Text(app, "lblPressure") == controller.PressureT));
+
+			// The set-point half of the navi button: a target entered is controlled to.
+			host.Do(() => { Dialogs.Enter(0.8); Ui.Tap(Ui.Get<ucDualButton>(app, "btnPressureNavi"), new Point(300, 25)); });
+			Assert.True(Ptys.Within(5000, () => controller.Status == ControlStatus.Control && controller.IsStabled && Math.Abs(controller.Pressure - 0.8f) < 1e-4));
+			Assert.Equal("0.80000 MPa", host.Get(() => Ui.Get<ucDualButton>(app, "btnPressureNavi").TextRight));
 		}
 		finally
 		{
@@ -125,6 +130,9 @@ public class AutoStepTests : IClassFixture<Host>
 	[Fact]
 	public void AnAutomaticRunHoldsEachPointInOrderPausesAndEndsAfterItsRepeats()
 	{
+		// The first point is where the pressure stands, stable: no stabled event starts its dwell.
+		Assert.True(controller.SetTargetPressure(0.5f) && controller.SetControl());
+		Assert.True(Ptys.Within(5000, () => controller.IsStabled && Math.Abs(controller.Pressure - 0.5f) < 1e-4));
 		Saved(runMode.A);
 		uAutoStep app = Open();
 		try

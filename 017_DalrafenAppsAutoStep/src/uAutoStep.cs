@@ -1092,8 +1092,8 @@ namespace Dalrafen.Apps.AutoStep
 
         /// <summary>
         /// Needs a non-null timer, so it is only called in auto mode. The restart is brief:
-        /// ControlOnce disables the timer right after, so only the new Interval carries over to the
-        /// next stabled event.
+        /// ControlOnce sets the timer again right after, so only the new Interval carries over to
+        /// the next dwell.
         /// </summary>
         private void UpdateTimer(int targetPoints_count, float pointStepTime)
         {
@@ -1129,10 +1129,12 @@ namespace Dalrafen.Apps.AutoStep
             // targetIndex advances even when the command fails, so a rejected point is skipped
             // rather than retried.
             targetIndex++;
-            // The dwell waits for the stabled event for the new setpoint.
+            // The dwell waits for the stabled event for the new setpoint. A point the pressure
+            // already stands at, stable, gives no such event: its dwell starts now (a stale stable
+            // flag is put right by the unstable event that follows).
             if (stepParameters.RunMode == runMode.A && timer != null)
             {
-                timer.Enabled = false;
+                timer.Enabled = _Controller.IsStabled;
             }
             return ret;
         }

@@ -346,12 +346,13 @@ public class HostTests : IClassFixture<Host>
 		int built = new[] { "AutoStep", "LeakTest", "PressureRegulator", "HART", "Profibus" }.Count(app => File.Exists("Dalrafen.Apps." + app + ".dll"));
 		Assert.Equal(built, uApplication.GetAppsCount());
 		Assert.Equal(built, host.Get(() => Ui.Get<ucPanel>(host.Form.Apps, "ucPanel1").Controls.Count));
+		Assert.Equal("Auto Step", host.Get(() => Ui.Get<ucPanel>(host.Form.Apps, "ucPanel1").Controls[0].Text));
 
 		string config = ApplicationEx.StartupPath + "/apps/app.config";
 		string shipped = File.ReadAllText(config);
 		try
 		{
-			File.WriteAllText(config, "[apps]\nSubapps = Missing,Base\n\n[Missing]\nType = Dalrafen.Apps.AutoStep.uAutoStep\nAssembly = Dalrafen.Apps.AutoStep.dll\nVisible = True\n\n"
+			File.WriteAllText(config, "[apps]\nSubapps = Missing,Base\n\n[Missing]\nType = Dalrafen.Apps.Missing.uMissing\nAssembly = Dalrafen.Apps.Missing.dll\nVisible = True\n\n"
 				+ "[Base]\nType = Dalrafen.Apps.Appbase\nAssembly = Dalrafen.Apps.dll\nVisible = True\n");
 			Assert.Equal(1, uApplication.GetAppsCount());
 			host.Do(() =>

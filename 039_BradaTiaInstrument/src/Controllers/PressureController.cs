@@ -25,6 +25,8 @@ namespace BradaTia.Instrument.Controllers
         Normal = Control,
         已受控 = Control,
         Controling = Control,
+        // Neither controlling nor venting (AutoStep).
+        Idle = Measure,
     }
     public enum VerifyModes : byte
     {
@@ -48,6 +50,8 @@ namespace BradaTia.Instrument.Controllers
         QUPS = HighStableMode,
         // The name LeakTest uses for the slow, stable mode it sets for its run.
         GaugeSlow = HighStableMode,
+        // "Fixed set point", the plain set-point control that AutoStep asks for (WorkMode0).
+        固定设定点 = FastMode,
     }
 
 
@@ -133,6 +137,10 @@ namespace BradaTia.Instrument.Controllers
         External = 4,
         // A driving of other versions' models, which this driver never reports.
         CPC = 5,
+        // The names of AutoStep's two revisions for the same models: besides its range, a set
+        // point may be the vent threshold (0, or 100 kPa when absolute).
+        NumberGauge = Booster,
+        DualVoltage = Booster,
     }
 
     public enum TuningProgress

@@ -93,11 +93,13 @@ public class Host : IDisposable
 
 
 	/// <summary>
-	/// Stops the controller first, so no event comes to a closed page; the page stays subscribed to
+	/// Stops the remote control while the controller it lets go of still stands, then the
+	/// controller, so no event comes to a closed page; the page stays subscribed to
 	/// the process-wide multimeter, so its events are let go before the form closes.
 	/// </summary>
 	public void Dispose()
 	{
+		Program.Stop();
 		Controller.Entity.Dispose();
 		Thread.Sleep(300);
 		foreach (string name in new[] { "OnMeasurementChanged", "OnMeasuringValueChanged" })
@@ -340,14 +342,17 @@ public class HostTests : IClassFixture<Host>
 	[Fact]
 	public void TheAppsPageListsTheAppsWhoseAssemblyIsPresentAndSkipsTheOthers()
 	{
-		// As shipped, app.config lists the five sub-apps; those whose DLL is built get a button each.
-		Assert.Equal(uApplication.GetAppsCount(), host.Get(() => Ui.Get<ucPanel>(host.Form.Apps, "ucPanel1").Controls.Count));
+		// As shipped, app.config lists the five sub-apps; each whose DLL is built has a button.
+		int built = new[] { "AutoStep", "LeakTest", "PressureRegulator", "HART", "Profibus" }.Count(app => File.Exists("Dalrafen.Apps." + app + ".dll"));
+		Assert.Equal(built, uApplication.GetAppsCount());
+		Assert.Equal(built, host.Get(() => Ui.Get<ucPanel>(host.Form.Apps, "ucPanel1").Controls.Count));
+		Assert.Equal("Auto Step", host.Get(() => Ui.Get<ucPanel>(host.Form.Apps, "ucPanel1").Controls[0].Text));
 
 		string config = ApplicationEx.StartupPath + "/apps/app.config";
 		string shipped = File.ReadAllText(config);
 		try
 		{
-			File.WriteAllText(config, "[apps]\nSubapps = Missing,Base\n\n[Missing]\nType = Dalrafen.Apps.AutoStep.uAutoStep\nAssembly = Dalrafen.Apps.AutoStep.dll\nVisible = True\n\n"
+			File.WriteAllText(config, "[apps]\nSubapps = Missing,Base\n\n[Missing]\nType = Dalrafen.Apps.Missing.uMissing\nAssembly = Dalrafen.Apps.Missing.dll\nVisible = True\n\n"
 				+ "[Base]\nType = Dalrafen.Apps.Appbase\nAssembly = Dalrafen.Apps.dll\nVisible = True\n");
 			Assert.Equal(1, uApplication.GetAppsCount());
 			host.Do(() =>

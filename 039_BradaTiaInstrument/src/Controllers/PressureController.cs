@@ -30,6 +30,9 @@ namespace BradaTia.Instrument.Controllers
         Measuring = Measure,
         Controlling = Control,
         Venting = Vent,
+        Controling = Control,
+        // Neither controlling nor venting (AutoStep).
+        Idle = Measure,
     }
     public enum VerifyModes : byte
     {
@@ -51,6 +54,13 @@ namespace BradaTia.Instrument.Controllers
         // The HART app's mode while it drives the controller (SetWorkModeForApps accepts it
         // without a command).
         Apps = HighStableMode,
+        // The name the pressure-regulator app asks for: the stable mode (SetWorkModeForApps
+        // accepts it without a command).
+        QUPS = HighStableMode,
+        // The name LeakTest uses for the slow, stable mode it sets for its run.
+        GaugeSlow = HighStableMode,
+        // "Fixed set point", the plain set-point control that AutoStep asks for (WorkMode0).
+        固定设定点 = FastMode,
     }
 
 
@@ -129,8 +139,19 @@ namespace BradaTia.Instrument.Controllers
         // The name other versions' callers use: the booster-driven controllers, the only ones
         // whose work mode this driver reads (ControlModeSetupFor836 is their setup).
         RC836S = Booster,
-        // The HART app's name for a controller driven from a computer; this driver never detects one.
-        Computer,
+        // The name the pressure-regulator app uses for the supply-driven controllers (MPC-SP...).
+        SUSI = Supply,
+        // PACE's name for an outside pressure source with no limit of its own; this driver never
+        // detects one.
+        External = 4,
+        // A driving of other versions' models, which this driver never reports.
+        CPC = 5,
+        // The names of AutoStep's two revisions for the same models: besides its range, a set
+        // point may be the vent threshold (0, or 100 kPa when absolute).
+        NumberGauge = Booster,
+        DualVoltage = Booster,
+        // The HART app's name for the same (a controller driven from a computer).
+        Computer = CPC,
     }
 
     public enum TuningProgress
@@ -153,6 +174,8 @@ namespace BradaTia.Instrument.Controllers
     {
         Max = 0,
         Custom = 1,
+        // The name PACE uses.
+        Line = Custom,
     }
     public enum DensityType
     {
@@ -160,6 +183,8 @@ namespace BradaTia.Instrument.Controllers
         Air = 1,
         HydraulicOil = 2,
         Other = 3,
+        // The name PACE uses.
+        Custom = Other,
     }
 
     public enum Dimension
@@ -182,6 +207,9 @@ namespace BradaTia.Instrument.Controllers
         // The name other versions' callers use: "manual? no", the state in which the automatic
         // helpers (separator, zero returner) drive the output.
         否 = Auto,
+        // The name the pressure-regulator app uses while it drives output 2 itself (venting the
+        // low side): as Manual, the automatic helpers leave the output alone.
+        Vent = Manual,
     }
     /// <summary>
     /// Selects the auto-vent defaults in AutoVentParamManager.Init.
@@ -200,6 +228,9 @@ namespace BradaTia.Instrument.Controllers
         SBHH = 0x09,
         // The name other versions' callers use: the category with the Box verify mode.
         PPC = SPBP,
+        // Categories of other versions' models, which this driver never reports.
+        ManualController = SBHH + 1,
+        AF,
     }
     #endregion
 

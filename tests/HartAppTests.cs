@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using BradaTia.FieldBus.HART;
+using BradaTia.Protocols.SCPI;
 using BradaTia.Windows.Forms;
 using Dalrafen.Apps.HART;
 using Devices;
@@ -33,16 +34,18 @@ public class HartHost : Host
 		});
 	}
 
+	Exception failed;
+
 	public void Post(Action act)
 	{
-		Form.BeginInvoke(act);
+		Form.BeginInvoke(new Action(() => { try { act(); } catch (Exception e) { failed = e; } }));
 	}
 
 	/// <summary>The form of type T once it is shown and ready.</summary>
 	public T Wait<T>(Func<T, bool> ready = null) where T : Form
 	{
 		T form = null;
-		Assert.True(Ptys.Within(15000, () => (form = Get(() => Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && (ready == null || ready(f))))) != null), typeof(T).Name + " not shown over " + string.Join(", ", Get(() => Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.Text).ToArray())));
+		Assert.True(Ptys.Within(15000, () => (form = Get(() => Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && (ready == null || ready(f))))) != null), typeof(T).Name + " not shown over " + string.Join(", ", Get(() => Application.OpenForms.Cast<Form>().Where(f => f.Visible).Select(f => f.Text).ToArray())) + " " + failed);
 		return form;
 	}
 
@@ -93,11 +96,14 @@ public class HartHost : Host
 		if (!Shown<uHARTApp>()) return;
 		uHARTApp app = Wait<uHARTApp>();
 		Do(() => Ui.Call(app, "ExitButton_Click", null, EventArgs.Empty));
-		Assert.True(Ptys.Within(5000, () => !Shown<uHARTApp>()));
+		// Back on the apps page once Open has disposed the loop power setting it opened.
+		Assert.True(Ptys.Within(5000, () => !Shown<uHARTApp>() && Get(() => !Application.OpenForms.OfType<FormPollSetting>().Any())));
 	}
 
 	public new void Dispose()
 	{
+		// Dialogs a failed test left open are closed before the screen.
+		Do(() => Application.OpenForms.Cast<Form>().Where(f => f != Form && !(f is uHARTApp) && f.Visible).ToList().ForEach(f => f.DialogResult = DialogResult.Cancel));
 		Exit();
 		base.Dispose();
 	}
@@ -129,7 +135,6 @@ public class HartAppTests : IClassFixture<HartHost>
 		Assert.Equal("1.00", host.Get(() => Ui.Get<ucButton>(app, "btnSteppingSize").Text));
 
 		host.Exit();
-		Assert.False(host.Shown<FormPollSetting>());
 		Assert.Null(uHARTApp.HartEntity);
 		Assert.Equal(3, uHARTApp.SupplyMode);
 	}
@@ -150,6 +155,34 @@ public class HartAppTests : IClassFixture<HartHost>
 		Assert.Equal("PT-9    ", Encoding.ASCII.GetString(PackedASCII.Decode(tagDescriptorDate, 0, 6)));
 		Assert.True(Ptys.Within(5000, () => host.Get(() => tag.ValueText) == "PT-9    "));
 		host.Do(() => Ui.Call(menu, "btnClose_Click", null, EventArgs.Empty));
+	}
+
+	[Fact]
+	public void ARemoteSearchFindsTheTransmitterWhosePVIsThenReadThroughTheSocket()
+	{
+		// The commands work with the screen closed, after it has been open.
+		host.Connected();
+		host.Exit();
+		ScpiListener.Entity.ClearErrorQueue();
+		using (var remote = new Remote())
+		{
+			try
+			{
+				Assert.Equal("OK", remote.Ask("APP:HART:SEARCH ZeroForTest"));
+				Assert.True(Ptys.Within(5000, () => remote.Ask("APP:HART:DEVICES?").StartsWith("1;0,PT-")));
+				remote.Send("APP:HART:CONnect 0");
+				Assert.Equal("250|kPa", remote.Ask("APP:HART:ONLDEVice:PROCess? PV"));
+				// The loop supply as named: EPER is mode 2 (24 V off, the internal bus).
+				Assert.Equal("1", remote.Ask("DIAGnostic:HART:MODE EPER"));
+				Assert.Equal(2, uHARTApp.SupplyMode);
+				Assert.Equal(":SYST:ERR ", remote.Ask(":SYST:ERR?"));
+			}
+			finally
+			{
+				remote.Send("APP:HART:EXIT");
+			}
+			Assert.True(Ptys.Within(5000, () => uHARTApp.HartEntity == null));
+		}
 	}
 
 	[Fact]

@@ -79,7 +79,6 @@ namespace Dalrafen.Apps.HART
         }
         #endregion
 
-#if SCPI
         #region SCPI
         private void InitializeSCPICommands()
         {
@@ -716,7 +715,6 @@ namespace Dalrafen.Apps.HART
                     case "devicerev":
                         value = HartEntity.OnlineDevice.DeviceRevision;
                         builder.Append(value);
-                        builder.Append(seperator);
                         break;
 
                     default:
@@ -1346,20 +1344,20 @@ namespace Dalrafen.Apps.HART
         {
             byte remoteStart;
 
-            // Names map to 0, 1 and 2. A number n maps to n + 1, so "0" gives 1 and "1" gives 2.
-            // An accepted value is written to SupplyMode and answered with "1", otherwise the
-            // answer is "0" with the error text.
+            // Names map to the supply modes 1, 2 and 3, as a number n maps to n + 1, so "0" gives
+            // 1 and "2" gives 3. An accepted value is written to SupplyMode and answered with "1",
+            // otherwise the answer is "0" with the error text.
             if (commandInfo.ParamInfo[0].Value == "IPIR")
-            {
-                remoteStart = 0;
-            }
-            else if (commandInfo.ParamInfo[0].Value == "EPER")
             {
                 remoteStart = 1;
             }
-            else if (commandInfo.ParamInfo[0].Value == "Normal")
+            else if (commandInfo.ParamInfo[0].Value == "EPER")
             {
                 remoteStart = 2;
+            }
+            else if (commandInfo.ParamInfo[0].Value == "Normal")
+            {
+                remoteStart = 3;
             }
             else
             {
@@ -1368,7 +1366,7 @@ namespace Dalrafen.Apps.HART
                 remoteStart = (byte)(n + 1);
             }
 
-            if (remoteStart < 0 || remoteStart > 2)
+            if (remoteStart < 1 || remoteStart > 3)
             {
                 ScpiListener.Entity.WriteToOutBuffer("0,\"" + ExecutionError.DATA_TYPE_error.ToString().Replace("_", " ") + "\"");
             }
@@ -1699,6 +1697,8 @@ namespace Dalrafen.Apps.HART
             }
             catch (Exception ex)
             {
+                // Reflection wraps what the device property throws.
+                if (ex is TargetInvocationException) ex = ex.InnerException;
                 if (ex is HartException)
                 {
                     HartException err = (HartException)ex;
@@ -1770,9 +1770,5 @@ namespace Dalrafen.Apps.HART
             ScpiListener.Entity.AddItemToErrorQueue(err, ErrorType.Command);
         }
         #endregion
-#else
-        // Until the SCPI engine is in the library: no remote commands.
-        private void InitializeSCPICommands() { }
-#endif
     }
 }

@@ -105,6 +105,10 @@ namespace Dalrafen.Apps.HART
                 SetOnlineDeviceAndProcess();
                 base.ShowDialog();
             }
+
+            // Mono drops the handle of a dialog when it closes; the controller, multimeter and
+            // remote command handlers invoke on it.
+            if (!IsHandleCreated) CreateHandle();
         }
 
         /// <summary>
@@ -141,9 +145,7 @@ namespace Dalrafen.Apps.HART
             if (isUI)
             {
                 // Every handler added here is removed in ClearMemory, so the two lists must stay
-                // in step. They invoke on the screen's handle, which Mono drops when a dialog
-                // closes, so it is made again first.
-                if (!IsHandleCreated) CreateHandle();
+                // in step.
                 _Controller.OnPressureUnitChanged += new OnPressureUnitChangedEventHandler(_Controller_OnPressureUnitChanged);
                 _Controller.OnTargetPressureChanged += new OnTargetPressureChangedEventHandler(_Controller_OnTargetPressureChanged);
                 _Controller.OnPressureStabledChanged += new OnPressureStabledChangedEventHandler(_Controller_OnPressureStabledChanged);
@@ -671,7 +673,8 @@ namespace Dalrafen.Apps.HART
         private void _Multimeter_OnMeasuringValueChanged(Multimeter sender, float value)
         {
             // Instrument events arrive on other threads. When the form is disposed during
-            // teardown, Invoke throws ObjectDisposedException, which is ignored. The controller
+            // teardown, or without a handle (Mono drops it as a dialog closes or opens again),
+            // Invoke throws an InvalidOperationException, which is ignored. The controller
             // handlers below follow the same pattern.
             if (this.InvokeRequired)
             {
@@ -680,7 +683,7 @@ namespace Dalrafen.Apps.HART
                     OnMeasuringValueChangedEventHandler d = new OnMeasuringValueChangedEventHandler(_Multimeter_OnMeasuringValueChanged);
                     this.Invoke(d, new object[] { sender, value });
                 }
-                catch (ObjectDisposedException)
+                catch (InvalidOperationException)
                 {
                 }
             }
@@ -699,7 +702,7 @@ namespace Dalrafen.Apps.HART
                     OnOverpressureChangedEventHandler d = new OnOverpressureChangedEventHandler(_Controller_OnOverpressureChanged);
                     this.Invoke(d, new object[] { sender, isOverrange });
                 }
-                catch (ObjectDisposedException)
+                catch (InvalidOperationException)
                 {
                 }
             }
@@ -719,7 +722,7 @@ namespace Dalrafen.Apps.HART
                     OnControllingStatusChangedEventHandler d = new OnControllingStatusChangedEventHandler(_Controller_OnControllingStatusChanged);
                     this.Invoke(d, new object[] { sender, status });
                 }
-                catch (ObjectDisposedException)
+                catch (InvalidOperationException)
                 {
                 }
             }
@@ -742,7 +745,7 @@ namespace Dalrafen.Apps.HART
                     OnPressureTypeChangedEventHandler d = new OnPressureTypeChangedEventHandler(_Controller_OnPressureTypeChanged);
                     this.Invoke(d, new object[] { sender, value });
                 }
-                catch (ObjectDisposedException)
+                catch (InvalidOperationException)
                 {
                 }
             }
@@ -765,7 +768,7 @@ namespace Dalrafen.Apps.HART
                     OnControllingModuleChangedEventHandler d = new OnControllingModuleChangedEventHandler(OnControllingModuleChanged);
                     this.Invoke(d, new object[] { sender, module });
                 }
-                catch (ObjectDisposedException)
+                catch (InvalidOperationException)
                 {
                 }
             }
@@ -804,7 +807,7 @@ namespace Dalrafen.Apps.HART
                     OnPressureStabledChangedEventHandler d = new OnPressureStabledChangedEventHandler(_Controller_OnPressureStabledChanged);
                     this.Invoke(d, new object[] { sender, stabled });
                 }
-                catch (ObjectDisposedException)
+                catch (InvalidOperationException)
                 {
                 }
             }
@@ -830,7 +833,7 @@ namespace Dalrafen.Apps.HART
                     OnTargetPressureChangedEventHandler d = new OnTargetPressureChangedEventHandler(_Controller_OnTargetPressureChanged);
                     this.Invoke(d, new object[] { sender, value });
                 }
-                catch (ObjectDisposedException)
+                catch (InvalidOperationException)
                 {
                 }
             }
@@ -849,7 +852,7 @@ namespace Dalrafen.Apps.HART
                     OnPressureUnitChangedEventHandler d = new OnPressureUnitChangedEventHandler(_Controller_OnPressureUnitChanged);
                     this.Invoke(d, new object[] { sender, value });
                 }
-                catch (ObjectDisposedException)
+                catch (InvalidOperationException)
                 {
                 }
             }
@@ -876,7 +879,7 @@ namespace Dalrafen.Apps.HART
                     OnPressureValueChangedEventHandler d = new OnPressureValueChangedEventHandler(_Controller_OnPressureValueChanged);
                     this.Invoke(d, new object[] { sender, value });
                 }
-                catch (ObjectDisposedException)
+                catch (InvalidOperationException)
                 {
                 }
             }

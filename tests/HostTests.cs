@@ -340,9 +340,10 @@ public class HostTests : IClassFixture<Host>
 	[Fact]
 	public void TheAppsPageListsTheAppsWhoseAssemblyIsPresentAndSkipsTheOthers()
 	{
-		// As shipped, app.config lists the five sub-apps, none of whose DLLs is built yet.
-		Assert.Equal(0, uApplication.GetAppsCount());
-		Assert.Empty(host.Get(() => Ui.Get<ucPanel>(host.Form.Apps, "ucPanel1").Controls.Cast<Control>().ToArray()));
+		// As shipped, app.config lists the five sub-apps; those whose DLL is built get a button.
+		int built = new[] { "AutoStep", "LeakTest", "PressureRegulator", "HART", "Profibus" }.Count(app => File.Exists("Dalrafen.Apps." + app + ".dll"));
+		Assert.Equal(built, uApplication.GetAppsCount());
+		Assert.Equal(built, host.Get(() => Ui.Get<ucPanel>(host.Form.Apps, "ucPanel1").Controls.Count));
 
 		string config = ApplicationEx.StartupPath + "/apps/app.config";
 		string shipped = File.ReadAllText(config);

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using SystemEx;
+using BradaTia;
 
 using BradaTia.FieldBus.Profibus;
 using BradaTia.FieldBus.Profibus.Devices;

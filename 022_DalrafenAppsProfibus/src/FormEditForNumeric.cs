@@ -119,7 +119,7 @@ namespace Dalrafen.Apps.Profibus
                     // iswrite is true only for a one-byte-addressed parameter named "Address",
                     // matched case-insensitively.
                     bool iswrite = false;
-                    if (null != param.Address && param.Address.Type == AddressingType.ONE_BYTE
+                    if (null != param.Address && param.Address.Type == AddressingType.Property
                             && "Address".Equals(param.Name, StringComparison.OrdinalIgnoreCase))
                         iswrite = true;
                     DialogResult result = FormWaiting.Entity.ShowWritingDialog(param, newval, iswrite);

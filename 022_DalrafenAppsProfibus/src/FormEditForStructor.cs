@@ -143,6 +143,58 @@ namespace Dalrafen.Apps.Profibus
             DialogResult = DialogResult.Cancel;
         }
 
+        /// <summary>
+        /// Edits the field's clone in the button's Tag, with no bus write: a number in the numeric
+        /// box within the field's limits, any other field as text in the keypad. Done writes the
+        /// whole structure.
+        /// </summary>
+        private void btnValue_Click(object sender, EventArgs e)
+        {
+            BradaTia.Windows.Forms.ucButton btnValue = sender as BradaTia.Windows.Forms.ucButton;
+            Param clone = btnValue == null ? null : btnValue.Tag as Param;
+            if (clone == null) return;
+
+            object value = null;
+            switch (clone.GetParamTypeCode())
+            {
+                case ParamTypeCode.Int8:
+                case ParamTypeCode.Int16:
+                case ParamTypeCode.Int32:
+                case ParamTypeCode.UInt8:
+                case ParamTypeCode.UInt16:
+                case ParamTypeCode.UInt32:
+                case ParamTypeCode.Float:
+                    using (INumericBox box = new INumericBox())
+                    {
+                        box.Title = btnValue.Text;
+                        try
+                        {
+                            box.Lower = Convert.ToDouble(clone.MinValue);
+                            box.Upper = Convert.ToDouble(clone.MaxValue);
+                        }
+                        catch
+                        {
+                        }
+                        if (box.ShowDialog() == DialogResult.OK)
+                            value = box.Value;
+                    }
+                    break;
+
+                default:
+                    using (IKeypadBox box = new IKeypadBox())
+                    {
+                        box.PadText = clone.ToString().TrimEnd();
+                        box.MaxLength = clone.Size;
+                        if (box.ShowDialog() == DialogResult.OK)
+                            value = clone.Parse(box.PadText);
+                    }
+                    break;
+            }
+
+            if (value != null && clone.SetValue(value))
+                btnValue.Text = clone.ToString();
+        }
+
         private void btnDone_Click(object sender, System.EventArgs e)
         {
             if (null == structParam) return;

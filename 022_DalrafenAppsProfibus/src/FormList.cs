@@ -347,7 +347,7 @@ namespace Dalrafen.Apps.Profibus
 
                                 // Dynamic values get a distinct colour because they are read from
                                 // the device every time they are fetched.
-                                if (param.Storeage == StoreClass.Dynamic)
+                                if (param.Storeage == StoreClass.D)
                                     btn.ValueColor = Color.Chocolate;
                             }
                         }
@@ -417,7 +417,7 @@ namespace Dalrafen.Apps.Profibus
                         AsyncWorker.Entity.AddAsyncWork(work);
                     }
                     // Dynamic parameters are queued again even when a cached value was just shown.
-                    if (btn.Parameter.Storeage == StoreClass.Dynamic)
+                    if (btn.Parameter.Storeage == StoreClass.D)
                     {
                         AsyncWork work = new AsyncWork(btn.Parameter, GetValuesCallBack, -1, btn);
                         AsyncWorker.Entity.AddAsyncWork(work);
@@ -477,7 +477,7 @@ namespace Dalrafen.Apps.Profibus
             {
                 // Dynamic parameters always go to the device; static ones are read only while not
                 // good.
-                if (param.IsGood && param.Storeage != StoreClass.Dynamic)
+                if (param.IsGood && param.Storeage != StoreClass.D)
                     paramValue = param.ToString();
                 else
                 {
@@ -558,20 +558,19 @@ namespace Dalrafen.Apps.Profibus
             //------------------------
             switch (itemBtn.Parameter.GetParamTypeCode())
             {
-                case ParamTypeCode.Density:
+                case ParamTypeCode.Int8:
+                case ParamTypeCode.Int16:
+                case ParamTypeCode.Int32:
+                case ParamTypeCode.UInt8:
+                case ParamTypeCode.UInt16:
+                case ParamTypeCode.UInt32:
                 case ParamTypeCode.Float:
-                case ParamTypeCode.Integer:
-                case ParamTypeCode.Obit:
-                case ParamTypeCode.State:
-                case ParamTypeCode.Unsigned:
-                case ParamTypeCode.UnsignedOctet:
                     FormEditForNumeric formEditForNumeric = new FormEditForNumeric(itemBtn.Text, itemBtn.Parameter);
                     formEditForNumeric.ValueText = itemBtn.Value;
                     editForm = formEditForNumeric;
                     break;
 
-                case ParamTypeCode.ASCII:
-                case ParamTypeCode.Unknown:
+                case ParamTypeCode.String:
                     FormEditForCharacter formEditForCharacter = new FormEditForCharacter(itemBtn.Text, itemBtn.Parameter);
                     if (itemBtn.Value != null)
                         formEditForCharacter.KeyboardText = itemBtn.Value.TrimEnd();
@@ -585,34 +584,11 @@ namespace Dalrafen.Apps.Profibus
                     editForm = formEditForEnumerator;
                     break;
 
-                case ParamTypeCode.BitEnumerator:
-                    break;
-
-                case ParamTypeCode.Bitstring:
-                    break;
-
-                case ParamTypeCode.Class:
-                    break;
-
-                case ParamTypeCode.Date:
-                    break;
-
-                case ParamTypeCode.DateAndTime:
-                    break;
-
-                case ParamTypeCode.DaylightSaving:
+                case ParamTypeCode.Struct:
+                    editForm = new FormEditForStructor(itemBtn.Text, (StructParam)itemBtn.Parameter);
                     break;
 
                 case ParamTypeCode.OctetString:
-                    break;
-
-                case ParamTypeCode.PackedAscii:
-                    break;
-
-                case ParamTypeCode.Password:
-                    break;
-
-                case ParamTypeCode.TimeValue:
                     break;
             }
 

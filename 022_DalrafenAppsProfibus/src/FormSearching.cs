@@ -6,7 +6,7 @@ namespace Dalrafen.Apps.Profibus
 
     using CD = BradaTia.FieldBus.Profibus.Devices;
     using DP = BradaTia.FieldBus.Profibus.Devices.Params;
-    using SystemEx;
+    using BradaTia;
     using BradaTia.Advantech;
     using BradaTia.Windows.Forms;
     using SR = BradaTia.Resources.Manager;

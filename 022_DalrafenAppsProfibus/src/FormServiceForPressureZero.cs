@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using BradaTia.Advantech;
 using BradaTia.FieldBus.Profibus;
 using BradaTia.FieldBus.Profibus.Devices.Params;
-using BradaTia.Instrument.Helpers;
 using BradaTia.Resources;
 using BradaTia.Windows.Forms;
 
@@ -126,7 +125,7 @@ namespace Dalrafen.Apps.Profibus
                 if (param == btn.Parameter)
                 {
                     type = 0;
-                    if (param.Storeage == StoreClass.DYNAMIC)
+                    if (param.Storeage == StoreClass.D)
                         foreColor = Color.Chocolate;
                     else if (param.IsCanWrite)
                         foreColor = Color.White;//操作提示
@@ -141,7 +140,7 @@ namespace Dalrafen.Apps.Profibus
 
                 // A cached good value is used unless the parameter is DYNAMIC; dynamic values are
                 // always read from the device. A failed read leaves the "------" placeholder.
-                if (param.IsGood && param.Storeage != StoreClass.DYNAMIC)
+                if (param.IsGood && param.Storeage != StoreClass.D)
                     text = param.ToString();
                 else
                 {

@@ -201,7 +201,7 @@ namespace Dalrafen.Apps.Profibus
             else
             {
                 // Without a unit parameter, an active control run is stopped.
-                if (this._Controller.Status == ControlStatus.Controlling)
+                if (this._Controller.Status == ControlStatus.Control)
                     this._Controller.SetMeasure();
             }
             if (dalrafenPressureUnit != 0xffff)
@@ -275,7 +275,7 @@ namespace Dalrafen.Apps.Profibus
             {
                 this.btnFetch.Visible = false;
 
-                if (this._Controller.Status == ControlStatus.Controlling)
+                if (this._Controller.Status == ControlStatus.Control)
                     this._Controller.SetMeasure();
             }
 
@@ -349,9 +349,9 @@ namespace Dalrafen.Apps.Profibus
             }
             else
             {
-                this.btnMeasure.Focused = status == ControlStatus.Measuring;
-                this.btnControl.Focused = status == ControlStatus.Controlling;
-                this.btnVent.Focused = status == ControlStatus.Venting;
+                this.btnMeasure.Focused = status == ControlStatus.Measure;
+                this.btnControl.Focused = status == ControlStatus.Control;
+                this.btnVent.Focused = status == ControlStatus.Vent;
             }
         }
 
@@ -431,7 +431,7 @@ namespace Dalrafen.Apps.Profibus
         /// </summary>
         private void btnClose_Click(object sender, EventArgs e)
         {
-            if (_Controller.Status == ControlStatus.Controlling)
+            if (_Controller.Status == ControlStatus.Control)
                 _Controller.SetMeasure();
 
             _Controller.PressureUnit = oldPressureUnit;
@@ -528,7 +528,7 @@ namespace Dalrafen.Apps.Profibus
                 {
                     type = 0;
 
-                    if (param.Storeage == StoreClass.Device)
+                    if (param.Storeage == StoreClass.D)
                         itemBtnValueColor = Color.Chocolate;
                     else if (param.IsCanWrite)
                         itemBtnValueColor = Color.White;
@@ -543,7 +543,7 @@ namespace Dalrafen.Apps.Profibus
 
                 // Device-stored or not-good parameters are always read from the device. If that
                 // read returns an error, str keeps the default text.
-                if (param.IsGood && param.Storeage != StoreClass.Device)
+                if (param.IsGood && param.Storeage != StoreClass.D)
                     str = param.ToString();
                 else
                 {

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
-using SystemEx;
+using BradaTia;
 using BradaTia.Windows.Forms;
 using BradaTia.FieldBus.Profibus;
 using BradaTia.FieldBus.Profibus.Devices;
@@ -391,6 +391,16 @@ namespace Dalrafen.Apps.Profibus
 
         }
 
+    }
+
+    /// <summary>
+    /// The supply codes of uProfibusApp.SupplyMode that the cold start switches between: 24 V on
+    /// with PA bus mode, and 24 V off with Normal bus mode.
+    /// </summary>
+    public static class AngulusSupplyMode
+    {
+        public const byte Simulate = 1;
+        public const byte Inactive = 2;
     }
 
     public enum AsyncWorkResult

@@ -458,4 +458,14 @@ namespace Dalrafen.Apps.Profibus
             }
         }
     }
+
+    /// <summary>
+    /// The values of a DD Method node's type attribute (MethodNodeInfo.MethodType).
+    /// </summary>
+    public static class MethodType
+    {
+        public const byte PressureZero = 0;
+        public const byte SensorTrim = 1;
+        public const byte Submit = 2;
+    }
 }

@@ -11,7 +11,6 @@ using BradaTia.Resources;
 using BradaTia.FieldBus.Profibus;
 using BradaTia.FieldBus.Profibus.Devices;
 using BradaTia.FieldBus.Profibus.Devices.Params;
-using SystemEx.Controls;
 using BradaTia.Windows.Forms;
 using BradaTia.Instrument.Controllers;
 using BradaTia.Protocols.SCPI;
@@ -275,7 +274,9 @@ namespace Dalrafen.Apps.Profibus
             this.Image = global::Dalrafen.Apps.Profibus.Properties.Resources.PAImgNormal;
             this.ActiveImage = global::Dalrafen.Apps.Profibus.Properties.Resources.PAImgActive;
 
+#if SCPI
             InitializeSCPICommands();
+#endif
 
             // The step size is stored in kPa with "1" as default and converted to the display unit
             // here, so 1 kPa shows as 0.001 when the unit is MPa. float.Parse uses the current
@@ -1102,6 +1103,7 @@ namespace Dalrafen.Apps.Profibus
 
         #endregion
 
+#if SCPI
         #region SCPI 支持
 
         /// <summary>
@@ -1890,6 +1892,7 @@ namespace Dalrafen.Apps.Profibus
         }
 
         #endregion
+#endif
 
         #region 设计代码
 

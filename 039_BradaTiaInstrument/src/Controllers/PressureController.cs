@@ -42,6 +42,9 @@ namespace BradaTia.Instrument.Controllers
         Norm = FastMode,
         Auto = HighStableMode,
         Manual = ManualMode,
+        // The name the Profibus app gives the mode it sets for itself: the stable mode, which
+        // SetWorkModeForApps accepts without a command.
+        Profibus = HighStableMode,
     }
 
 
@@ -120,6 +123,9 @@ namespace BradaTia.Instrument.Controllers
         // The name other versions' callers use: the booster-driven controllers, the only ones
         // whose work mode this driver reads (ControlModeSetupFor836 is their setup).
         RC836S = Booster,
+        // The name the Profibus app uses for the same controllers (a step down onto the vent
+        // threshold vents, as on the calibrator page).
+        Source = Booster,
     }
 
     public enum TuningProgress

@@ -1,0 +1,219 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using BradaTia;
+using BradaTia.Instrument;
+using BradaTia.Instrument.Controllers;
+using BradaTia.Instrument.Multimeters;
+using BradaTia.Windows.Forms;
+using Dalrafen;
+using Dalrafen.Apps;
+using Dalrafen.Apps.Profibus;
+using Devices;
+using Xunit;
+
+/// <summary>
+/// The Profibus PA app (Dalrafen.Apps.Profibus.dll) opened from the apps page of Dalrafen.exe on
+/// the stand-ins: the board's PA module on COM1 with its transmitter PAPT-100 at station address
+/// 126, described by Devices\PA\1234.xml.
+/// </summary>
+[Collection("COM4")]
+public class ProfibusAppTests : IClassFixture<Host>
+{
+	readonly Host host;
+	readonly PaDevice device = Board.Device.Pa.Device;
+
+	public ProfibusAppTests(Host host)
+	{
+		this.host = host;
+		// Mono posts the work of every WinForms synchronization context (a BackgroundWorker's
+		// completion, as the app's writing dialog waits for) through one control, made on the
+		// first thread that used the class: in the program its UI thread, here maybe a test
+		// thread with no message loop. It is made again on the program's UI thread.
+		host.Do(() => typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new Control().Also(c => c.CreateControl())));
+	}
+
+	static ucParamItemButton Row(Form list, Func<ucParamItemButton, bool> which)
+	{
+		return Ui.Get<ucPagePanel>(list, "pnlPageList").Items.OfType<ucParamItemButton>().Single(which);
+	}
+
+	/// <summary>
+	/// Taps the app's button on the apps page, searches the segment, opens the device found and,
+	/// once the app's screen is ready, runs the act on it and leaves the app.
+	/// </summary>
+	void InApp(Action<uProfibusApp> act, Func<uProfibusApp, bool> ready = null)
+	{
+		host.Do(() =>
+		{
+			ucButton button = Ui.Get<ucPanel>(host.Form.Apps, "ucPanel1").Controls.OfType<ucButton>().Single(b => b.Tag is uProfibusApp);
+			Ui.Answer<FormSearching>(search =>
+			{
+				Ui.Call(search, "btnSearch_Click", null, EventArgs.Empty);
+				Ui.Answer<FormSearching>(found => Ui.Call(found, "deviceBtn_Click", Ui.Get<ucPagePanel>(found, "pnlDeviceList").Items[0], EventArgs.Empty),
+					found => Ui.Get<ucPagePanel>(found, "pnlDeviceList").Count > 0);
+			});
+			Ui.Answer<uProfibusApp>(app =>
+			{
+				act(app);
+				Ui.Call(app, "ExitButton_Click_1", null, EventArgs.Empty);
+			}, ready);
+			Ui.Call(host.Form.Apps, "ub_Click", button, EventArgs.Empty);
+		});
+	}
+
+	/// <summary>In the app: opens the Setup menu, the block's menu and the editor of the parameter.</summary>
+	static void EditInSetup<T>(uProfibusApp app, string block, string param, Action<T> edit) where T : Form
+	{
+		Func<Form, ucParamItemButton> row = menu => Row(menu, r => r.Parameter != null && r.Parameter.Name == param);
+		Ui.Answer<FormList>(setup =>
+		{
+			// Once the menu has read the parameter's value.
+			Ui.Answer<FormList>(menu =>
+			{
+				Ui.Answer<T>(edit);
+				Ui.Call(menu, "ItemBtn_Edit_Click", row(menu), EventArgs.Empty);
+				Ui.Call(menu, "btnClose_Click", null, EventArgs.Empty);
+			}, menu => menu != setup && row(menu).Value != ucParamItemButton.defaultValue);
+			Ui.Call(setup, "ItemBtn_Open_Click", Row(setup, r => r.XPath != null && r.XPath.EndsWith("'" + block + "']")), EventArgs.Empty);
+			Ui.Call(setup, "btnClose_Click", null, EventArgs.Empty);
+		});
+		Ui.Call(app, "ProfibusSetupButton_Click", null, EventArgs.Empty);
+	}
+
+	[Fact]
+	public void TheAppIsOfferedOnTheAppsPageOnlyWhenHostConfigAllowsProfibus()
+	{
+		Func<bool> offered = () => host.Get(() =>
+		{
+			using (var apps = new uApplication())
+			{
+				apps.Load(MainForm.AppEnabled);
+				return Ui.Get<ucPanel>(apps, "ucPanel1").Controls.OfType<ucButton>().Any(b => b.Tag is uProfibusApp && b.Text == "PROFIBUS PA");
+			}
+		});
+		FieldInfo features = typeof(Features).GetField("_entity", BindingFlags.Static | BindingFlags.NonPublic);
+		string config = ApplicationEx.StartupPath + "/Profile/host.config";
+		string shipped = System.IO.File.ReadAllText(config);
+		Assert.True(offered());
+		try
+		{
+			System.IO.File.WriteAllText(config, shipped.Replace("PROFIBUS = True", "PROFIBUS = False"));
+			features.SetValue(null, Activator.CreateInstance(typeof(Features), true));
+			Assert.False(offered());
+		}
+		finally
+		{
+			System.IO.File.WriteAllText(config, shipped);
+			features.SetValue(null, Activator.CreateInstance(typeof(Features), true));
+		}
+	}
+
+	[Fact]
+	public void SearchingAndOpeningTheDeviceShowsItsPrimaryValueWithTheBusPowered()
+	{
+		device.Pressure = 250;
+		string[] shown = null;
+		byte supply = 0, bus = 0;
+		InApp(app =>
+		{
+			shown = new[] { Ui.Get<ucDualButton>(app, "btnPANavi").TextLeft, Ui.Get<ucDualButton>(app, "btnPANavi").TextRight, Ui.Get<ucLabel>(app, "lblProcess").Text, Ui.Get<ucLabel>(app, "lblProcessUnit").Text };
+			supply = Board.Device.Supply24V;
+			bus = Board.Device.BusMode;
+		}, app => Ui.Get<ucLabel>(app, "lblProcess").Text == "250.000");
+		Assert.Equal(new[] { "PAPT-100", "Primary_Value", "250.000", "kPa" }, shown);
+		Assert.Equal(new[] { (byte)Multimeter.DC24V.ON, (byte)Multimeter.BusConnectMode.PA }, new[] { supply, bus });
+		// Leaving switches the supply off and releases the bus.
+		Assert.Equal(new[] { (byte)Multimeter.DC24V.OFF, (byte)Multimeter.BusConnectMode.Normal }, new[] { Board.Device.Supply24V, Board.Device.BusMode });
+		Assert.Null(uProfibusApp.PAEntity);
+	}
+
+	[Fact]
+	public void ATextEditedInTheSetupMenuIsWrittenToTheDevice()
+	{
+		byte[] tag = { 0x01, 0x01, 0x01, 3 };
+		string read = null;
+		try
+		{
+			InApp(app => EditInSetup<FormEditForCharacter>(app, "PB", "TAG_DESC", edit =>
+			{
+				read = edit.KeyboardText;
+				edit.KeyboardText = "PT-LINE-7";
+				Ui.Call(edit, "btnDone_Click", null, EventArgs.Empty);
+			}));
+			Assert.Equal("PT-PA-01", read);
+			Assert.Equal("PT-LINE-7".PadRight(32), Encoding.ASCII.GetString(device.Read(tag)));
+		}
+		finally
+		{
+			device.Write(tag.Concat(Encoding.ASCII.GetBytes("PT-PA-01".PadRight(32))).ToArray());
+		}
+	}
+
+	[Fact]
+	public void AnAddressOutsideTheParametersRangeIsRefusedAndOneWithinWrittenAfterAColdStart()
+	{
+		DialogResult refused = DialogResult.Retry, accepted = DialogResult.Retry;
+		try
+		{
+			InApp(app => EditInSetup<FormEditForNumeric>(app, "PB", "ADDRESS", edit =>
+			{
+				edit.Value = 127;
+				Ui.Call(edit, "btnDone_Click", null, EventArgs.Empty);
+				refused = edit.DialogResult;
+				edit.Value = 20;
+				Ui.Call(edit, "btnDone_Click", null, EventArgs.Empty);
+				accepted = edit.DialogResult;
+			}));
+			Assert.Equal(new[] { DialogResult.None, DialogResult.OK }, new[] { refused, accepted });
+			Assert.Equal(20, device.Address);
+		}
+		finally
+		{
+			device.Address = 126;
+		}
+	}
+
+	[Fact]
+	public void ThePressureZeroServiceVentsAndZeroesTheDevicesPrimaryValue()
+	{
+		device.Pressure = 250;
+		string zeroed = null;
+		try
+		{
+			host.ControlTo(0.5f);
+			InApp(app =>
+			{
+				Ui.Answer<FormList>(service =>
+				{
+					// Without a window manager (Xvfb) no form is activated: the screen's reads, which
+					// start on activation, are started here as the window system would.
+					Action<Form> activated = zero => Ui.Call(zero, "FormServiceForPressureZero_Activated", null, EventArgs.Empty);
+					Ui.Answer<FormServiceForPressureZero>(activated);
+					Ui.Answer<FormServiceForPressureZero>(zero =>
+					{
+						Ui.Call(zero, "btnZero_Click", null, EventArgs.Empty);
+						activated(zero);
+						Ui.Answer<FormServiceForPressureZero>(done =>
+						{
+							zeroed = Ui.Get<ucParamItemButton>(done, "btnItem").Value;
+							Ui.Call(done, "btnClose_Click", null, EventArgs.Empty);
+						}, done => Ui.Get<ucParamItemButton>(done, "btnItem").Value == "0.000");
+					}, zero => Ui.Get<ucParamItemButton>(zero, "btnItem").Value == "250.000");
+					Ui.Call(service, "ItemBtn_Method_Click", Row(service, r => r.Text == "Zero"), EventArgs.Empty);
+					Ui.Call(service, "btnClose_Click", null, EventArgs.Empty);
+				});
+				Ui.Call(app, "ProfibusServiceButton_Click", null, EventArgs.Empty);
+			});
+			Assert.Equal("0.000", zeroed);
+			Assert.Equal(ControlStatus.Vent, Controller.Entity.Status);
+		}
+		finally
+		{
+			// Lower calibration point: the pressure applied reads as itself again.
+			device.Write(new byte[] { 0x01, 0x03, 0x01, 12 }.Concat(DataConverter.GetBytes(250f)).ToArray());
+		}
+	}
+}

@@ -24,6 +24,9 @@ namespace BradaTia.Instrument.Controllers
         // The names other versions' callers use.
         Normal = Control,
         已受控 = Control,
+        Controling = Control,
+        // Neither controlling nor venting (AutoStep).
+        Idle = Measure,
     }
     public enum VerifyModes : byte
     {
@@ -45,6 +48,13 @@ namespace BradaTia.Instrument.Controllers
         // The name the Profibus app gives the mode it sets for itself: the stable mode, which
         // SetWorkModeForApps accepts without a command.
         Profibus = HighStableMode,
+        // The name the pressure-regulator app asks for: the stable mode (SetWorkModeForApps
+        // accepts it without a command).
+        QUPS = HighStableMode,
+        // The name LeakTest uses for the slow, stable mode it sets for its run.
+        GaugeSlow = HighStableMode,
+        // "Fixed set point", the plain set-point control that AutoStep asks for (WorkMode0).
+        固定设定点 = FastMode,
     }
 
 
@@ -126,6 +136,17 @@ namespace BradaTia.Instrument.Controllers
         // The name the Profibus app uses for the same controllers (a step down onto the vent
         // threshold vents, as on the calibrator page).
         Source = Booster,
+        // The name the pressure-regulator app uses for the supply-driven controllers (MPC-SP...).
+        SUSI = Supply,
+        // PACE's name for an outside pressure source with no limit of its own; this driver never
+        // detects one.
+        External = 4,
+        // A driving of other versions' models, which this driver never reports.
+        CPC = 5,
+        // The names of AutoStep's two revisions for the same models: besides its range, a set
+        // point may be the vent threshold (0, or 100 kPa when absolute).
+        NumberGauge = Booster,
+        DualVoltage = Booster,
     }
 
     public enum TuningProgress
@@ -148,6 +169,8 @@ namespace BradaTia.Instrument.Controllers
     {
         Max = 0,
         Custom = 1,
+        // The name PACE uses.
+        Line = Custom,
     }
     public enum DensityType
     {
@@ -155,6 +178,8 @@ namespace BradaTia.Instrument.Controllers
         Air = 1,
         HydraulicOil = 2,
         Other = 3,
+        // The name PACE uses.
+        Custom = Other,
     }
 
     public enum Dimension
@@ -177,6 +202,9 @@ namespace BradaTia.Instrument.Controllers
         // The name other versions' callers use: "manual? no", the state in which the automatic
         // helpers (separator, zero returner) drive the output.
         否 = Auto,
+        // The name the pressure-regulator app uses while it drives output 2 itself (venting the
+        // low side): as Manual, the automatic helpers leave the output alone.
+        Vent = Manual,
     }
     /// <summary>
     /// Selects the auto-vent defaults in AutoVentParamManager.Init.
@@ -195,6 +223,9 @@ namespace BradaTia.Instrument.Controllers
         SBHH = 0x09,
         // The name other versions' callers use: the category with the Box verify mode.
         PPC = SPBP,
+        // Categories of other versions' models, which this driver never reports.
+        ManualController = SBHH + 1,
+        AF,
     }
     #endregion
 

@@ -7,6 +7,7 @@ using BradaTia;
 using BradaTia.Instrument;
 using BradaTia.Instrument.Controllers;
 using BradaTia.Instrument.Multimeters;
+using BradaTia.Protocols.SCPI;
 using BradaTia.Windows.Forms;
 using Dalrafen;
 using Dalrafen.Apps;
@@ -214,6 +215,43 @@ public class ProfibusAppTests : IClassFixture<Host>
 		{
 			// Lower calibration point: the pressure applied reads as itself again.
 			device.Write(new byte[] { 0x01, 0x03, 0x01, 12 }.Concat(DataConverter.GetBytes(250f)).ToArray());
+		}
+	}
+}
+
+/// <summary>
+/// The app's remote commands (APP:PROFIBUS:*), registered with the SCPI engine when the apps page
+/// makes the app, through the host's socket server, on a program whose app screen has not been
+/// opened.
+/// </summary>
+[Collection("COM4")]
+public class ProfibusRemoteTests : IClassFixture<Host>
+{
+	readonly PaDevice device = Board.Device.Pa.Device;
+
+	[Fact]
+	public void TheDevicesOfARemoteSearchAreListedThroughTheSocketAlsoAfterAnAddressChange()
+	{
+		using (var remote = new Remote())
+		{
+			try
+			{
+				remote.Send("APP:PROFIBUS:SUPPLYMODE PA");
+				Assert.Equal("1", remote.Ask("APP:PROFIBUS:SUPPLYMODE?"));
+				remote.Send("APP:PROFIBUS:SEARCH Start");
+				Assert.True(Ptys.Within(10000, () => uProfibusApp.PAEntity != null && uProfibusApp.PAEntity.ConnectingDevices.Values.Any(d => d != null)));
+				Assert.Equal("1;126,Ronan,1234,PAPT-100", remote.Ask("APP:PROFIBUS:DEVICES?"));
+
+				// The old address stays in the list with no device.
+				remote.Send("APP:PROFIBUS:CONnect 126;:APP:PROFIBUS:ONLDEVice:PARAmeter ADDRESS, 20");
+				Assert.Matches("^1;020,[^,;]*,1234,PAPT-100$", remote.Ask("APP:PROFIBUS:DEVICES?"));
+				remote.Send("APP:PROFIBUS:EXIT");
+				Assert.True(Ptys.Within(10000, () => uProfibusApp.PAEntity == null), ScpiListener.Entity.GetItemFromErrorQueue());
+			}
+			finally
+			{
+				device.Address = 126;
+			}
 		}
 	}
 }

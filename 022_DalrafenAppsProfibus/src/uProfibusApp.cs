@@ -274,9 +274,7 @@ namespace Dalrafen.Apps.Profibus
             this.Image = global::Dalrafen.Apps.Profibus.Properties.Resources.PAImgNormal;
             this.ActiveImage = global::Dalrafen.Apps.Profibus.Properties.Resources.PAImgActive;
 
-#if SCPI
             InitializeSCPICommands();
-#endif
 
             // The step size is stored in kPa with "1" as default and converted to the display unit
             // here, so 1 kPa shows as 0.001 when the unit is MPa. float.Parse uses the current
@@ -1103,7 +1101,6 @@ namespace Dalrafen.Apps.Profibus
 
         #endregion
 
-#if SCPI
         #region SCPI 支持
 
         /// <summary>
@@ -1420,17 +1417,22 @@ namespace Dalrafen.Apps.Profibus
             {
                 AddMessageToErrorQueue(CustomError.PA_NoInitialize, commandInfo); return;
             }
-            if (PAEntity.ConnectingDevices.Count == 0)
+            // An address listed by a search but not configured, and the old address of a device
+            // whose address changed, hold no device: they are left out.
+            List<Device> devices = new List<Device>();
+            foreach (Device device in PAEntity.ConnectingDevices.Values)
+                if (device != null) devices.Add(device);
+            if (devices.Count == 0)
             {
                 AddMessageToErrorQueue(CustomError.PA_NoConnectingDevices, commandInfo); return;
             }
             // The answer is the count, then ";address,manufacturer,ident,device id" for each
             // device. The address is three decimal digits and the ident four upper-case hex
             // digits, so address 5 gives "005" and ident 2748 gives "0ABC".
-            int count = PAEntity.ConnectingDevices.Count;
+            int count = devices.Count;
             StringBuilder sb = new StringBuilder();
             sb.Append(count);
-            foreach (Device device in PAEntity.ConnectingDevices.Values)
+            foreach (Device device in devices)
             {
                 sb.Append(';');
                 sb.Append(device.Address.ToString("d3"));
@@ -1819,9 +1821,10 @@ namespace Dalrafen.Apps.Profibus
         private void QueryPADDBlockParameters(CommandInfo commandInfo)
         {
             List<string> DDParamList = null;
-            // The branch depends on how many parameters arrived. A block name alone uses the
-            // online device, and a block name with a TBClass uses the static lookup.
-            if (commandInfo.ParamInfo.Length == 1 && !string.IsNullOrEmpty(commandInfo.ParamInfo[0].Value))
+            // The branch depends on which parameters arrived (a left-out optional one is empty). A
+            // block name alone uses the online device, and a block name with a TBClass uses the
+            // static lookup.
+            if (string.IsNullOrEmpty(commandInfo.ParamInfo[1].Value) && !string.IsNullOrEmpty(commandInfo.ParamInfo[0].Value))
             {
                 if (PAEntity == null)
                 {
@@ -1833,7 +1836,7 @@ namespace Dalrafen.Apps.Profibus
                 }
                 DDParamList = PAEntity.GetDDUIBlockParams(commandInfo.ParamInfo[0].Value);
             }
-            else if (commandInfo.ParamInfo.Length == 2 && !string.IsNullOrEmpty(commandInfo.ParamInfo[0].Value) && !string.IsNullOrEmpty(commandInfo.ParamInfo[1].Value))
+            else if (!string.IsNullOrEmpty(commandInfo.ParamInfo[0].Value) && !string.IsNullOrEmpty(commandInfo.ParamInfo[1].Value))
             {
                 try
                 {
@@ -1892,7 +1895,6 @@ namespace Dalrafen.Apps.Profibus
         }
 
         #endregion
-#endif
 
         #region 设计代码
 

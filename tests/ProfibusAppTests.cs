@@ -227,7 +227,13 @@ public class ProfibusAppTests : IClassFixture<Host>
 [Collection("COM4")]
 public class ProfibusRemoteTests : IClassFixture<Host>
 {
+	readonly Host host;
 	readonly PaDevice device = Board.Device.Pa.Device;
+
+	public ProfibusRemoteTests(Host host)
+	{
+		this.host = host;
+	}
 
 	[Fact]
 	public void TheDevicesOfARemoteSearchAreListedThroughTheSocketAlsoAfterAnAddressChange()
@@ -251,6 +257,9 @@ public class ProfibusRemoteTests : IClassFixture<Host>
 			finally
 			{
 				device.Address = 126;
+				// A failed step leaves no device online for the next open of the app.
+				if (uProfibusApp.PAEntity != null)
+					host.Do(() => Ui.Get<ucPanel>(host.Form.Apps, "ucPanel1").Controls.OfType<ucButton>().Select(b => b.Tag).OfType<uProfibusApp>().Single().ExitProfibusApp(false));
 			}
 		}
 	}

@@ -11,7 +11,6 @@ using BradaTia.Resources;
 using BradaTia.FieldBus.Profibus;
 using BradaTia.FieldBus.Profibus.Devices;
 using BradaTia.FieldBus.Profibus.Devices.Params;
-using SystemEx.Controls;
 using BradaTia.Windows.Forms;
 using BradaTia.Instrument.Controllers;
 using BradaTia.Protocols.SCPI;
@@ -1418,17 +1417,22 @@ namespace Dalrafen.Apps.Profibus
             {
                 AddMessageToErrorQueue(CustomError.PA_NoInitialize, commandInfo); return;
             }
-            if (PAEntity.ConnectingDevices.Count == 0)
+            // An address listed by a search but not configured, and the old address of a device
+            // whose address changed, hold no device: they are left out.
+            List<Device> devices = new List<Device>();
+            foreach (Device device in PAEntity.ConnectingDevices.Values)
+                if (device != null) devices.Add(device);
+            if (devices.Count == 0)
             {
                 AddMessageToErrorQueue(CustomError.PA_NoConnectingDevices, commandInfo); return;
             }
             // The answer is the count, then ";address,manufacturer,ident,device id" for each
             // device. The address is three decimal digits and the ident four upper-case hex
             // digits, so address 5 gives "005" and ident 2748 gives "0ABC".
-            int count = PAEntity.ConnectingDevices.Count;
+            int count = devices.Count;
             StringBuilder sb = new StringBuilder();
             sb.Append(count);
-            foreach (Device device in PAEntity.ConnectingDevices.Values)
+            foreach (Device device in devices)
             {
                 sb.Append(';');
                 sb.Append(device.Address.ToString("d3"));
@@ -1817,9 +1821,10 @@ namespace Dalrafen.Apps.Profibus
         private void QueryPADDBlockParameters(CommandInfo commandInfo)
         {
             List<string> DDParamList = null;
-            // The branch depends on how many parameters arrived. A block name alone uses the
-            // online device, and a block name with a TBClass uses the static lookup.
-            if (commandInfo.ParamInfo.Length == 1 && !string.IsNullOrEmpty(commandInfo.ParamInfo[0].Value))
+            // The branch depends on which parameters arrived (a left-out optional one is empty). A
+            // block name alone uses the online device, and a block name with a TBClass uses the
+            // static lookup.
+            if (string.IsNullOrEmpty(commandInfo.ParamInfo[1].Value) && !string.IsNullOrEmpty(commandInfo.ParamInfo[0].Value))
             {
                 if (PAEntity == null)
                 {
@@ -1831,7 +1836,7 @@ namespace Dalrafen.Apps.Profibus
                 }
                 DDParamList = PAEntity.GetDDUIBlockParams(commandInfo.ParamInfo[0].Value);
             }
-            else if (commandInfo.ParamInfo.Length == 2 && !string.IsNullOrEmpty(commandInfo.ParamInfo[0].Value) && !string.IsNullOrEmpty(commandInfo.ParamInfo[1].Value))
+            else if (!string.IsNullOrEmpty(commandInfo.ParamInfo[0].Value) && !string.IsNullOrEmpty(commandInfo.ParamInfo[1].Value))
             {
                 try
                 {

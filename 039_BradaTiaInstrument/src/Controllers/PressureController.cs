@@ -54,6 +54,9 @@ namespace BradaTia.Instrument.Controllers
         // The HART app's mode while it drives the controller (SetWorkModeForApps accepts it
         // without a command).
         Apps = HighStableMode,
+        // The name the Profibus app gives the mode it sets for itself: the stable mode, which
+        // SetWorkModeForApps accepts without a command.
+        Profibus = HighStableMode,
         // The name the pressure-regulator app asks for: the stable mode (SetWorkModeForApps
         // accepts it without a command).
         QUPS = HighStableMode,
@@ -139,6 +142,9 @@ namespace BradaTia.Instrument.Controllers
         // The name other versions' callers use: the booster-driven controllers, the only ones
         // whose work mode this driver reads (ControlModeSetupFor836 is their setup).
         RC836S = Booster,
+        // The name the Profibus app uses for the same controllers (a step down onto the vent
+        // threshold vents, as on the calibrator page).
+        Source = Booster,
         // The name the pressure-regulator app uses for the supply-driven controllers (MPC-SP...).
         SUSI = Supply,
         // PACE's name for an outside pressure source with no limit of its own; this driver never

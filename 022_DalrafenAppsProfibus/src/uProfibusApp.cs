@@ -652,16 +652,16 @@ namespace Dalrafen.Apps.Profibus
 
         private void _Controller_OnOverpressureChanged(BradaTia.Instrument.Controllers.Controller sender, bool isOverrange)
         {
-            // Controller events may arrive on another thread. If the form is already disposed,
-            // Invoke throws ObjectDisposedException, which is ignored here and in the other
-            // controller handlers.
+            // Controller events may arrive on another thread. If the form is already disposed, or
+            // has no handle (Mono drops it as the dialog closes), Invoke throws an
+            // InvalidOperationException, which is ignored here and in the other controller handlers.
             if (this.InvokeRequired)
             {
                 try
                 {
                     this.Invoke(new BradaTia.Instrument.Controllers.OnOverpressureChangedEventHandler(this._Controller_OnOverpressureChanged), sender, isOverrange);
                 }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -676,7 +676,7 @@ namespace Dalrafen.Apps.Profibus
                 {
                     this.Invoke(new BradaTia.Instrument.Controllers.OnControllingStatusChangedEventHandler(this._Controller_OnControllingStatusChanged), sender, status);
                 }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -693,7 +693,7 @@ namespace Dalrafen.Apps.Profibus
                 {
                     this.Invoke(new BradaTia.Instrument.Controllers.OnPressureTypeChangedEventHandler(this._Controller_OnPressureTypeChanged), sender, value);
                 }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -711,7 +711,7 @@ namespace Dalrafen.Apps.Profibus
                 {
                     this.Invoke(new BradaTia.Instrument.Controllers.OnControllingModuleChangedEventHandler(this._Controller_OnPressureModuleChanged), sender, module);
                 }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -739,7 +739,7 @@ namespace Dalrafen.Apps.Profibus
                 {
                     this.Invoke(new BradaTia.Instrument.Controllers.OnPressureStabledChangedEventHandler(this._Controller_OnPressureStabledChanged), sender, stabled);
                 }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -760,7 +760,7 @@ namespace Dalrafen.Apps.Profibus
                 {
                     this.Invoke(new BradaTia.Instrument.Controllers.OnTargetPressureChangedEventHandler(this._Controller_OnTargetPressureChanged), sender, value);
                 }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -775,7 +775,7 @@ namespace Dalrafen.Apps.Profibus
                 {
                     this.Invoke(new BradaTia.Instrument.Controllers.OnPressureUnitChangedEventHandler(this._Controller_OnPressureUnitChanged), sender, value);
                 }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -794,7 +794,7 @@ namespace Dalrafen.Apps.Profibus
                 {
                     this.Invoke(new BradaTia.Instrument.Controllers.OnPressureValueChangedEventHandler(this._Controller_OnPressureValueChanged), sender, value);
                 }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {

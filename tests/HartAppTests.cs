@@ -219,4 +219,67 @@ public class HartAppTests : IClassFixture<HartHost>
 			host.Do(() => Ui.Call(menu, "btnClose_Click", null, EventArgs.Empty));
 		}
 	}
+
+	/// <summary>Opens a method of the Service menu (its dialog is then acted on).</summary>
+	void ServiceMethod(FormList menu, string label)
+	{
+		ucPropertyItemButton item = host.Item(menu, label);
+		host.Post(() => Ui.Call(menu, "deviceBtn_Method_Click", item, EventArgs.Empty));
+	}
+
+	[Fact]
+	public void TheServiceMethodsFixTheCurrentTrimTheDAAndZeroAndTrimThePV()
+	{
+		FormList menu = host.Menu("HartServiceButton");
+		try
+		{
+			// Loop test: the current entered is fixed; Close gives the loop back to the PV.
+			ServiceMethod(menu, "LoopTest");
+			FormServiceForDA da = host.Wait<FormServiceForDA>();
+			host.Do(() => Ui.Get<ucNumericPad>(da, "ucNumericPad1").Text = "12");
+			host.Do(() => Ui.Call(da, "btnSend_Click", null, EventArgs.Empty));
+			Assert.Equal(12f, host.Transmitter.Current);
+			host.Do(() => Ui.Call(da, "btnClose_Click", null, EventArgs.Empty));
+			Assert.True(float.IsNaN(host.Field<float>("fixedCurrent")));
+
+			// D/A gain trim: 20 mA fixed on entry, the current the meter measures fetched and sent.
+			ServiceMethod(menu, "DAGainTrim");
+			da = host.Wait<FormServiceForDA>();
+			Assert.Equal(20f, host.Transmitter.Current);
+			Board.Device.LoopCurrent = 19.98f;
+			Assert.True(Ptys.Within(5000, () => host.Get(() => Ui.Get<ucPropertyItemButton>(da, "btnMeasure").ValueText) == "19.9800"));
+			host.Do(() => Ui.Call(da, "btnFetch_Click", null, EventArgs.Empty));
+			host.Do(() => Ui.Call(da, "btnSend_Click", null, EventArgs.Empty));
+			// The write was taken (a refusal leaves its error here).
+			Assert.Null(FormWaiting.Result);
+			host.Do(() => Ui.Call(da, "btnClose_Click", null, EventArgs.Empty));
+
+			// PV zero: the PV of 250 kPa becomes 0.
+			ServiceMethod(menu, "PVZero");
+			FormServiceForPressureZero zero = host.Wait<FormServiceForPressureZero>();
+			host.Do(() => Ui.Call(zero, "btnPVZero_Click", null, EventArgs.Empty));
+			Assert.Equal(0f, (float)Ui.Call(host.Transmitter, "get_PVkPa"));
+			host.Do(() => Ui.Call(zero, "btnClose_Click", null, EventArgs.Empty));
+
+			// Low sensor trim: the sensor now at 300 kPa reads the reference pressure fetched.
+			host.Transmitter.Pressure = 300f;
+			ServiceMethod(menu, "LowTrim");
+			FormServiceForSensorTrim trim = host.Wait<FormServiceForSensorTrim>(f => Ui.Get<ucPropertyItemButton>(f, "btnPressure").ValueText != ucPropertyItemButton.NoValueText);
+			host.Do(() => Ui.Call(trim, "btnFetch_Click", null, EventArgs.Empty));
+			float reference = float.Parse(host.Get(() => Ui.Get<ucNumericPad>(trim, "ucNumericPad1").Text));
+			host.Do(() => Ui.Call(trim, "btnSend_Click", null, EventArgs.Empty));
+			Assert.Equal(reference, (float)Ui.Call(host.Transmitter, "get_PVkPa"), 3);
+			host.Do(() => Ui.Call(trim, "btnClose_Click", null, EventArgs.Empty));
+		}
+		finally
+		{
+			Board.Device.LoopCurrent = 12f;
+			host.Transmitter.Pressure = 250f;
+			ServiceMethod(menu, "FactoryReset");
+			FormConfirm confirm = host.Wait<FormConfirm>();
+			host.Do(() => Ui.Call(confirm, "btnDone_Click", null, EventArgs.Empty));
+			host.Do(() => Ui.Call(menu, "btnClose_Click", null, EventArgs.Empty));
+		}
+		Assert.Equal(250f, (float)Ui.Call(host.Transmitter, "get_PVkPa"));
+	}
 }

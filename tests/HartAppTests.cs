@@ -282,4 +282,41 @@ public class HartAppTests : IClassFixture<HartHost>
 		}
 		Assert.Equal(250f, (float)Ui.Call(host.Transmitter, "get_PVkPa"));
 	}
+
+	[Fact]
+	public void ANumberADateAndAListValueEditedInTheSetupMenuAreWrittenToTheTransmitter()
+	{
+		FormList menu = host.Menu("HartSetupButton");
+		try
+		{
+			// The date read (1 January 2026) a day on.
+			ucPropertyItemButton date = host.Item(menu, "Date");
+			Assert.True(Ptys.Within(5000, () => host.Get(() => date.UserData != null)));
+			host.Post(() => Ui.Call(menu, "deviceBtn_Edit_Click", date, EventArgs.Empty));
+			FormEditForDate edit = host.Wait<FormEditForDate>();
+			host.Do(() => Ui.Call(edit, "btnDayUp_Click", Ui.Get<Control>(edit, "btnDayUp"), EventArgs.Empty));
+			host.Do(() => Ui.Call(edit, "btnDone_Click", null, EventArgs.Empty));
+			Assert.Equal(new byte[] { 2, 1, 126 }, host.Field<byte[]>("tagDescriptorDate").Skip(18).ToArray());
+
+			// The damping and the transfer function stand on the second page.
+			host.Do(() => Ui.Call(menu, "btnNext_Click", null, EventArgs.Empty));
+			ucPropertyItemButton damping = host.Item(menu, "Damping"), transfer = host.Item(menu, "TransferFunction");
+			Assert.True(Ptys.Within(5000, () => host.Get(() => damping.ValueText) == "0.5"));
+			host.Post(() => Ui.Call(menu, "deviceBtn_Edit_Click", damping, EventArgs.Empty));
+			FormEditForNumeric number = host.Wait<FormEditForNumeric>();
+			host.Do(() => number.Value = 2.5);
+			host.Do(() => Ui.Call(number, "btnDone_Click", null, EventArgs.Empty));
+			Assert.Equal(2.5f, host.Field<float>("damping"));
+
+			host.Post(() => Ui.Call(menu, "deviceBtn_Enum_Edit_Click", transfer, EventArgs.Empty));
+			FormEditForEnumerator list = host.Wait<FormEditForEnumerator>();
+			host.Do(() => Ui.Call(list, "ItemBtn_Click", list.Controls.OfType<ucButton>().Single(b => ((byte)1).Equals(b.Tag)), EventArgs.Empty));
+			Assert.Equal(1, host.Field<byte>("transferFunction"));
+			Assert.False(host.Shown<FormEditForEnumerator>());
+		}
+		finally
+		{
+			host.Do(() => Ui.Call(menu, "btnClose_Click", null, EventArgs.Empty));
+		}
+	}
 }

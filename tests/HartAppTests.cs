@@ -57,6 +57,8 @@ public class HartHost : Host
 	/// <summary>From the apps page: the loop power setting, the search and the first device found.</summary>
 	public uHARTApp OpenAndConnect()
 	{
+		CloseDialogs();
+		failed = null;
 		Do(() => Ui.Call(Form, "Header_Click", Ui.Get<ucButton>(Form, "btnApps"), EventArgs.Empty));
 		Control button = Get(() => Ui.Get<ucPanel>(Form.Apps, "ucPanel1").Controls.Cast<Control>().Single(b => b.Tag is uHARTApp));
 		Post(() => Ui.Call(Form.Apps, "ub_Click", button, EventArgs.Empty));
@@ -100,10 +102,15 @@ public class HartHost : Host
 		Assert.True(Ptys.Within(5000, () => !Shown<uHARTApp>() && Get(() => !Application.OpenForms.OfType<FormPollSetting>().Any())));
 	}
 
+	/// <summary>Dialogs an earlier test left open are closed before the screen.</summary>
+	void CloseDialogs()
+	{
+		Do(() => Application.OpenForms.Cast<Form>().Where(f => f != Form && !(f is uHARTApp) && f.Visible).ToList().ForEach(f => f.DialogResult = DialogResult.Cancel));
+	}
+
 	public new void Dispose()
 	{
-		// Dialogs a failed test left open are closed before the screen.
-		Do(() => Application.OpenForms.Cast<Form>().Where(f => f != Form && !(f is uHARTApp) && f.Visible).ToList().ForEach(f => f.DialogResult = DialogResult.Cancel));
+		CloseDialogs();
 		Exit();
 		base.Dispose();
 	}

@@ -99,7 +99,10 @@ namespace Dalrafen.Apps.HART
             //线程循环
             while (true)
             {
-                Application.DoEvents();
+                // The worker's own thread has no message loop to pump (under Mono DoEvents here
+                // would read the UI thread's X events and crash).
+                if (Application.MessageLoop)
+                    Application.DoEvents();
                 lock (((System.Collections.ICollection)callList).SyncRoot)
                 {
                     licount = this.callList.Count;

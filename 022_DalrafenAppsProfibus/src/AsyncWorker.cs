@@ -104,7 +104,10 @@ namespace Dalrafen.Apps.Profibus
 
 			while(true)
 			{
-				Application.DoEvents();
+				// The worker's own thread has no message loop to pump (under Mono DoEvents here
+				// would read the UI thread's X events and crash).
+				if (Application.MessageLoop)
+					Application.DoEvents();
 				//重新取出工作项，并初始化方法的结果。
 
 				lock(((System.Collections.ICollection)this.workList).SyncRoot)

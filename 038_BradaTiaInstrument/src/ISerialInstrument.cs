@@ -119,6 +119,8 @@ namespace BradaTia.Instrument
         /// Waits in 20 ms steps and pumps the Windows Forms message queue, so the UI stays
         /// responsive during an exchange. Any wait is rounded up to at least one 20 ms step, even
         /// for 0. Queued UI event handlers can run while a call is still inside its lock.
+        /// Only a thread with a message loop pumps: on a polling thread DoEvents has no queue of
+        /// its own, and under Mono it would read the UI thread's X events and crash.
         /// </summary>
         private void Sleep(int milliSeconds)
         {
@@ -126,7 +128,8 @@ namespace BradaTia.Instrument
             while (true)
             {
                 Thread.Sleep(20);
-                Application.DoEvents();
+                if (Application.MessageLoop)
+                    Application.DoEvents();
                 TimeSpan t2 = DateTime.Now - t1;
                 if (t2.TotalMilliseconds >= milliSeconds)
                     break;

@@ -21,7 +21,8 @@ namespace BradaTia.Profile
 
         /// <summary>
         /// Static, so every instance waits on the same flag. DoEvents keeps the UI message loop
-        /// running while another read or write holds it.
+        /// running while another read or write holds it (on the UI thread only: elsewhere, under
+        /// Mono, it would read the UI thread's X events and crash).
         /// </summary>
         private static bool sync = false;
 
@@ -54,7 +55,8 @@ namespace BradaTia.Profile
             while (sync)
             {
                 Thread.Sleep(5);
-                Application.DoEvents();
+                if (Application.MessageLoop)
+                    Application.DoEvents();
             }
 
             sync = true;
@@ -76,7 +78,8 @@ namespace BradaTia.Profile
             while (sync)
             {
                 Thread.Sleep(5);
-                Application.DoEvents();
+                if (Application.MessageLoop)
+                    Application.DoEvents();
             }
             sync = true;
 

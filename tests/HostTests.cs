@@ -95,15 +95,16 @@ public class Host : IDisposable
 	/// <summary>
 	/// Stops the remote control while the controller it lets go of still stands, then the
 	/// controller, so no event comes to a closed page; the page stays subscribed to
-	/// the process-wide multimeter, so its events are let go before the form closes.
+	/// the process-wide multimeter, so its events are let go first: a reading on its way to the
+	/// page (Invoke) is queued before the close, else the meter's thread waits on it for ever.
 	/// </summary>
 	public void Dispose()
 	{
+		foreach (string name in new[] { "OnMeasurementChanged", "OnMeasuringValueChanged" })
+			typeof(Multimeter).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Multimeter.Entity, null);
 		Program.Stop();
 		Controller.Entity.Dispose();
 		Thread.Sleep(300);
-		foreach (string name in new[] { "OnMeasurementChanged", "OnMeasuringValueChanged" })
-			typeof(Multimeter).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Multimeter.Entity, null);
 		Form.BeginInvoke(new Action(Form.Close));
 		ui.Join(5000);
 		ptys.Dispose();

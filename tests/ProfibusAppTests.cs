@@ -245,7 +245,8 @@ public class ProfibusRemoteTests : IClassFixture<Host>
 				remote.Send("APP:PROFIBUS:SUPPLYMODE PA");
 				Assert.Equal("1", remote.Ask("APP:PROFIBUS:SUPPLYMODE?"));
 				remote.Send("APP:PROFIBUS:SEARCH Start");
-				Assert.True(Ptys.Within(10000, () => uProfibusApp.PAEntity != null && uProfibusApp.PAEntity.ConnectingDevices.Values.Any(d => d != null)));
+				// Copied first (no enumeration): the search adds to the list meanwhile.
+				Assert.True(Ptys.Within(10000, () => uProfibusApp.PAEntity != null && uProfibusApp.PAEntity.ConnectingDevices.Values.ToArray().Any(d => d != null)));
 				Assert.Equal("1;126,Ronan,1234,PAPT-100", remote.Ask("APP:PROFIBUS:DEVICES?"));
 
 				// The old address stays in the list with no device.

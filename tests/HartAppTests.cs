@@ -98,8 +98,11 @@ public class HartHost : Host
 		if (!Shown<uHARTApp>()) return;
 		uHARTApp app = Wait<uHARTApp>();
 		Do(() => Ui.Call(app, "ExitButton_Click", null, EventArgs.Empty));
-		// Back on the apps page once Open has disposed the loop power setting it opened.
-		Assert.True(Ptys.Within(5000, () => !Shown<uHARTApp>() && Get(() => !Application.OpenForms.OfType<FormPollSetting>().Any())));
+		// Mono leaves a modal loop on the next window message (a paint here), not after an
+		// invoke. Back on the apps page once the screen's loop has ended and Open, having disposed
+		// the loop power setting it opened, has made the screen's handle again.
+		FieldInfo modal = typeof(Form).GetField("is_modal", BindingFlags.Instance | BindingFlags.NonPublic);
+		Assert.True(Ptys.Within(5000, () => Get(() => { Form.Invalidate(); return !(bool)modal.GetValue(app) && app.IsHandleCreated; })));
 	}
 
 	/// <summary>Dialogs an earlier test left open are closed before the screen.</summary>

@@ -229,4 +229,104 @@ public class HartAppTests : IClassFixture<HartHost>
 			host.Do(() => Ui.Call(menu, "btnClose_Click", null, EventArgs.Empty));
 		}
 	}
+
+	/// <summary>Opens a method of the Service menu (its dialog is then acted on).</summary>
+	void ServiceMethod(FormList menu, string label)
+	{
+		ucPropertyItemButton item = host.Item(menu, label);
+		host.Post(() => Ui.Call(menu, "deviceBtn_Method_Click", item, EventArgs.Empty));
+	}
+
+	[Fact]
+	public void TheServiceMethodsFixTheCurrentTrimTheDAAndZeroAndTrimThePV()
+	{
+		FormList menu = host.Menu("HartServiceButton");
+		try
+		{
+			// Loop test: the current entered is fixed; Close gives the loop back to the PV.
+			ServiceMethod(menu, "LoopTest");
+			FormServiceForDA da = host.Wait<FormServiceForDA>();
+			host.Do(() => Ui.Get<ucNumericPad>(da, "ucNumericPad1").Text = "12");
+			host.Do(() => Ui.Call(da, "btnSend_Click", null, EventArgs.Empty));
+			Assert.Equal(12f, host.Transmitter.Current);
+			host.Do(() => Ui.Call(da, "btnClose_Click", null, EventArgs.Empty));
+			Assert.True(float.IsNaN(host.Field<float>("fixedCurrent")));
+
+			// D/A gain trim: 20 mA fixed on entry, the current the meter measures fetched and sent.
+			ServiceMethod(menu, "DAGainTrim");
+			da = host.Wait<FormServiceForDA>();
+			Assert.Equal(20f, host.Transmitter.Current);
+			Board.Device.LoopCurrent = 19.98f;
+			Assert.True(Ptys.Within(5000, () => host.Get(() => Ui.Get<ucPropertyItemButton>(da, "btnMeasure").ValueText) == "19.9800"));
+			host.Do(() => Ui.Call(da, "btnFetch_Click", null, EventArgs.Empty));
+			host.Do(() => Ui.Call(da, "btnSend_Click", null, EventArgs.Empty));
+			// The write was taken (a refusal leaves its error here).
+			Assert.Null(FormWaiting.Result);
+			host.Do(() => Ui.Call(da, "btnClose_Click", null, EventArgs.Empty));
+
+			// PV zero: the PV of 250 kPa becomes 0.
+			ServiceMethod(menu, "PVZero");
+			FormServiceForPressureZero zero = host.Wait<FormServiceForPressureZero>();
+			host.Do(() => Ui.Call(zero, "btnPVZero_Click", null, EventArgs.Empty));
+			Assert.Equal(0f, (float)Ui.Call(host.Transmitter, "get_PVkPa"));
+			host.Do(() => Ui.Call(zero, "btnClose_Click", null, EventArgs.Empty));
+
+			// Low sensor trim: the sensor now at 300 kPa reads the reference pressure fetched.
+			host.Transmitter.Pressure = 300f;
+			ServiceMethod(menu, "LowTrim");
+			FormServiceForSensorTrim trim = host.Wait<FormServiceForSensorTrim>(f => Ui.Get<ucPropertyItemButton>(f, "btnPressure").ValueText != ucPropertyItemButton.NoValueText);
+			host.Do(() => Ui.Call(trim, "btnFetch_Click", null, EventArgs.Empty));
+			float reference = float.Parse(host.Get(() => Ui.Get<ucNumericPad>(trim, "ucNumericPad1").Text));
+			host.Do(() => Ui.Call(trim, "btnSend_Click", null, EventArgs.Empty));
+			Assert.Equal(reference, (float)Ui.Call(host.Transmitter, "get_PVkPa"), 3);
+			host.Do(() => Ui.Call(trim, "btnClose_Click", null, EventArgs.Empty));
+		}
+		finally
+		{
+			Board.Device.LoopCurrent = 12f;
+			host.Transmitter.Pressure = 250f;
+			ServiceMethod(menu, "FactoryReset");
+			FormConfirm confirm = host.Wait<FormConfirm>();
+			host.Do(() => Ui.Call(confirm, "btnDone_Click", null, EventArgs.Empty));
+			host.Do(() => Ui.Call(menu, "btnClose_Click", null, EventArgs.Empty));
+		}
+		Assert.Equal(250f, (float)Ui.Call(host.Transmitter, "get_PVkPa"));
+	}
+
+	[Fact]
+	public void ANumberADateAndAListValueEditedInTheSetupMenuAreWrittenToTheTransmitter()
+	{
+		FormList menu = host.Menu("HartSetupButton");
+		try
+		{
+			// The date read (1 January 2026) a day on.
+			ucPropertyItemButton date = host.Item(menu, "Date");
+			Assert.True(Ptys.Within(5000, () => host.Get(() => date.UserData != null)));
+			host.Post(() => Ui.Call(menu, "deviceBtn_Edit_Click", date, EventArgs.Empty));
+			FormEditForDate edit = host.Wait<FormEditForDate>();
+			host.Do(() => Ui.Call(edit, "btnDayUp_Click", Ui.Get<Control>(edit, "btnDayUp"), EventArgs.Empty));
+			host.Do(() => Ui.Call(edit, "btnDone_Click", null, EventArgs.Empty));
+			Assert.Equal(new byte[] { 2, 1, 126 }, host.Field<byte[]>("tagDescriptorDate").Skip(18).ToArray());
+
+			// The damping and the transfer function stand on the second page.
+			host.Do(() => Ui.Call(menu, "btnNext_Click", null, EventArgs.Empty));
+			ucPropertyItemButton damping = host.Item(menu, "Damping"), transfer = host.Item(menu, "TransferFunction");
+			Assert.True(Ptys.Within(5000, () => host.Get(() => damping.ValueText) == "0.5"));
+			host.Post(() => Ui.Call(menu, "deviceBtn_Edit_Click", damping, EventArgs.Empty));
+			FormEditForNumeric number = host.Wait<FormEditForNumeric>();
+			host.Do(() => number.Value = 2.5);
+			host.Do(() => Ui.Call(number, "btnDone_Click", null, EventArgs.Empty));
+			Assert.Equal(2.5f, host.Field<float>("damping"));
+
+			host.Post(() => Ui.Call(menu, "deviceBtn_Enum_Edit_Click", transfer, EventArgs.Empty));
+			FormEditForEnumerator list = host.Wait<FormEditForEnumerator>();
+			host.Do(() => Ui.Call(list, "ItemBtn_Click", list.Controls.OfType<ucButton>().Single(b => ((byte)1).Equals(b.Tag)), EventArgs.Empty));
+			Assert.Equal(1, host.Field<byte>("transferFunction"));
+			Assert.False(host.Shown<FormEditForEnumerator>());
+		}
+		finally
+		{
+			host.Do(() => Ui.Call(menu, "btnClose_Click", null, EventArgs.Empty));
+		}
+	}
 }

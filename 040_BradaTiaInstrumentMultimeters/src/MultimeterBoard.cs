@@ -242,20 +242,29 @@ namespace BradaTia.Instrument.Multimeters
             while (true)
             {
                 Thread.Sleep(pollingInterval);
-                float reading;
-                if (mission.Mode == MeasuringMode.None || !GetMeasuringValue(out reading))
-                    continue;
-
-                value = reading;
-                if (OnMeasuringValueChanged != null)
-                    OnMeasuringValueChanged(this, reading);
-
-                bool overrange = reading < mission.AlarmLower || reading > mission.AlarmUpper;
-                if (overrange != isOverrange)
+                try
                 {
-                    isOverrange = overrange;
-                    if (OnMeasureValueOverranged != null)
-                        OnMeasureValueOverranged(this, overrange);
+                    float reading;
+                    if (mission.Mode == MeasuringMode.None || !GetMeasuringValue(out reading))
+                        continue;
+
+                    value = reading;
+                    if (OnMeasuringValueChanged != null)
+                        OnMeasuringValueChanged(this, reading);
+
+                    bool overrange = reading < mission.AlarmLower || reading > mission.AlarmUpper;
+                    if (overrange != isOverrange)
+                    {
+                        isOverrange = overrange;
+                        if (OnMeasureValueOverranged != null)
+                            OnMeasureValueOverranged(this, overrange);
+                    }
+                }
+                catch (Exception e)
+                {
+                    // The one meter of the process reads on: a subscriber that throws (e.g. the
+                    // Invoke of a screen Mono has closed and taken the window of) is only logged.
+                    LogHelper.WriteError(typeof(Multimeter), e.ToString());
                 }
             }
         }

@@ -96,7 +96,7 @@ public class Host : IDisposable
 	/// Stops the remote control while the controller it lets go of still stands, then the
 	/// controller, so no event comes to a closed page; the page stays subscribed to
 	/// the process-wide multimeter, so its events are let go first: a reading on its way to the
-	/// page (Invoke) is queued before the close, else the meter's thread waits on it for ever.
+	/// page (Invoke) is queued before the close, not left to a page that is gone.
 	/// </summary>
 	public void Dispose()
 	{

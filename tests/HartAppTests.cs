@@ -19,19 +19,10 @@ public class HartHost : Host
 {
 	public readonly HartDevice Transmitter = Board.Device.Transmitter = new HartDevice();
 
-	/// <summary>
-	/// Mono posts the completions of a WinForms synchronization context (those of FormWaiting's
-	/// BackgroundWorker) through one control made on the first UI thread of the process; here it
-	/// is made on the UI thread of this run.
-	/// </summary>
+	/// <summary>FormWaiting's BackgroundWorker completes through the synchronization context.</summary>
 	public HartHost()
 	{
-		Do(() =>
-		{
-			var control = new Control();
-			control.CreateControl();
-			typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, control);
-		});
+		OwnSynchronizationContext();
 	}
 
 	Exception failed;

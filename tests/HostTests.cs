@@ -59,6 +59,17 @@ public class Host : IDisposable
 
 	public uCalibrator Calibrator { get { return Form.Calibrator; } }
 
+	/// <summary>
+	/// Mono posts the work of every WinForms synchronization context (a BackgroundWorker's
+	/// completion) through one control, made on the first thread that used the class: in the
+	/// program its UI thread, here an earlier run's or a test thread with no message loop. It is
+	/// made again on the UI thread of this run.
+	/// </summary>
+	public void OwnSynchronizationContext()
+	{
+		Do(() => typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new Control().Also(c => c.CreateControl())));
+	}
+
 	/// <summary>Enters the target on the page's pressure and waits until it is controlled stable.</summary>
 	public void ControlTo(float target)
 	{

@@ -29,11 +29,8 @@ public class ProfibusAppTests : IClassFixture<Host>
 	public ProfibusAppTests(Host host)
 	{
 		this.host = host;
-		// Mono posts the work of every WinForms synchronization context (a BackgroundWorker's
-		// completion, as the app's writing dialog waits for) through one control, made on the
-		// first thread that used the class: in the program its UI thread, here maybe a test
-		// thread with no message loop. It is made again on the program's UI thread.
-		host.Do(() => typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new Control().Also(c => c.CreateControl())));
+		// The app's writing dialog waits for a BackgroundWorker's completion.
+		host.OwnSynchronizationContext();
 	}
 
 	static ucParamItemButton Row(Form list, Func<ucParamItemButton, bool> which)

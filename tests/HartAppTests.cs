@@ -234,25 +234,30 @@ public class HartAppTests : IClassFixture<HartHost>
 		FormList menu = host.Menu("HartServiceButton");
 		try
 		{
-			// Loop test: the current entered is fixed; Close gives the loop back to the PV.
+			// Loop test: the current entered is fixed and the meter measures it on the loop; Close
+			// gives the loop back to the PV.
 			ServiceMethod(menu, "LoopTest");
 			FormServiceForDA da = host.Wait<FormServiceForDA>();
-			host.Do(() => Ui.Get<ucNumericPad>(da, "ucNumericPad1").Text = "12");
+			host.Do(() => Ui.Get<ucNumericPad>(da, "ucNumericPad1").Text = "17.25");
 			host.Do(() => Ui.Call(da, "btnSend_Click", null, EventArgs.Empty));
-			Assert.Equal(12f, host.Transmitter.Current);
+			Assert.Equal(17.25f, host.Transmitter.Current);
+			Assert.True(Ptys.Within(5000, () => host.Get(() => Ui.Get<ucPropertyItemButton>(da, "btnMeasure").ValueText) == "17.2500"));
 			host.Do(() => Ui.Call(da, "btnClose_Click", null, EventArgs.Empty));
 			Assert.True(float.IsNaN(host.Field<float>("fixedCurrent")));
 
-			// D/A gain trim: 20 mA fixed on entry, the current the meter measures fetched and sent.
+			// D/A gain trim: 20 mA fixed on entry and measured; 19.98 sent as measured raises the
+			// output to 20.02.
 			ServiceMethod(menu, "DAGainTrim");
 			da = host.Wait<FormServiceForDA>();
 			Assert.Equal(20f, host.Transmitter.Current);
-			Board.Device.LoopCurrent = 19.98f;
-			Assert.True(Ptys.Within(5000, () => host.Get(() => Ui.Get<ucPropertyItemButton>(da, "btnMeasure").ValueText) == "19.9800"));
+			Assert.True(Ptys.Within(5000, () => host.Get(() => Ui.Get<ucPropertyItemButton>(da, "btnMeasure").ValueText) == "20.0000"));
 			host.Do(() => Ui.Call(da, "btnFetch_Click", null, EventArgs.Empty));
+			Assert.Equal("20.0000", host.Get(() => Ui.Get<ucNumericPad>(da, "ucNumericPad1").Text));
+			host.Do(() => Ui.Get<ucNumericPad>(da, "ucNumericPad1").Text = "19.98");
 			host.Do(() => Ui.Call(da, "btnSend_Click", null, EventArgs.Empty));
 			// The write was taken (a refusal leaves its error here).
 			Assert.Null(FormWaiting.Result);
+			Assert.True(Ptys.Within(5000, () => host.Get(() => Ui.Get<ucPropertyItemButton>(da, "btnMeasure").ValueText) == "20.0200"));
 			host.Do(() => Ui.Call(da, "btnClose_Click", null, EventArgs.Empty));
 
 			// PV zero: the PV of 250 kPa becomes 0.
@@ -274,7 +279,6 @@ public class HartAppTests : IClassFixture<HartHost>
 		}
 		finally
 		{
-			Board.Device.LoopCurrent = 12f;
 			host.Transmitter.Pressure = 250f;
 			ServiceMethod(menu, "FactoryReset");
 			FormConfirm confirm = host.Wait<FormConfirm>();

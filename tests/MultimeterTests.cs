@@ -66,6 +66,8 @@ public class MultimeterTests
 		Assert.True(dmm.Set24VStatus(Multimeter.DC24V.OFF));
 		Assert.Equal(Multimeter.DC24V.Off24V, dmm.DC24VStatus);
 		Assert.Equal((byte)Multimeter.DC24V.Off24V, board.Supply24V);
+		// The loop back to the meter's own input (routed to the HART transmitter, it reads that).
+		Assert.True(dmm.SetBusConnectionMode(Multimeter.BusConnectMode.Normal));
 	}
 
 	[Fact]

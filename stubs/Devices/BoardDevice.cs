@@ -11,7 +11,8 @@ namespace Devices
     /// <summary>
     /// Every command is answered at once, and its result again on the acknowledge query 0x0A04,
     /// under the command's code (FieldBus reads the result from that second reply). The readings
-    /// follow the selected mode: the loop current (LoopCurrent, which a test may set), a voltage,
+    /// follow the selected mode: the loop current (LoopCurrent, which a test may set, or while the
+    /// loop is routed to it the HART transmitter's output), a voltage,
     /// a millivolt signal and a switch; a zero subtracts the present reading of the mode.
     /// </summary>
     public class BoardDevice : CppiDevice
@@ -39,11 +40,20 @@ namespace Devices
         /// </summary>
         public readonly PaModule Pa = new PaModule();
 
+        /// <summary>
+        /// The loop routed to the HART transmitter (bus mode External or Internal): the meter
+        /// then reads the current it puts out.
+        /// </summary>
+        private bool TransmitterOnLoop
+        {
+            get { return BusMode == (byte)Multimeter.BusConnectMode.External || BusMode == (byte)Multimeter.BusConnectMode.Internal; }
+        }
+
         private float Reading(MeasuringMode m)
         {
             switch (m)
             {
-                case MeasuringMode.mA: return LoopCurrent - zero[(int)m];
+                case MeasuringMode.mA: return (TransmitterOnLoop ? Transmitter.LoopOutput : LoopCurrent) - zero[(int)m];
                 case MeasuringMode.V: return Voltage - zero[(int)m];
                 case MeasuringMode.mV: return Millivolts - zero[(int)m];
                 case MeasuringMode.Switch: return SwitchClosed ? 1f : 0f;

@@ -47,6 +47,20 @@ namespace Devices
             return thread;
         }
 
+        /// <summary>
+        /// Answers one command in memory, through the same path as a port's frames: Mono compiles
+        /// that path on the first frame, which on a busy machine takes longer than a driver's
+        /// probe waits for its reply.
+        /// </summary>
+        public void Rehearse(ushort code)
+        {
+            byte[] frame = new CTelegram(0, code).Telegram;
+            MemoryStream memory = new MemoryStream();
+            memory.Write(frame, 0, frame.Length);
+            memory.Position = 0;
+            Run(memory);
+        }
+
         private void Run(Stream port)
         {
             try

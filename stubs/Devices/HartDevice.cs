@@ -13,9 +13,9 @@ namespace Devices
     /// <summary>
     /// The transmitter measures Pressure (kPa, which a test may set) through its sensor trim
     /// (gain and offset) and shows it as the PV in its PV unit; its loop current is 4..20 mA over
-    /// LRV..URV, or the value fixed by command 40. Every write is kept and read back. A request
-    /// with a wrong check byte, or to another address, gets no answer; a command it does not have
-    /// gets response code 64. While Garbled is set, the line spoils the check byte of its replies.
+    /// LRV..URV, or the value fixed by command 40, put out through its D/A trims. Every write is
+    /// kept and read back. A request with a wrong check byte, or to another address, gets no
+    /// answer; a command it does not have gets response code 64. While Garbled is set, the line spoils the check byte of its replies.
     /// </summary>
     public class HartDevice
     {
@@ -41,6 +41,8 @@ namespace Devices
         private float fixedCurrent = float.NaN;
         // Sensor trim: PV(kPa) = gain * Pressure + offset; the low trim point as (input, value).
         private float gain = 1f, offset = 0f, lowInput = 0f, lowValue = 0f;
+        // D/A trim of the loop current (LoopOutput).
+        private float daZero = 0f, daGain = 1f;
 
         private const float SensorLower = -100f, SensorUpper = 2000f, MinSpan = 10f;
 
@@ -86,6 +88,15 @@ namespace Devices
                 if (!float.IsNaN(fixedCurrent)) return fixedCurrent;
                 return Math.Max(3.8f, Math.Min(20.5f, 4f + 16f * Percent / 100f));
             }
+        }
+
+        /// <summary>
+        /// The current on the loop: Current through the D/A trims, zero (added) and gain (about
+        /// 4 mA), which commands 45 and 46 set from the current measured at the fixed one.
+        /// </summary>
+        public float LoopOutput
+        {
+            get { return 4f + daZero + daGain * (Current - 4f); }
         }
 
         /// <summary>
@@ -210,6 +221,10 @@ namespace Devices
                 case 46:
                     // The D/A trim takes the measured current while the current is fixed.
                     if (float.IsNaN(fixedCurrent)) { code = 9; return null; }
+                    if (command == 45)
+                        daZero += fixedCurrent - F(d, 0);
+                    else
+                        daGain *= (fixedCurrent - 4f - daZero) / (F(d, 0) - 4f - daZero);
                     return F(F(d, 0));
                 case 47:
                     transferFunction = d[0];

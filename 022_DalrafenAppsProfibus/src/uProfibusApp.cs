@@ -1592,7 +1592,7 @@ namespace Dalrafen.Apps.Profibus
             // A name is looked up in the DD, and a number indexes the process list built from the
             // DD Process menu. byte.Parse limits the index to 0..255, and the check below limits
             // it to the list length.
-            if (commandInfo.ParamInfo[0].Type == ParameterType.Character)
+            if (commandInfo.ParamInfo[0].Type == ParameterType.UnquoStr)
             {
                 param = PAEntity.OnlineDevice.FindParam(commandInfo.ParamInfo[0].Value.Trim());
             }

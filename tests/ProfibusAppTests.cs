@@ -175,6 +175,21 @@ public class ProfibusAppTests : IClassFixture<Host>
 	}
 
 	[Fact]
+	public void ARemoteExitAfterTheScreenWasClosedLetsGoOfARemoteSearch()
+	{
+		InApp(app => { });
+		using (var remote = new Remote())
+		{
+			remote.Send("APP:PROFIBUS:SUPPLYMODE PA");
+			remote.Send("APP:PROFIBUS:SEARCH Start");
+			Assert.True(Ptys.Within(10000, () => uProfibusApp.PAEntity != null && uProfibusApp.PAEntity.ConnectingDevices.Values.ToArray().Any(d => d != null)));
+			remote.Send("APP:PROFIBUS:EXIT");
+			Assert.Equal("2", remote.Ask("APP:PROFIBUS:SUPPLYMODE?"));
+			Assert.Null(uProfibusApp.PAEntity);
+		}
+	}
+
+	[Fact]
 	public void ThePressureZeroServiceVentsAndZeroesTheDevicesPrimaryValue()
 	{
 		device.Pressure = 250;

@@ -146,6 +146,10 @@ namespace Dalrafen.Apps.Profibus
                 //直接同步已在线的设备
                 ShowOnlineDeviceProcess(true);
             }
+
+            // Mono drops the handle of a dialog when it closes; the remote command handlers
+            // invoke on it.
+            if (!IsHandleCreated) CreateHandle();
         }
         /// <summary>
         /// Undoes Open. It sets the supply back to code 2, removes the controller handlers,

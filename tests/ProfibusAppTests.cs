@@ -263,7 +263,7 @@ public class ProfibusRemoteTests : IClassFixture<Host>
 
 				// The old address stays in the list with no device.
 				remote.Send("APP:PROFIBUS:CONnect 126;:APP:PROFIBUS:ONLDEVice:PARAmeter ADDRESS, 20");
-				Assert.Matches("^1;020,[^,;]*,1234,PAPT-100$", remote.Ask("APP:PROFIBUS:DEVICES?"));
+				Assert.Equal("1;020,Ronan,1234,PAPT-100", remote.Ask("APP:PROFIBUS:DEVICES?"));
 				Assert.Equal("250.000;kPa", remote.Ask("APP:PROFIBUS:ONLDEVice:PROCess? PV"));
 				remote.Send("APP:PROFIBUS:EXIT");
 				Assert.True(Ptys.Within(10000, () => uProfibusApp.PAEntity == null), ScpiListener.Entity.GetItemFromErrorQueue());

@@ -175,6 +175,34 @@ public class ProfibusAppTests : IClassFixture<Host>
 	}
 
 	[Fact]
+	public void AStructureFieldEditedInTheSetupMenuIsWrittenToTheDevice()
+	{
+		InApp(app => EditInSetup<FormEditForStructor>(app, "TB", "SCALE_IN", edit =>
+		{
+			Dialogs.Enter(1500);
+			Ui.Call(edit, "btnValue_Click", edit.Controls.OfType<ucButton>().First(), EventArgs.Empty);
+			Ui.Call(edit, "btnDone_Click", null, EventArgs.Empty);
+		}));
+		Assert.Equal(DataConverter.GetBytes(1500f).Concat(new byte[4]).ToArray(), device.Read(new byte[] { 0x01, 0x03, 0x01, 21 }));
+	}
+
+	[Fact]
+	public void ASubmitServiceWritesItsValueToTheDeviceOnceConfirmed()
+	{
+		InApp(app =>
+		{
+			Ui.Answer<FormList>(service =>
+			{
+				Ui.Answer<FormMethodSubmit>(submit => Ui.Call(submit, "btnDone_Click", null, EventArgs.Empty));
+				Ui.Call(service, "ItemBtn_Method_Click", Row(service, r => r.Text == "Reset_Factory_Trim"), EventArgs.Empty);
+				Ui.Call(service, "btnClose_Click", null, EventArgs.Empty);
+			});
+			Ui.Call(app, "ProfibusServiceButton_Click", null, EventArgs.Empty);
+		});
+		Assert.Equal(new byte[] { 1 }, device.Read(new byte[] { 0x01, 0x03, 0x01, 22 }));
+	}
+
+	[Fact]
 	public void ARemoteExitAfterTheScreenWasClosedLetsGoOfARemoteSearch()
 	{
 		InApp(app => { });

@@ -132,8 +132,8 @@ namespace Devices
     /// A PA pressure transmitter (ident 0x1234, Devices\PA\1234.xml) with its parameters as state,
     /// addressed [01, block type, block number, index]. The primary value is the applied Pressure
     /// (kPa, which a test may set) through the trim, in the unit of PV_UNIT; writing the lower or
-    /// upper calibration point trims the value read now to the one written. The sensor limits are
-    /// 0 and 2000 kPa.
+    /// upper calibration point trims the value read now to the one written, writing the trim reset
+    /// undoes the trim. The sensor limits are 0 and 2000 kPa.
     /// </summary>
     public class PaDevice
     {
@@ -162,7 +162,7 @@ namespace Devices
         }
 
         private const int TagDesc = 1 << 8 | 3, CalPointHi = 3 << 8 | 11, CalPointLo = 3 << 8 | 12,
-            PrimaryValue = 3 << 8 | 19, PrimaryValueUnit = 3 << 8 | 20;
+            PrimaryValue = 3 << 8 | 19, PrimaryValueUnit = 3 << 8 | 20, TrimReset = 3 << 8 | 22;
 
         public PaDevice()
         {
@@ -181,6 +181,9 @@ namespace Devices
             Add(CalPointLo, true, new byte[4]);
             Add(PrimaryValue, false, new byte[4]);
             Add(PrimaryValueUnit, true, IBitConverter.GetBytes((ushort)1133, false));
+            // The input scale: upper and lower value.
+            Add(Key(3, 21), true, new byte[8]);
+            Add(TrimReset, true, new byte[1]);
         }
 
         private void Add(int key, bool writable, byte[] value)
@@ -248,6 +251,11 @@ namespace Devices
             }
             else if (slot == slots[CalPointHi] && Pressure != lowRaw)
                 gain = (DataConverter.ToSingle(value, 0) / Factor() - lowValue) / (Pressure - lowRaw);
+            else if (slot == slots[TrimReset])
+            {
+                gain = 1;
+                lowRaw = lowValue = 0;
+            }
         }
     }
 

@@ -197,12 +197,12 @@ namespace BradaTia.FieldBus.Profibus.Devices.Params
         }
 
         /// <summary>
-        /// A single value cannot be turned into a composite image, and the Parse overloads below
-        /// always return null.
+        /// Only a whole image (the structure editor's bytes) is a value, anything else gives
+        /// null; the Parse overloads below always return null.
         /// </summary>
         public override byte[] ToBigEndianBytes(object value)
         {
-            throw new NotSupportedException();
+            return value as byte[];
         }
 
         public override object Parse(byte[] bigEndianBytes, int startIndex)

@@ -175,6 +175,49 @@ public class ProfibusAppTests : IClassFixture<Host>
 	}
 
 	[Fact]
+	public void AStructureFieldEditedInTheSetupMenuIsWrittenToTheDevice()
+	{
+		InApp(app => EditInSetup<FormEditForStructor>(app, "TB", "SCALE_IN", edit =>
+		{
+			Dialogs.Enter(1500);
+			Ui.Call(edit, "btnValue_Click", edit.Controls.OfType<ucButton>().First(), EventArgs.Empty);
+			Ui.Call(edit, "btnDone_Click", null, EventArgs.Empty);
+		}));
+		Assert.Equal(DataConverter.GetBytes(1500f).Concat(new byte[4]).ToArray(), device.Read(new byte[] { 0x01, 0x03, 0x01, 21 }));
+	}
+
+	[Fact]
+	public void ASubmitServiceWritesItsValueToTheDeviceOnceConfirmed()
+	{
+		InApp(app =>
+		{
+			Ui.Answer<FormList>(service =>
+			{
+				Ui.Answer<FormMethodSubmit>(submit => Ui.Call(submit, "btnDone_Click", null, EventArgs.Empty));
+				Ui.Call(service, "ItemBtn_Method_Click", Row(service, r => r.Text == "Reset_Factory_Trim"), EventArgs.Empty);
+				Ui.Call(service, "btnClose_Click", null, EventArgs.Empty);
+			});
+			Ui.Call(app, "ProfibusServiceButton_Click", null, EventArgs.Empty);
+		});
+		Assert.Equal(new byte[] { 1 }, device.Read(new byte[] { 0x01, 0x03, 0x01, 22 }));
+	}
+
+	[Fact]
+	public void ARemoteExitAfterTheScreenWasClosedLetsGoOfARemoteSearch()
+	{
+		InApp(app => { });
+		using (var remote = new Remote())
+		{
+			remote.Send("APP:PROFIBUS:SUPPLYMODE PA");
+			remote.Send("APP:PROFIBUS:SEARCH Start");
+			Assert.True(Ptys.Within(10000, () => uProfibusApp.PAEntity != null && uProfibusApp.PAEntity.ConnectingDevices.Values.ToArray().Any(d => d != null)));
+			remote.Send("APP:PROFIBUS:EXIT");
+			Assert.Equal("2", remote.Ask("APP:PROFIBUS:SUPPLYMODE?"));
+			Assert.Null(uProfibusApp.PAEntity);
+		}
+	}
+
+	[Fact]
 	public void ThePressureZeroServiceVentsAndZeroesTheDevicesPrimaryValue()
 	{
 		device.Pressure = 250;
@@ -248,7 +291,8 @@ public class ProfibusRemoteTests : IClassFixture<Host>
 
 				// The old address stays in the list with no device.
 				remote.Send("APP:PROFIBUS:CONnect 126;:APP:PROFIBUS:ONLDEVice:PARAmeter ADDRESS, 20");
-				Assert.Matches("^1;020,[^,;]*,1234,PAPT-100$", remote.Ask("APP:PROFIBUS:DEVICES?"));
+				Assert.Equal("1;020,Ronan,1234,PAPT-100", remote.Ask("APP:PROFIBUS:DEVICES?"));
+				Assert.Equal("250.000;kPa", remote.Ask("APP:PROFIBUS:ONLDEVice:PROCess? PV"));
 				remote.Send("APP:PROFIBUS:EXIT");
 				Assert.True(Ptys.Within(10000, () => uProfibusApp.PAEntity == null), ScpiListener.Entity.GetItemFromErrorQueue());
 			}

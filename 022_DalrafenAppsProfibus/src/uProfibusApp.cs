@@ -146,6 +146,10 @@ namespace Dalrafen.Apps.Profibus
                 //直接同步已在线的设备
                 ShowOnlineDeviceProcess(true);
             }
+
+            // Mono drops the handle of a dialog when it closes; the remote command handlers
+            // invoke on it.
+            if (!IsHandleCreated) CreateHandle();
         }
         /// <summary>
         /// Undoes Open. It sets the supply back to code 2, removes the controller handlers,
@@ -1592,7 +1596,7 @@ namespace Dalrafen.Apps.Profibus
             // A name is looked up in the DD, and a number indexes the process list built from the
             // DD Process menu. byte.Parse limits the index to 0..255, and the check below limits
             // it to the list length.
-            if (commandInfo.ParamInfo[0].Type == ParameterType.Character)
+            if (commandInfo.ParamInfo[0].Type == ParameterType.UnquoStr)
             {
                 param = PAEntity.OnlineDevice.FindParam(commandInfo.ParamInfo[0].Value.Trim());
             }

@@ -125,6 +125,10 @@ public class AutoStepTests : IClassFixture<Host>
 			Exit(app);
 		}
 		Assert.True(host.Get(() => host.Form.Apps.Visible && !host.Calibrator.Visible));
+
+		// A reading under way as Exit let go of the controller reaches the closed screen on the
+		// controller's thread: it is dropped.
+		Ui.Call(app, "_Controller_OnPressureValueChanged", controller, 0.5f);
 	}
 
 	[Fact]

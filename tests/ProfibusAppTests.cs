@@ -214,6 +214,24 @@ public class ProfibusAppTests : IClassFixture<Host>
 			device.Write(new byte[] { 0x01, 0x03, 0x01, 12 }.Concat(DataConverter.GetBytes(250f)).ToArray());
 		}
 	}
+
+	[Fact]
+	public void AControllerEventReachingTheClosedSensorTrimScreenIsDropped()
+	{
+		FormServiceForSensorTrim trim = null;
+		InApp(app =>
+		{
+			Ui.Answer<FormList>(service =>
+			{
+				Ui.Answer<FormServiceForSensorTrim>(t => Ui.Call(trim = t, "btnClose_Click", null, EventArgs.Empty));
+				Ui.Call(service, "ItemBtn_Method_Click", Row(service, r => r.Text == "Low_Trim"), EventArgs.Empty);
+				Ui.Call(service, "btnClose_Click", null, EventArgs.Empty);
+			});
+			Ui.Call(app, "ProfibusServiceButton_Click", null, EventArgs.Empty);
+		});
+		// A change under way as the screen let go of the controller, on the controller's thread.
+		Ui.Call(trim, "_Controller_OnControllingStatusChanged", Controller.Entity, ControlStatus.Measure);
+	}
 }
 
 /// <summary>

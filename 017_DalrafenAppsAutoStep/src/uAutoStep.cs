@@ -250,10 +250,13 @@ namespace Dalrafen.Apps.AutoStep
         void Entity_OnMeasurementChanged(Multimeter sender, MeasuringMission value)
         {
             // Controller and meter events can arrive on other threads, so re-enter on the UI
-            // thread before touching labels.
+            // thread before touching labels. One that reaches the screen once it has closed (no
+            // handle under Mono, or disposed) makes Invoke throw an InvalidOperationException,
+            // which drops it here and in the handlers below.
             if (this.InvokeRequired)
             {
-                this.Invoke(new OnMeasurementChangedEventHandler(Entity_OnMeasurementChanged), sender, value);
+                try { this.Invoke(new OnMeasurementChangedEventHandler(Entity_OnMeasurementChanged), sender, value); }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -295,7 +298,8 @@ namespace Dalrafen.Apps.AutoStep
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new OnMeasuringValueChangedEventHandler(Entity_OnMeasuringValueChanged), sender, value);
+                try { this.Invoke(new OnMeasuringValueChangedEventHandler(Entity_OnMeasuringValueChanged), sender, value); }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -316,7 +320,8 @@ namespace Dalrafen.Apps.AutoStep
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new OnSystemExceptionOccurredEventHandler(_Controller_OnSystemExceptionOccurred), sender, exception);
+                try { this.Invoke(new OnSystemExceptionOccurredEventHandler(_Controller_OnSystemExceptionOccurred), sender, exception); }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -346,7 +351,8 @@ namespace Dalrafen.Apps.AutoStep
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new OnOverpressureChangedEventHandler(_Controller_OnOverpressureChanged), sender, isOverrange);
+                try { this.Invoke(new OnOverpressureChangedEventHandler(_Controller_OnOverpressureChanged), sender, isOverrange); }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -368,7 +374,8 @@ namespace Dalrafen.Apps.AutoStep
             BradaTia.Advantech.ISusi.Beep();
             if (this.InvokeRequired)
             {
-                this.Invoke(new OnControllingModuleChangedEventHandler(OnControllingModuleChanged), sender, module);
+                try { this.Invoke(new OnControllingModuleChangedEventHandler(OnControllingModuleChanged), sender, module); }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -431,7 +438,8 @@ namespace Dalrafen.Apps.AutoStep
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new OnMultiRangeModuleRangeChangedHandler(MultiModuleManager_OnMultiRangeModuleRangeChanged));
+                try { this.Invoke(new OnMultiRangeModuleRangeChangedHandler(MultiModuleManager_OnMultiRangeModuleRangeChanged)); }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -450,7 +458,8 @@ namespace Dalrafen.Apps.AutoStep
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new OnPressureStabledChangedEventHandler(_Controller_OnPressureStabledChanged), sender, stabled);
+                try { this.Invoke(new OnPressureStabledChangedEventHandler(_Controller_OnPressureStabledChanged), sender, stabled); }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -488,7 +497,8 @@ namespace Dalrafen.Apps.AutoStep
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new OnTargetPressureChangedEventHandler(_Controller_OnTargetPressureChanged), sender, value);
+                try { this.Invoke(new OnTargetPressureChangedEventHandler(_Controller_OnTargetPressureChanged), sender, value); }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -509,7 +519,8 @@ namespace Dalrafen.Apps.AutoStep
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new OnPressureUnitChangedEventHandler(_Controller_OnPressureUnitChanged), sender, value);
+                try { this.Invoke(new OnPressureUnitChangedEventHandler(_Controller_OnPressureUnitChanged), sender, value); }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -551,7 +562,8 @@ namespace Dalrafen.Apps.AutoStep
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new OnPressureValueChangedEventHandler(_Controller_OnPressureValueChanged), sender, value);
+                try { this.Invoke(new OnPressureValueChangedEventHandler(_Controller_OnPressureValueChanged), sender, value); }
+                catch (InvalidOperationException) { }
             }
             else
             {

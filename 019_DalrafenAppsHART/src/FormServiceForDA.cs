@@ -113,7 +113,8 @@ namespace Dalrafen.Apps.HART
         #region ========== Event Handler ==========
         /// <summary>
         /// The meter can raise this off the UI thread, so the call is marshalled. If the form is
-        /// disposed before Invoke runs, the event is dropped.
+        /// disposed or has no handle (Mono drops it as the dialog closes) before Invoke runs, the
+        /// event is dropped.
         /// </summary>
         private void _Multimeter_OnMeasuringValueChanged(BradaTia.Instrument.Multimeters.Multimeter sender, float value)
         {
@@ -123,7 +124,7 @@ namespace Dalrafen.Apps.HART
                 {
                     this.Invoke(new BradaTia.Instrument.Multimeters.OnMeasuringValueChangedEventHandler(_Multimeter_OnMeasuringValueChanged), sender, value);
                 }
-                catch (ObjectDisposedException)
+                catch (InvalidOperationException)
                 {
                 }
             }

@@ -296,7 +296,9 @@ namespace Dalrafen.Apps.HART
 
         /// <summary>
         /// Events can come from another thread, so the handler re-invokes itself on the UI thread.
-        /// ObjectDisposedException is ignored when the form is disposed before the Invoke.
+        /// An InvalidOperationException is ignored when the form is disposed or has no handle
+        /// (Mono drops it as the dialog closes) before the Invoke, here and in the controller
+        /// handlers below.
         /// </summary>
         void _Multimeter_OnMeasuringValueChanged(BradaTia.Instrument.Multimeters.Multimeter sender, float value)
         {
@@ -307,7 +309,7 @@ namespace Dalrafen.Apps.HART
                     BradaTia.Instrument.Multimeters.OnMeasuringValueChangedEventHandler th = new BradaTia.Instrument.Multimeters.OnMeasuringValueChangedEventHandler(_Multimeter_OnMeasuringValueChanged);
                     this.Invoke(th, new object[] { sender, value });
                 }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -325,7 +327,7 @@ namespace Dalrafen.Apps.HART
                     OnPressureUnitChangedEventHandler th = new OnPressureUnitChangedEventHandler(_Controller_OnPressureUnitChanged);
                     this.Invoke(th, new object[] { sender, value });
                 }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -343,7 +345,7 @@ namespace Dalrafen.Apps.HART
                     OnPressureValueChangedEventHandler th = new OnPressureValueChangedEventHandler(_Controller_OnPressureValueChanged);
                     this.Invoke(th, new object[] { sender, value });
                 }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -360,7 +362,7 @@ namespace Dalrafen.Apps.HART
                     OnTargetPressureChangedEventHandler th = new OnTargetPressureChangedEventHandler(_Controller_OnTargetPressureChanged);
                     this.Invoke(th, new object[] { sender, value });
                 }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -377,7 +379,7 @@ namespace Dalrafen.Apps.HART
                     OnControllingStatusChangedEventHandler th = new OnControllingStatusChangedEventHandler(_Controller_OnControllingStatusChanged);
                     this.Invoke(th, new object[] { sender, status });
                 }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -391,8 +393,12 @@ namespace Dalrafen.Apps.HART
         {
             if (this.InvokeRequired)
             {
-                OnOverpressureChangedEventHandler th = new OnOverpressureChangedEventHandler(_Controller_OnPressureOverrangeChanged);
-                this.Invoke(th, new object[] { sender, isOverrange });
+                try
+                {
+                    OnOverpressureChangedEventHandler th = new OnOverpressureChangedEventHandler(_Controller_OnPressureOverrangeChanged);
+                    this.Invoke(th, new object[] { sender, isOverrange });
+                }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -409,7 +415,7 @@ namespace Dalrafen.Apps.HART
                     OnPressureTypeChangedEventHandler th = new OnPressureTypeChangedEventHandler(_Controller_OnPressureTypeChanged);
                     this.Invoke(th, new object[] { sender, value });
                 }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -443,7 +449,7 @@ namespace Dalrafen.Apps.HART
                     OnControllingModuleChangedEventHandler th = new OnControllingModuleChangedEventHandler(_Controller_OnPressureModuleChanged);
                     this.Invoke(th, new object[] { sender, module });
                 }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -461,7 +467,7 @@ namespace Dalrafen.Apps.HART
                     OnPressureStabledChangedEventHandler th = new OnPressureStabledChangedEventHandler(_Controller_OnPressureStabledChanged);
                     this.Invoke(th, new object[] { sender, stabled });
                 }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {

@@ -283,13 +283,16 @@ namespace Dalrafen.Apps.HART
         // 单位改变事件
         void _Controller_OnPressureUnitChanged(Controller sender, PressureUnit value)
         {
+            // An event that reaches the screen once it has closed (no handle under Mono, or
+            // disposed) makes Invoke throw an InvalidOperationException and is dropped, here and
+            // in the controller handlers below.
             if (InvokeRequired)
             {
                 try
                 {
                     Invoke(new OnPressureUnitChangedEventHandler(_Controller_OnPressureUnitChanged), sender, value);
                 }
-                catch(ObjectDisposedException)
+                catch(InvalidOperationException)
                 {
                 }
             }
@@ -309,7 +312,7 @@ namespace Dalrafen.Apps.HART
                 {
                     Invoke(new OnPressureValueChangedEventHandler(_Controller_OnPressureValueChanged), sender, value);
                 }
-                catch(ObjectDisposedException)
+                catch(InvalidOperationException)
                 {
                 }
             }
@@ -329,7 +332,7 @@ namespace Dalrafen.Apps.HART
                 {
                     Invoke(new OnTargetPressureChangedEventHandler(_Controller_OnTargetPressureChanged), sender, value);
                 }
-                catch(ObjectDisposedException)
+                catch(InvalidOperationException)
                 {
                 }
             }
@@ -348,7 +351,7 @@ namespace Dalrafen.Apps.HART
                 {
                     Invoke(new OnControllingStatusChangedEventHandler(_Controller_OnControllingStatusChanged), sender, status);
                 }
-                catch(ObjectDisposedException)
+                catch(InvalidOperationException)
                 {
                 }
             }
@@ -365,7 +368,13 @@ namespace Dalrafen.Apps.HART
         {
             if (InvokeRequired)
             {
-                Invoke(new OnOverpressureChangedEventHandler(_Controller_OnPressureOverrangeChanged), sender, isOverrange);
+                try
+                {
+                    Invoke(new OnOverpressureChangedEventHandler(_Controller_OnPressureOverrangeChanged), sender, isOverrange);
+                }
+                catch(InvalidOperationException)
+                {
+                }
             }
             else
             {
@@ -381,7 +390,7 @@ namespace Dalrafen.Apps.HART
                 {
                     Invoke(new OnPressureTypeChangedEventHandler(_Controller_OnPressureTypeChanged), sender, value);
                 }
-                catch(ObjectDisposedException)
+                catch(InvalidOperationException)
                 {
                 }
             }
@@ -414,7 +423,7 @@ namespace Dalrafen.Apps.HART
                 {
                     Invoke(new OnControllingModuleChangedEventHandler(_Controller_OnPressureModuleChanged), sender, module);
                 }
-                catch(ObjectDisposedException)
+                catch(InvalidOperationException)
                 {
                 }
             }
@@ -434,7 +443,7 @@ namespace Dalrafen.Apps.HART
                 {
                     Invoke(new OnPressureStabledChangedEventHandler(_Controller_OnPressureStabledChanged), sender, stabled);
                 }
-                catch(ObjectDisposedException)
+                catch(InvalidOperationException)
                 {
                 }
             }

@@ -790,7 +790,13 @@ namespace Dalrafen.Apps.HART
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new OnMultiRangeModuleRangeChangedHandler(MultiModuleManager_OnMultiRangeModuleRangeChanged));
+                try
+                {
+                    this.Invoke(new OnMultiRangeModuleRangeChangedHandler(MultiModuleManager_OnMultiRangeModuleRangeChanged));
+                }
+                catch (InvalidOperationException)
+                {
+                }
             }
             else
             {

@@ -301,11 +301,12 @@ namespace Dalrafen.Apps.Profibus
         void _Controller_OnPressureUnitChanged(Controller sender, PressureUnit value)
         {
             // Controller events can arrive off the UI thread, so they are marshalled with Invoke.
-            // An ObjectDisposedException is swallowed when the form is already disposed.
+            // An InvalidOperationException is swallowed when the form is already disposed or has
+            // no handle (Mono drops it as the dialog closes).
             if (InvokeRequired)
             {
                 try { Invoke(new OnPressureUnitChangedEventHandler(_Controller_OnPressureUnitChanged), sender, value); }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -319,7 +320,7 @@ namespace Dalrafen.Apps.Profibus
             if (InvokeRequired)
             {
                 try { Invoke(new OnPressureValueChangedEventHandler(_Controller_OnPressureValueChanged), sender, value); }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -332,7 +333,7 @@ namespace Dalrafen.Apps.Profibus
             if (InvokeRequired)
             {
                 try { Invoke(new OnTargetPressureChangedEventHandler(_Controller_OnTargetPressureChanged), sender, value); }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -345,7 +346,7 @@ namespace Dalrafen.Apps.Profibus
             if (InvokeRequired)
             {
                 try { Invoke(new OnControllingStatusChangedEventHandler(_Controller_OnControllingStatusChanged), sender, status); }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -359,7 +360,8 @@ namespace Dalrafen.Apps.Profibus
         {
             if (InvokeRequired)
             {
-                Invoke(new OnOverpressureChangedEventHandler(_Controller_OnPressureOverrangeChanged), sender, isOverrange);
+                try { Invoke(new OnOverpressureChangedEventHandler(_Controller_OnPressureOverrangeChanged), sender, isOverrange); }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -372,7 +374,7 @@ namespace Dalrafen.Apps.Profibus
             if (InvokeRequired)
             {
                 try { Invoke(new OnPressureTypeChangedEventHandler(_Controller_OnPressureTypeChanged), sender, value); }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -399,7 +401,7 @@ namespace Dalrafen.Apps.Profibus
             if (InvokeRequired)
             {
                 try { Invoke(new OnControllingModuleChangedEventHandler(_Controller_OnPressureModuleChanged), sender, module); }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {
@@ -413,7 +415,7 @@ namespace Dalrafen.Apps.Profibus
             if (InvokeRequired)
             {
                 try { Invoke(new OnPressureStabledChangedEventHandler(_Controller_OnPressureStabledChanged), sender, stabled); }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             }
             else
             {

@@ -727,7 +727,8 @@ namespace Dalrafen.Apps.Profibus
         }
         private void MultiModuleManager_OnMultiRangeModuleRangeChanged() {
             if (this.InvokeRequired)
-                this.Invoke(new Dalrafen.Module.Pressure.OnMultiRangeModuleRangeChangedHandler(this.MultiModuleManager_OnMultiRangeModuleRangeChanged));
+                try { this.Invoke(new Dalrafen.Module.Pressure.OnMultiRangeModuleRangeChangedHandler(this.MultiModuleManager_OnMultiRangeModuleRangeChanged)); }
+                catch (InvalidOperationException) { }
             else
                 this.btnPressureNavi.TextLeft = this._Controller.ControllingModule.GetRangeText();
         }

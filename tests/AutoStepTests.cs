@@ -267,19 +267,37 @@ public class AutoStepTests : IClassFixture<Host>
 	}
 
 	[Fact]
-	public void DoneRefusesAStartOrEndOutsideTheControllerLimits()
+	public void DoneRefusesAStartOutsideTheLimitsSetInTheControlSetup()
 	{
 		Saved(runMode.A);
 		uAutoStep app = Open();
 		try
 		{
-			controller.SetpointLimits = new SetpointLimits { Enabled = true, LowerkPa = 0f, UpperkPa = 1000f };
+			// The control setup as the HART and Profibus apps load it from Dalrafen.exe: the limits
+			// box ticked enables the limit buttons, and Done keeps the limits entered.
+			host.Do(() =>
+			{
+				using (var setup = (Form)System.Reflection.Assembly.LoadFrom("Dalrafen.exe").CreateInstance("Dalrafen.UI.Setup.ControlSetup"))
+				{
+					Func<bool> enabled = () => Ui.Get<ucButton>(setup, "btnSetpointLower").Enabled && Ui.Get<ucButton>(setup, "btnSetpointUpper").Enabled;
+					Assert.False(enabled());
+					Ui.Tap(Ui.Get<ucCheckBox>(setup, "chkSetpointLimitsEnabled"), new Point(10, 10));
+					Assert.True(enabled());
+					Dialogs.Enter(0.6);
+					Ui.Call(setup, "btnSetpointLRV_Click", Ui.Get<ucButton>(setup, "btnSetpointLower"), EventArgs.Empty);
+					Dialogs.Enter(2);
+					Ui.Call(setup, "btnSetpointURV_Click", Ui.Get<ucButton>(setup, "btnSetpointUpper"), EventArgs.Empty);
+					Ui.Call(setup, "btnDone_Click", null, EventArgs.Empty);
+				}
+			});
+			var profile = new iProfile(ApplicationEx.StartupPath + "\\Profile\\Controller.config");
+			Assert.Equal(new[] { "True", "600", "2000" }, new[] { "Enabled", "Lower", "Upper" }.Select(k => profile.GetValue("SetpointLimits", k)));
 			host.Do(() =>
 			{
 				Ui.Answer<AutoStepSetting>(setup =>
 				{
 					Ui.Call(setup, "ucToolBar1_OnDoneButtonClicked", null, EventArgs.Empty);
-					Assert.Equal(new object[] { DialogResult.None, Color.Red, Color.White }, new object[] { setup.DialogResult, Ui.Get<ucButton>(setup, "btnEndPoint").ForeColor, Ui.Get<ucButton>(setup, "btnStartPoint").ForeColor });
+					Assert.Equal(new object[] { DialogResult.None, Color.Red, Color.White }, new object[] { setup.DialogResult, Ui.Get<ucButton>(setup, "btnStartPoint").ForeColor, Ui.Get<ucButton>(setup, "btnEndPoint").ForeColor });
 					Ui.Call(setup, "ucToolBar1_OnCloseButtonClicked", null, EventArgs.Empty);
 				});
 				Ui.Call(app, "AppSetupButton_Click", null, EventArgs.Empty);

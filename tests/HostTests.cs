@@ -216,7 +216,7 @@ public class HostTests : IClassFixture<Host>
 		host.Do(() =>
 		{
 			var setup = (Form)Assembly.LoadFrom("Dalrafen.exe").CreateInstance("Dalrafen.UI.Setup.ControlSetup");
-			Ui.Call(setup, "chkSetpointLimitsEnabled_CheckStateChanged", Ui.Get<ucCheckBox>(setup, "chkSetpointLimitsEnabled").Also(c => c.Checked = true), EventArgs.Empty);
+			Ui.Get<ucCheckBox>(setup, "chkSetpointLimitsEnabled").Checked = true;
 			Dialogs.Enter(1.0);
 			Ui.Call(setup, "btnSetpointURV_Click", Ui.Get<ucButton>(setup, "btnSetpointUpper"), EventArgs.Empty);
 			Ui.Call(setup, "btnDone_Click", null, EventArgs.Empty);

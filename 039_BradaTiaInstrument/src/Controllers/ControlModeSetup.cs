@@ -90,6 +90,7 @@ namespace BradaTia.Instrument.Controllers
             this.chkSetpointLimitsEnabled.Size = new System.Drawing.Size(192, 50);
             this.chkSetpointLimitsEnabled.TabIndex = 100;
             this.chkSetpointLimitsEnabled.Text = "ucCheckBox1";
+            this.chkSetpointLimitsEnabled.CheckStateChanged += new System.EventHandler(this.chkSetpointLimitsEnabled_CheckStateChanged);
             // 
             // btnSetpointUpper
             // 

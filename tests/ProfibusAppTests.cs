@@ -81,6 +81,17 @@ public class ProfibusAppTests : IClassFixture<Host>
 		Ui.Call(app, "ProfibusSetupButton_Click", null, EventArgs.Empty);
 	}
 
+	/// <summary>In the app: opens the Service menu and runs the method of the label (its screen is answered by the caller).</summary>
+	static void MethodInService(uProfibusApp app, string label)
+	{
+		Ui.Answer<FormList>(service =>
+		{
+			Ui.Call(service, "ItemBtn_Method_Click", Row(service, r => r.Text == label), EventArgs.Empty);
+			Ui.Call(service, "btnClose_Click", null, EventArgs.Empty);
+		});
+		Ui.Call(app, "ProfibusServiceButton_Click", null, EventArgs.Empty);
+	}
+
 	[Fact]
 	public void TheAppIsOfferedOnTheAppsPageOnlyWhenHostConfigAllowsProfibus()
 	{
@@ -191,13 +202,8 @@ public class ProfibusAppTests : IClassFixture<Host>
 	{
 		InApp(app =>
 		{
-			Ui.Answer<FormList>(service =>
-			{
-				Ui.Answer<FormMethodSubmit>(submit => Ui.Call(submit, "btnDone_Click", null, EventArgs.Empty));
-				Ui.Call(service, "ItemBtn_Method_Click", Row(service, r => r.Text == "Reset_Factory_Trim"), EventArgs.Empty);
-				Ui.Call(service, "btnClose_Click", null, EventArgs.Empty);
-			});
-			Ui.Call(app, "ProfibusServiceButton_Click", null, EventArgs.Empty);
+			Ui.Answer<FormMethodSubmit>(submit => Ui.Call(submit, "btnDone_Click", null, EventArgs.Empty));
+			MethodInService(app, "Reset_Factory_Trim");
 		});
 		Assert.Equal(new byte[] { 1 }, device.Read(new byte[] { 0x01, 0x03, 0x01, 22 }));
 	}
@@ -227,26 +233,21 @@ public class ProfibusAppTests : IClassFixture<Host>
 			host.ControlTo(0.5f);
 			InApp(app =>
 			{
-				Ui.Answer<FormList>(service =>
+				// Without a window manager (Xvfb) no form is activated: the screen's reads, which
+				// start on activation, are started here as the window system would.
+				Action<Form> activated = zero => Ui.Call(zero, "FormServiceForPressureZero_Activated", null, EventArgs.Empty);
+				Ui.Answer<FormServiceForPressureZero>(activated);
+				Ui.Answer<FormServiceForPressureZero>(zero =>
 				{
-					// Without a window manager (Xvfb) no form is activated: the screen's reads, which
-					// start on activation, are started here as the window system would.
-					Action<Form> activated = zero => Ui.Call(zero, "FormServiceForPressureZero_Activated", null, EventArgs.Empty);
-					Ui.Answer<FormServiceForPressureZero>(activated);
-					Ui.Answer<FormServiceForPressureZero>(zero =>
+					Ui.Call(zero, "btnZero_Click", null, EventArgs.Empty);
+					activated(zero);
+					Ui.Answer<FormServiceForPressureZero>(done =>
 					{
-						Ui.Call(zero, "btnZero_Click", null, EventArgs.Empty);
-						activated(zero);
-						Ui.Answer<FormServiceForPressureZero>(done =>
-						{
-							zeroed = Ui.Get<ucParamItemButton>(done, "btnItem").Value;
-							Ui.Call(done, "btnClose_Click", null, EventArgs.Empty);
-						}, done => Ui.Get<ucParamItemButton>(done, "btnItem").Value == "0.000");
-					}, zero => Ui.Get<ucParamItemButton>(zero, "btnItem").Value == "250.000");
-					Ui.Call(service, "ItemBtn_Method_Click", Row(service, r => r.Text == "Zero"), EventArgs.Empty);
-					Ui.Call(service, "btnClose_Click", null, EventArgs.Empty);
-				});
-				Ui.Call(app, "ProfibusServiceButton_Click", null, EventArgs.Empty);
+						zeroed = Ui.Get<ucParamItemButton>(done, "btnItem").Value;
+						Ui.Call(done, "btnClose_Click", null, EventArgs.Empty);
+					}, done => Ui.Get<ucParamItemButton>(done, "btnItem").Value == "0.000");
+				}, zero => Ui.Get<ucParamItemButton>(zero, "btnItem").Value == "250.000");
+				MethodInService(app, "Zero");
 			});
 			Assert.Equal("0.000", zeroed);
 			Assert.Equal(ControlStatus.Vent, Controller.Entity.Status);
@@ -264,13 +265,8 @@ public class ProfibusAppTests : IClassFixture<Host>
 		FormServiceForSensorTrim trim = null;
 		InApp(app =>
 		{
-			Ui.Answer<FormList>(service =>
-			{
-				Ui.Answer<FormServiceForSensorTrim>(t => Ui.Call(trim = t, "btnClose_Click", null, EventArgs.Empty));
-				Ui.Call(service, "ItemBtn_Method_Click", Row(service, r => r.Text == "Low_Trim"), EventArgs.Empty);
-				Ui.Call(service, "btnClose_Click", null, EventArgs.Empty);
-			});
-			Ui.Call(app, "ProfibusServiceButton_Click", null, EventArgs.Empty);
+			Ui.Answer<FormServiceForSensorTrim>(t => Ui.Call(trim = t, "btnClose_Click", null, EventArgs.Empty));
+			MethodInService(app, "Low_Trim");
 		});
 		// A change under way as the screen let go of the controller, on the controller's thread.
 		Ui.Call(trim, "_Controller_OnControllingStatusChanged", Controller.Entity, ControlStatus.Measure);

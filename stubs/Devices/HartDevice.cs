@@ -15,7 +15,8 @@ namespace Devices
     /// (gain and offset) and shows it as the PV in its PV unit; its loop current is 4..20 mA over
     /// LRV..URV, or the value fixed by command 40, put out through its D/A trims. Every write is
     /// kept and read back. A request with a wrong check byte, or to another address, gets no
-    /// answer; a command it does not have gets response code 64. While Garbled is set, the line spoils the check byte of its replies.
+    /// answer; a command it does not have gets response code 64. While Garbled is set, the line
+    /// spoils the check byte of its replies.
     /// </summary>
     public class HartDevice
     {

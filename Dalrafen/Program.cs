@@ -25,7 +25,8 @@ namespace Dalrafen
 
         /// <summary>
         /// The start order: the controller (probed on COM4, initialized, polling started; the
-        /// polling also drives the digital outputs, dos), the pressure unit last chosen, the
+        /// polling also drives the digital outputs, dos), the pressure unit, resolution and
+        /// set-point limits last saved (limits in kPa), the
         /// multimeter with its mission, the helpers on the controller's events, the remote control
         /// (the instruction chosen in host.config, else "SCPI", behind the TCP server and the UDP
         /// socket on port 8000), then the pages.
@@ -35,9 +36,22 @@ namespace Dalrafen
             Controller controller = Controller.Entity;
             if (controller.Initialize(false))
                 controller.Start();
-            string unitId = new iProfile(string.Format("{0}\\Profile\\Controller.config", ApplicationEx.StartupPath)).GetValue("Pressure", "UnitID");
+            iProfile profile = new iProfile(string.Format("{0}\\Profile\\Controller.config", ApplicationEx.StartupPath));
+            string unitId = profile.GetValue("Pressure", "UnitID");
             if (unitId != string.Empty)
                 controller.PressureUnit = PressureUnits.GetUnitByGuid(int.Parse(unitId));
+            string digits = profile.GetValue("Pressure", "Digits");
+            if (digits != string.Empty)
+                controller.Digits = int.Parse(digits);
+            string limitsEnabled = profile.GetValue("SetpointLimits", "Enabled");
+            if (limitsEnabled != string.Empty)
+            {
+                SetpointLimits limits = controller.SetpointLimits;
+                limits.Enabled = bool.Parse(limitsEnabled);
+                limits.LowerkPa = float.Parse(profile.GetValue("SetpointLimits", "Lower"));
+                limits.UpperkPa = float.Parse(profile.GetValue("SetpointLimits", "Upper"));
+                controller.SetpointLimits = limits;
+            }
 
             Multimeter multimeter = Multimeter.Entity;
             if (multimeter.Enabled)

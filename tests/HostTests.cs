@@ -34,11 +34,15 @@ public class Host : IDisposable
 	{
 	}
 
-	protected Host(ControllerDevice device)
+	/// <param name="saved">What an earlier run saved in Controller.config: section, key, value, ...</param>
+	protected Host(ControllerDevice device, params string[] saved)
 	{
 		Board.Device.LoopCurrent = 12f;
 		foreach (string file in Directory.GetFiles("../Dalrafen/data", "*", SearchOption.AllDirectories))
 			File.Copy(file, file.Substring("../Dalrafen/data/".Length), true);
+		var profile = new iProfile(ApplicationEx.StartupPath + "\\Profile\\Controller.config");
+		for (int i = 0; i < saved.Length; i += 3)
+			profile.SetValue(saved[i], saved[i + 1], saved[i + 2]);
 		Device = device;
 		Device.Serve("COM4.peer");
 		// The helpers are bound to the controller of their process; each start here is a new run.
@@ -122,10 +126,13 @@ public class Host : IDisposable
 	}
 }
 
-/// <summary>A model with the Box verify mode (category SPBP) and an absolute internal module.</summary>
+/// <summary>
+/// A model with the Box verify mode (category SPBP) and an absolute internal module, started with
+/// the set-point limits (in kPa) and the resolution that a control setup saved before.
+/// </summary>
 public class BoxHost : Host
 {
-	public BoxHost() : base(new ControllerDevice("SPBP", PressureType.Absolute))
+	public BoxHost() : base(new ControllerDevice("SPBP", PressureType.Absolute), "SetpointLimits", "Enabled", "True", "SetpointLimits", "Lower", "200", "SetpointLimits", "Upper", "1200", "Pressure", "Digits", "5")
 	{
 	}
 }
@@ -414,6 +421,17 @@ public class BoxHostTests : IClassFixture<BoxHost>
 			Assert.Equal(button == "btnBoxMode" ? VerifyModes.Box : VerifyModes.Standard, controller.VerifyMode);
 			Assert.Equal(button == "btnBoxMode" ? "Box" : "Standard", host.Get(() => navi.TextRight));
 		}
+	}
+
+	[Fact]
+	public void TheLimitsAndResolutionSavedBeforeAreInForceFromTheStart()
+	{
+		Assert.Equal(new object[] { 0.2, 1.2, 5 }, new object[] { Math.Round(controller.SetpointLower, 5), Math.Round(controller.SetpointUpper, 5), controller.Digits });
+		Assert.True(host.Get(() =>
+		{
+			using (var setup = (Form)Assembly.LoadFrom("Dalrafen.exe").CreateInstance("Dalrafen.UI.Setup.ControlSetup"))
+				return Ui.Get<ucCheckBox>(setup, "chkSetpointLimitsEnabled").Checked && Ui.Get<ucButton>(setup, "btnSetpointUpper").Enabled;
+		}));
 	}
 
 	[Fact]

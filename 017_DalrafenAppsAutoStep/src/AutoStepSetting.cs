@@ -92,6 +92,9 @@ namespace Dalrafen.Apps.AutoStep
         {
             InitializeComponent();
             parameterInitialize();
+            // The shared parameters outlive this form, so the display handler is let go when it
+            // closes.
+            FormClosed += delegate { stepParameters.OnSetPointDisplay -= new OnSetPointDisplayEventHander(stepParameters_OnSetPointDisplay); };
         }
 
         /// <summary>

@@ -385,6 +385,7 @@ namespace Dalrafen.Apps.HART
                 FormList frm = FormList.GetInstance(xpath_Node);
                 frm.Title = btn.Text;
                 DialogResult result = frm.ShowDialog();
+                this.InitPageAsyncHartCalls();
             }
         }
 
@@ -458,7 +459,7 @@ namespace Dalrafen.Apps.HART
                 frmString.KeyboardTextMaxLength = btn.ValueText.Length;
                 frm = frmString;
             }
-            else if (btn.Property.PropertyType == typeof(DateTime))
+            else if (btn.Property.PropertyType == typeof(DateTime) && btn.UserData is DateTime)
             {
                 FormEditForDate frmDate = new FormEditForDate(btn.Text, btn.Property, (DateTime)btn.UserData);
                 frm = frmDate;

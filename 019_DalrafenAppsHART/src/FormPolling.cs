@@ -331,11 +331,16 @@ namespace Dalrafen.Apps.HART
             }
 
             // The last address ends the scan through the same toggle, even after an exception,
-            // because IsPollingStart is still true at this point.
+            // but only if the scan is still running when the UI thread gets to it.
             if (address == Hart.POLLING_ADDRESS_MAX)
             {
-                SearchAction();
+                this.Invoke(new SearchActionCallBack(EndSearchIfRunning));
             }
+        }
+
+        private void EndSearchIfRunning()
+        {
+            if (IsPollingStart) SearchAction();
         }
 
         /// <summary>

@@ -137,7 +137,6 @@ namespace Dalrafen.Apps.HART
             this._Controller.OnTargetPressureChanged += new OnTargetPressureChangedEventHandler(_Controller_OnTargetPressureChanged);
             this._Controller.OnPressureStabledChanged += new OnPressureStabledChangedEventHandler(_Controller_OnPressureStabledChanged);
             this._Controller.OnControllingModuleChanged += new OnControllingModuleChangedEventHandler(_Controller_OnPressureModuleChanged);
-            this._Controller.OnPressureTypeChanged += new OnPressureTypeChangedEventHandler(_Controller_OnPressureTypeChanged);
             this._Controller.OnControllingStatusChanged += new OnControllingStatusChangedEventHandler(_Controller_OnControllingStatusChanged);
             this._Controller.OnOverpressureChanged += new OnOverpressureChangedEventHandler(_Controller_OnPressureOverrangeChanged);
 
@@ -403,38 +402,6 @@ namespace Dalrafen.Apps.HART
             else
             {
                 this.btnPressure.ValueColor = isOverrange ? Color.Red : Color.Chocolate;
-            }
-        }
-
-        void _Controller_OnPressureTypeChanged(Controller sender, BradaTia.Pressure.PressureType value)
-        {
-            if (this.InvokeRequired)
-            {
-                try
-                {
-                    OnPressureTypeChangedEventHandler th = new OnPressureTypeChangedEventHandler(_Controller_OnPressureTypeChanged);
-                    this.Invoke(th, new object[] { sender, value });
-                }
-                catch (InvalidOperationException) { }
-            }
-            else
-            {
-                // AtmospherehPa is added to the target when the type becomes A and subtracted for
-                // any other type. Example: target 50 and AtmospherehPa 1013 give 1063 after a
-                // switch to A.
-                if (value == BradaTia.Pressure.PressureType.A)
-                {
-                    if (!_Controller.SetTargetPressure(_Controller.TargetPressure + _Controller.AtmospherehPa))
-                    {
-
-                    }
-                }
-                else
-                {
-                    if (!_Controller.SetTargetPressure(_Controller.TargetPressure - _Controller.AtmospherehPa))
-                    {
-                    }
-                }
             }
         }
 
@@ -799,7 +766,6 @@ namespace Dalrafen.Apps.HART
             this._Controller.OnTargetPressureChanged -= new OnTargetPressureChangedEventHandler(_Controller_OnTargetPressureChanged);
             this._Controller.OnPressureStabledChanged -= new OnPressureStabledChangedEventHandler(_Controller_OnPressureStabledChanged);
             this._Controller.OnControllingModuleChanged -= new OnControllingModuleChangedEventHandler(_Controller_OnPressureModuleChanged);
-            this._Controller.OnPressureTypeChanged -= new OnPressureTypeChangedEventHandler(_Controller_OnPressureTypeChanged);
             this._Controller.OnControllingStatusChanged -= new OnControllingStatusChangedEventHandler(_Controller_OnControllingStatusChanged);
             this._Controller.OnOverpressureChanged -= new OnOverpressureChangedEventHandler(_Controller_OnPressureOverrangeChanged);
 

@@ -26,6 +26,8 @@ namespace Dalrafen.Apps.HART
 
         private int counter;
 
+        private bool abortedRun = false;
+
         private System.Reflection.PropertyInfo property;
 
         private System.ComponentModel.IContainer components;
@@ -164,6 +166,12 @@ namespace Dalrafen.Apps.HART
 
         private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (abortedRun)
+            {
+                abortedRun = false;
+                return;
+            }
+
             if (e.Error != null)
             {
                 IMessageBox.Show(e.Error.Message, "HART", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -187,6 +195,12 @@ namespace Dalrafen.Apps.HART
             counter++;
             if (counter == 2)
             {
+                if (backgroundWorker.IsBusy)
+                {
+                    counter = 1;
+                    return;
+                }
+
                 backgroundWorker.RunWorkerAsync(doWorkObj);
 
                 counter = 0;
@@ -196,6 +210,7 @@ namespace Dalrafen.Apps.HART
 
         private void btnAbort_Click(object sender, EventArgs e)
         {
+            if (backgroundWorker.IsBusy) abortedRun = true;
             backgroundWorker.CancelAsync();
             // Closes the box at once, without waiting for the worker to finish.
             this.DialogResult = DialogResult.Cancel;

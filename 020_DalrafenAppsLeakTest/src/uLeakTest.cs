@@ -390,6 +390,8 @@ namespace Dalrafen.Apps.LeakTest
                         // run counts as started. On failure the run is not marked executed.
                         if (!(this.controller.SetTargetPressure(this.setupParameter.SetPoint) && this.controller.SetControl()))
                         {
+                            this.AppSetupButton.Enabled = true;
+                            this.btnExecute.Text = BradaTia.Resources.Manager.GetString("Dalrafen_Apps_LeakTest_Start");
                             ISusi.BeepError();
                             entryFlag = false;
                             return;

@@ -185,7 +185,7 @@ namespace Dalrafen.Apps.PressureRegulator
                 // Same digit count as the corrected table: the hysteresis limit's decimals set how
                 // many places both summary percentages show, e.g. a limit of 0.5 shows 0.5 and a
                 // maximum error of 0.437 shows as 0.4.
-                string s = paramGroup.HysteresisError.ToString("#.######");
+                string s = paramGroup.HysteresisError.ToString("#.######", System.Globalization.CultureInfo.InvariantCulture);
                 var idx = s.IndexOf('.');
                 if (idx != -1)
                 {
@@ -238,7 +238,7 @@ namespace Dalrafen.Apps.PressureRegulator
                 // "0.25", so right = 2 and every percentage in this table is rounded and padded to
                 // two decimals. Format "#.######" keeps at most six decimals and drops trailing
                 // zeros, so a whole-number limit such as 1 gives no point and right stays 0.
-                string s = paramGroup.HysteresisError.ToString("#.######");
+                string s = paramGroup.HysteresisError.ToString("#.######", System.Globalization.CultureInfo.InvariantCulture);
                 var idx = s.IndexOf('.');
                 if (idx != -1)
                 {

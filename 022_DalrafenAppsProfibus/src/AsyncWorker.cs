@@ -233,7 +233,7 @@ namespace Dalrafen.Apps.Profibus
 			try
 			{
 				this.Clear();
-				this.workList = null;
+				// The queue stays: an aborted thread runs on to its next lock.
 				this.Stop();
 			}
 			catch{}

@@ -246,8 +246,9 @@ namespace Dalrafen.Apps.Profibus
 				}
 				else
 				{
-					// Without a device write, the choice is only recorded in ValuePair.
+					// Without a device write, the choice is recorded in ValuePair and the dialog closes with OK.
 					valuePair = new KeyValuePair<UInt32, string>((UInt32)btn.Tag, btn.Text);
+					this.DialogResult = DialogResult.OK;
 				}
 			}
 		}

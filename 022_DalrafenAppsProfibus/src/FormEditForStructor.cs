@@ -80,7 +80,7 @@ namespace Dalrafen.Apps.Profibus
             // Centres the block in the space below the title. With the example above, sy = 73 +
             // 7/2 = 76.
             int sy = pnlTitle.Location.Y + pnlTitle.Height
-                + (ClientRectangle.Height - pnlTitle.Location.Y - pnlTitle.Height - h * itemcount - i * itemcount) / 2;
+                + Math.Max(0, (ClientRectangle.Height - pnlTitle.Location.Y - pnlTitle.Height - h * itemcount - i * itemcount) / 2);
 
             int curY = sy;
             SuspendLayout();

@@ -147,7 +147,7 @@ namespace Dalrafen.Apps.Profibus
             PAError error;
             PAPressureUnit dd_PressureUnit;
 
-            if (this.nodeInfo.ShowParam != null && this.nodeInfo.ShowParam.UnitParam != null)
+            if (this.nodeInfo != null && this.nodeInfo.ShowParam != null && this.nodeInfo.ShowParam.UnitParam != null)
             {
                 try
                 {
@@ -472,7 +472,7 @@ namespace Dalrafen.Apps.Profibus
                 newValue = ucNumericPad1.Value;
                 // Nothing is written when there is no submit parameter or when it is a
                 // StructParam.
-                if (this.nodeInfo.SubmitParam != null && !(this.nodeInfo.SubmitParam is StructParam))
+                if (this.nodeInfo != null && this.nodeInfo.SubmitParam != null && !(this.nodeInfo.SubmitParam is StructParam))
                 {
                     dlgResult = FormWaiting.Entity.ShowWritingDialog(this.nodeInfo.SubmitParam, newValue);
                     // On Abort, a PAError is shown as information and any other exception as a
@@ -632,7 +632,7 @@ namespace Dalrafen.Apps.Profibus
         /// </summary>
         private void FormServiceForSensorTrim_Activated(object sender, EventArgs e)
         {
-            if (this.nodeInfo.ShowParam != null)
+            if (this.nodeInfo != null && this.nodeInfo.ShowParam != null)
             {
                 if (this.nodeInfo.ShowParam.UnitParam != null)
                 {

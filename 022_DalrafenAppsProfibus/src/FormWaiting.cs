@@ -380,6 +380,9 @@ namespace Dalrafen.Apps.Profibus
         {
             // The dialog closes at once, without waiting for the worker to notice the
             // cancellation.
+            timer.Enabled = false;
+            if (deviceColdStart > 0 && uProfibusApp.SupplyMode != AngulusSupplyMode.Simulate)
+                uProfibusApp.SupplyMode = AngulusSupplyMode.Simulate;
             backgroundWorker.CancelAsync();
             base.DialogResult = DialogResult.Cancel;
         }

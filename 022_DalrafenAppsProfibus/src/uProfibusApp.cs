@@ -531,12 +531,18 @@ namespace Dalrafen.Apps.Profibus
         {
             this.btnPANavi.TextRight = text;
         }
+        private delegate void ShowOnlineDeviceProcessCallback(bool bShowForm);
         /// <summary>
         /// 根据联机设备显示过程值
         /// </summary>
         /// <param name="bShowForm"></param>
         public void ShowOnlineDeviceProcess(bool bShowForm)
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new ShowOnlineDeviceProcessCallback(ShowOnlineDeviceProcess), bShowForm);
+                return;
+            }
             //调整在线设备测量类型:OCR-->压力；非OCR-->差压
             if (PAEntity.OnlineDevice != null)
             {
@@ -785,6 +791,8 @@ namespace Dalrafen.Apps.Profibus
             else
             {
                 PressureUnit lastUnit = PressureUnits.GetUnitByName(this.lblPressureUnit.Text);
+                this.stepSize = (float)PressureUnits.ConvertFromKPa(float.Parse(profile.GetValue("Pressure", "SteppingSize", "1")), this._Controller.PressureUnit);
+                this.btnSteppingSize.Text = string.Format("{0:F" + this._Controller.Decimals.ToString() + "}", this.stepSize);
 
                 this.lblPressureUnit.Text = this._Controller.PressureUnitName;
                 this.btnPressureNavi.TextLeft = this._Controller.ControllingModule.GetRangeText();

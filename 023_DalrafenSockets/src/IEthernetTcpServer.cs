@@ -31,6 +31,8 @@ namespace Dalrafen.Sockets {
         /// </summary>
         static List<ITcpClientSocket> Clients = new List<ITcpClientSocket>();
 
+        static readonly object ClientsLock = new object();
+
         static int _Connections = 0;
 
         static int MaxConnections {
@@ -40,15 +42,22 @@ namespace Dalrafen.Sockets {
         }
 
         public static void RemoveTcpClient(ITcpClientSocket client) {
-            if (Clients.Contains(client)) {
-                Clients.Remove(client);
+            lock (ClientsLock) {
+                if (Clients.Contains(client)) {
+                    Clients.Remove(client);
+                }
+                _Connections--;
             }
         }
         /// <summary>
         /// A client whose Send throws is skipped, so the other clients still get the message.
         /// </summary>
         public static void Broadcast(string message) {
-            foreach (ITcpClientSocket client in Clients) {
+            ITcpClientSocket[] snapshot;
+            lock (ClientsLock) {
+                snapshot = Clients.ToArray();
+            }
+            foreach (ITcpClientSocket client in snapshot) {
                 try { client.Send(message); } catch { }
             }
         }
@@ -104,19 +113,28 @@ namespace Dalrafen.Sockets {
                         ITcpClientSocket iClientSocket = new ITcpClientSocket(client);
                         iClientSocket.OnTcpCommandReceived += new ITcpClientSocket.OnTcpCommandReceivedEventHandler(iClientSocket_OnTcpCommandReceived);
                         Thread thdSocketHandler = new Thread(new ThreadStart(iClientSocket.Go));
-                        thdSocketHandler.Start();
                         // ITcpClientSocket.Go removes the client and decrements Connections when
                         // it exits.
-                        Clients.Add(iClientSocket);
-                        _Connections++;
+                        lock (ClientsLock) {
+                            Clients.Add(iClientSocket);
+                            _Connections++;
+                        }
+                        thdSocketHandler.Start();
                     }
                     else {
-                        Byte[] buffer = Encoding.ASCII.GetBytes(String.Format("TCP Connection failed:Exceed the maximum connections({0}).", MaxConnections));
-                        client.GetStream().Write(buffer, 0, buffer.Length);
-                        client.Close();
+                        try {
+                            Byte[] buffer = Encoding.ASCII.GetBytes(String.Format("TCP Connection failed:Exceed the maximum connections({0}).", MaxConnections));
+                            client.GetStream().Write(buffer, 0, buffer.Length);
+                        } catch { }
+                        finally {
+                            client.Close();
+                        }
                     }
                 }
-            } catch { }
+            } catch (ThreadAbortException) {
+            } catch (Exception ex) {
+                System.Diagnostics.Trace.WriteLine(ex);
+            }
             finally {
                 // Any exception, including the abort from Stop, ends the accept loop and releases
                 // the port.

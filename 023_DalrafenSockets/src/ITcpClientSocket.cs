@@ -63,7 +63,6 @@ namespace Dalrafen.Sockets {
                 // Whether the loop ends normally or by an exception, the client leaves the server
                 // list and frees one connection slot.
                 IEthernetTcpServer.RemoveTcpClient(this);
-                IEthernetTcpServer.Connections--;
             }
         }
 

@@ -58,11 +58,17 @@ namespace Dalrafen.Sockets {
         public void Stop() {
             try { t.Abort(); }
             catch { }
+            if (client != null) client.Close();
         }
         private void Ongoing() {
             client = new UdpClient(new IPEndPoint(IPAddress.Any, Port));
             while (true) {
-                Byte[] receiveBytes = client.Receive(ref sourceIpAddress);
+                Byte[] receiveBytes;
+                try { receiveBytes = client.Receive(ref sourceIpAddress); }
+                catch (SocketException ex) {
+                    if (ex.SocketErrorCode == SocketError.ConnectionReset) continue;
+                    throw;
+                }
 
                 if (receiveBytes != null && receiveBytes.Length > 0) {
                     String receivedDataString = Encoding.ASCII.GetString(receiveBytes, 0, receiveBytes.Length);

@@ -62,6 +62,8 @@ namespace App.Forward
 			}
 			catch (Exception ex)
 			{
+				if (serialPC.IsOpen)
+					serialPC.Close();
 				label1.Text = ex.Message;
 			}
 		}
@@ -93,7 +95,13 @@ namespace App.Forward
 			int n = port.BytesToRead;
 			byte[] buf = new byte[n];
 			port.Read(buf, 0, n);
-			serialPC.Write(buf, 0, buf.Length);
+			try
+			{
+				serialPC.Write(buf, 0, buf.Length);
+			}
+			catch (InvalidOperationException)
+			{
+			}
 		}
 
 		private void serialPC_DataReceived(object sender, SerialDataReceivedEventArgs e)
@@ -102,7 +110,13 @@ namespace App.Forward
 			int n = port.BytesToRead;
 			byte[] buf = new byte[n];
 			port.Read(buf, 0, n);
-			serialBoard.Write(buf, 0, buf.Length);
+			try
+			{
+				serialBoard.Write(buf, 0, buf.Length);
+			}
+			catch (InvalidOperationException)
+			{
+			}
 		}
 
 		private void Entry_DoubleClick(object sender, EventArgs e)

@@ -83,6 +83,7 @@ namespace BradaTia.FieldBus.HART.DataLink
         {
             // Serializes whole request/reply exchanges on the port, so two callers cannot
             // interleave writes or steal each other's reply bytes.
+            if (dLinkStub == null) return HartError.DatalinkNotReadyError;
             lock (dLinkStub)
             {
                 // A null frame sends nothing and counts as success.
@@ -158,6 +159,7 @@ namespace BradaTia.FieldBus.HART.DataLink
         /// </summary>
         public override HartError SendFrame(HartFrame frame, ushort channel, byte retries, int emptyCount)
         {
+            if (dLinkStub == null) return HartError.DatalinkNotReadyError;
             lock (dLinkStub)
             {
                 if (frame == null) return HartError.NoError;

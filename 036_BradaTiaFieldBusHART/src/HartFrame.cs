@@ -497,7 +497,7 @@ namespace BradaTia.FieldBus.HART {
                                         // the master bit set skip this check.
                                         if ((hartFrame.Delimiter & DELIMITER_ADDRTYPE_BIT) == 0x80) {
                                             // 5byte long address
-                                            if (isMatchSendFrame && ((hartFrame.Address[0] & 0x3F) != hart_frame_send.Address[0] || hartFrame.Address[1] != hart_frame_send.Address[1] || hartFrame.Address[2] != hart_frame_send.Address[2] || hartFrame.Address[3] != hart_frame_send.Address[3] || hartFrame.Address[4] != hart_frame_send.Address[4])) {
+                                            if (isMatchSendFrame && ((hartFrame.Address[0] & 0x3F) != (hart_frame_send.Address[0] & 0x3F) || hartFrame.Address[1] != hart_frame_send.Address[1] || hartFrame.Address[2] != hart_frame_send.Address[2] || hartFrame.Address[3] != hart_frame_send.Address[3] || hartFrame.Address[4] != hart_frame_send.Address[4])) {
                                                 state = RCVState.RCV_PRE;
                                                 off_nums = 0;
                                                 // Wait more data if no more data coming
@@ -671,7 +671,7 @@ namespace BradaTia.FieldBus.HART {
             if (Address == null || (ByteCount != 0 && Data == null)) 
                 return null;
 
-            byte index;
+            int index;
             byte preamble;
             byte chkstr = 0;
 

@@ -31,7 +31,7 @@ namespace BradaTia.FieldBus.Profibus.Commands
         /// <returns></returns>
         public static ConfigPACommand GetInstanceForOneDevice(PA paInstance)
         {
-            return GetInstance(null, paInstance);
+            return GetInstance(new byte[] { 0xFF }, paInstance);
         }
         /// <summary>
         /// 获取设备地址列表的指令对象

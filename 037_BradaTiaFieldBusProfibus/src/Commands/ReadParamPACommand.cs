@@ -2,12 +2,11 @@ using BradaTia.FieldBus.Profibus.Devices.Params;
 namespace BradaTia.FieldBus.Profibus.Commands
 {
     /// <summary>
-    /// Command 0x0A0B reads one parameter; one shared instance is reused and rebound to each new
+    /// Command 0x0A0B reads one parameter; each request gets its own instance bound to that
     /// parameter.
     /// </summary>
     class ReadParamPACommand:PACommand
     {
-        private static ReadParamPACommand entity = null;
         private ReadParamPACommand():base(0x0A0B,null,null)
         {
 
@@ -24,13 +23,10 @@ namespace BradaTia.FieldBus.Profibus.Commands
             // Only addresses that encode to exactly four bytes get a command; otherwise the caller
             // receives null.
             if (addBytes == null || addBytes.Length != 4) return null;
-            if (entity == null)
-            {
-                entity = new ReadParamPACommand();
-            }
-            entity.ReqData = param.GetReadRequest();
-            entity.Sender = param;
-            return entity;
+            ReadParamPACommand command = new ReadParamPACommand();
+            command.ReqData = param.GetReadRequest();
+            command.Sender = param;
+            return command;
         }
         public override PAError Parse(byte[] resDatas, int startIndex, int length)
         {

@@ -86,6 +86,7 @@ namespace BradaTia.FieldBus.Profibus.Devices.Params
             try
             {
                 string valObj = ToString(bigEndianBytes, startIndex, Size);
+                if (valObj == null) return false;
                 this.value = valObj;
                 return true;
             }

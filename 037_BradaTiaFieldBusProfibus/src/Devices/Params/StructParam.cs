@@ -156,16 +156,17 @@ namespace BradaTia.FieldBus.Profibus.Devices.Params
         }
 
         /// <summary>
-        /// Children that return null are skipped, so the result can be shorter than Size.
+        /// Each child's image is padded with zeros up to that child's Size; a null image counts as empty.
         /// </summary>
         public override byte[] ToBigEndianBytes()
         {
             List<Byte> bytesList = new List<byte>();
             foreach (Param param in this.value)
             {
-                Byte[] bytes = param.ToBigEndianBytes();
-                if (bytes != null)
-                    bytesList.AddRange(bytes);
+                Byte[] bytes = param.ToBigEndianBytes() ?? new Byte[0];
+                bytesList.AddRange(bytes);
+                for (Int32 i = bytes.Length; i < param.Size; i++)
+                    bytesList.Add(0);
             }
 
             return bytesList.ToArray();

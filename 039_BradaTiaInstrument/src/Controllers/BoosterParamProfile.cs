@@ -27,7 +27,7 @@ namespace BradaTia.Instrument.Controllers
             {
                 // The cached value changes only if the profile write succeeds, so memory and file
                 // stay in step.
-                if (Profile.SetValue("MotorCurrent", "MotorCurrent", value))
+                if (Profile.SetValue("MotorCurrent", "MotorCurrent", value.ToString(System.Globalization.CultureInfo.InvariantCulture)))
                 {
                     BoosterParamProfile.motorCurrent = value;
                 }
@@ -36,9 +36,9 @@ namespace BradaTia.Instrument.Controllers
 
         static BoosterParamProfile()
         {
-            // float.Parse uses the current culture, so a stored value with a different decimal
-            // separator fails and throws here.
-            BoosterParamProfile.motorCurrent = float.Parse(Profile.GetValue("MotorCurrent", "MotorCurrent", "1.8"));
+            // float.Parse uses the invariant culture, so the period-formatted value is read the same
+            // under any current culture.
+            BoosterParamProfile.motorCurrent = float.Parse(Profile.GetValue("MotorCurrent", "MotorCurrent", "1.8"), System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }

@@ -286,9 +286,9 @@ namespace BradaTia.Instrument.Controllers
 			profile.SetValue("SetpointLimits", "Lower", cSetpoint.LowerkPa);
 			profile.SetValue("SetpointLimits", "Upper", cSetpoint.UpperkPa);
 
-			// Throws if no resolution button is selected, because SelectedIndex would not be a
-			// valid index.
-			_Controller.Digits = int.Parse(btnResolution.Texts[btnResolution.SelectedIndex]);
+			// If no resolution button is selected, the current digit count is kept.
+			if (btnResolution.SelectedIndex >= 0)
+				_Controller.Digits = int.Parse(btnResolution.Texts[btnResolution.SelectedIndex]);
             profile.SetValue("Pressure", "Digits", _Controller.Digits.ToString());
 
 			DialogResult = DialogResult.OK;

@@ -395,6 +395,10 @@ namespace BradaTia.Instrument.Controllers
             // to 2.
             byte btn = byte.Parse((sender as ucTabButtonList).Tag.ToString());
 
+            // A tap that leaves no button selected changes neither the mode nor the digits.
+            if (digits[btn].SelectedIndex < 0)
+                return;
+
             for (int i = 0; i < digits.Length; i++)
             {
                 // Clears the selection in the other rows so only one mode shows a chosen digit.
@@ -409,7 +413,7 @@ namespace BradaTia.Instrument.Controllers
                 // The mode is saved only after SetWorkMode succeeds; a refused mode triggers a
                 // beep instead.
                 this.profile.SetValue("WorkMode", "Mode", btn);
-                // This assumes the tap selected a button; a SelectedIndex of -1 would throw here.
+                // A button is selected here, as a SelectedIndex of -1 returned above.
                 int workDigit = int.Parse(digits[btn].Texts[digits[btn].SelectedIndex]);
 
                 if (workDigit != this._Controller.Digits)

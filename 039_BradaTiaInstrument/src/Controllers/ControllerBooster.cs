@@ -293,9 +293,9 @@ namespace BradaTia.Instrument.Controllers
                         return;
                     }
                     // If more than half of (booster capability − 200) remains, the device vents
-                    // down to (capability − 200) before regulating. This loop does not watch
-                    // IsPreMaintenance, so a cancel does not shorten it.
-                    if (this.Pressure > (this.BoosterCapability - 200) * 0.5)
+                    // down to (capability − 200) before regulating. This loop also watches
+                    // IsPreMaintenance, so a cancel ends it early.
+                    if (this.Pressure > BradaTia.Pressure.PressureUnits.ConvertFromKPa((this.BoosterCapability - 200) * 0.5, (BradaTia.Pressure.PressureUnit)this.PressureUnit))
                     {
                         BradaTia.LogHelper.WriteFatal(this.GetType(), "End Maintenance   And Vent");
 
@@ -304,7 +304,7 @@ namespace BradaTia.Instrument.Controllers
                         int vent_gid = 0x0203;
                         SendTelegram(new CTelegram(vent_address, (ushort)vent_gid, new byte[] { 0x01 }), 3);
                         DateTime begintime1 = DateTime.Now;
-                        while (Pressure > this.BoosterCapability - 200)
+                        while (Pressure > BradaTia.Pressure.PressureUnits.ConvertFromKPa(this.BoosterCapability - 200, (BradaTia.Pressure.PressureUnit)this.PressureUnit) && IsPreMaintenance)
                         {
                             OSThread.Sleep(500);
                             TimeSpan ts = DateTime.Now - begintime1;
@@ -317,6 +317,10 @@ namespace BradaTia.Instrument.Controllers
                     // This fixed 5 s pause comes before the target is re-sent and regulation
                     // starts.
                     OSThread.Sleep(5000);
+                    if (!IsPreMaintenance)
+                    {
+                        return;
+                    }
                     SetTargetPressure(TargetPressure);
                     base.SetControl();
                     IsPreMaintenance = false;

@@ -71,13 +71,13 @@ namespace BradaTia.Instrument.Controllers
 
 				if (IsControllingModuleAutoSelected)
 				{
-					// The 1.05 factor widens the module's lower bound by 5%; for a negative bound
+					// The module's lower bound is widened by 5% of its magnitude; for a negative bound
 					// such as -80 this gives -84, which lies further into vacuum.
-					modl = (base.Modules[0].Lower) * 1.05f;
+					modl = base.Modules[0].Lower - Math.Abs(base.Modules[0].Lower) * 0.05f;
 				}
 				else
 				{
-					modl = (base.Modules[base.Livedata.ControllingModuleIndex].Lower) * 1.05f;
+					modl = base.Modules[base.Livedata.ControllingModuleIndex].Lower - Math.Abs(base.Modules[base.Livedata.ControllingModuleIndex].Lower) * 0.05f;
 				}
 
                 // The result is never allowed below what the internal pump can reach, so the

@@ -69,6 +69,7 @@ namespace BradaTia.Instrument.Controllers
 		{
 			float ret = (float)PressureUnits.ConverttoKPa(correction, PressureUnits.GetUnitByName("Pa"));			
 			float setpointKpa = (float)PressureUnits.ConverttoKPa(pressure, Controller.Entity.PressureUnit);
+			pressure = setpointKpa;
 			if (Controller.Entity.Driving == Drivings.Booster) return ret;
 			else {
 				if (valueType == 0) {

@@ -252,18 +252,18 @@ namespace BradaTia.Instrument.Controllers
 
                 if (block.Length >= 36)
                     live._rangeIndex = block[35];
-                // Reads this instance's Pressure and Atmosphere, not the newly parsed ones.
+                // Reads the newly parsed Pressure and Atmosphere.
                 if (Controller.Entity.ControllingModule.IsMultiRangeDisplay && Controller.Entity.ControllingModule.MultiModuleManager != null)
                 {
                     if (Controller.Entity.PressureType == BradaTia.Pressure.PressureType.Gauge)
                     {
                         // Gauge readings are turned into absolute by adding atmosphere before
                         // range selection.
-                        Controller.Entity.ControllingModule.MultiModuleManager.TriggerUpdateRange(Pressure + Atmosphere);
+                        Controller.Entity.ControllingModule.MultiModuleManager.TriggerUpdateRange(live.Pressure + live.Atmosphere);
                     }
                     else
                     {
-                        Controller.Entity.ControllingModule.MultiModuleManager.TriggerUpdateRange(Pressure);
+                        Controller.Entity.ControllingModule.MultiModuleManager.TriggerUpdateRange(live.Pressure);
                     }
                 }
 

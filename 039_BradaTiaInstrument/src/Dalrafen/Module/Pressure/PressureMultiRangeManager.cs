@@ -353,11 +353,13 @@ namespace Dalrafen.Module.Pressure
                 // resultRanges.
                 for (int i = 0; i < ranges.Count - 1; i++)
                 {
-                    resultRanges.Add(ranges[i]);
                     if (ranges[i] == ranges[i + 1])
                     {
-                        i++;
-                        mergedList.RemoveAt(i);
+                        mergedList.RemoveAt(resultRanges.Count + 1);
+                    }
+                    else
+                    {
+                        resultRanges.Add(ranges[i]);
                     }
                 }
                 resultRanges.Add(ranges[ranges.Count - 1]);

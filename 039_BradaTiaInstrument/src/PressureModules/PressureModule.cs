@@ -680,8 +680,7 @@ namespace BradaTia.Instrument.PressureModules
                 this.rangeInfos = ranges;
 
                 // Multi-display detection is only tried for module slots 0 and 1. If rangeCount is
-                // greater than 1 but building the manager fails, isMultiRangeDisplay keeps its old
-                // value.
+                // greater than 1 but building the manager fails, isMultiRangeDisplay is cleared.
                 if (this.Index == 0 || this.Index == 1)
                 {
                     int rangeCount = 0;
@@ -710,6 +709,8 @@ namespace BradaTia.Instrument.PressureModules
                             this.isMultiRangeDisplay = true;
                             this.multiModuleManager = manager;
                         }
+                        else
+                            this.isMultiRangeDisplay = false;
                     }
                     else
                         this.isMultiRangeDisplay = false;

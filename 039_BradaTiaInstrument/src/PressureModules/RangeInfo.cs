@@ -19,8 +19,11 @@ namespace BradaTia.Instrument.PressureModules
 
         /// <summary>构造函数</summary>
         /// <param name="range">量程</param>
-        public RangeInfo(RangeInfo range) : this(range.LRV, range.URV, range.PressureUnitID, range.Type)
+        public RangeInfo(RangeInfo range) : this(range.LRV, range.URV, range.PressureUnitID, range.Type, range.Accuracy)
         {
+            AbsoluteZeroOffset = range.AbsoluteZeroOffset;
+            AbsoluteZeroOffsetEnabled = range.AbsoluteZeroOffsetEnabled;
+            AbsoluteZeroDate = range.AbsoluteZeroDate;
         }
 
         /// <summary>构造函数</summary>

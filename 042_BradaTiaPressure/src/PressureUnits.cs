@@ -66,9 +66,9 @@ namespace BradaTia.Pressure
             new PressureUnit(  378 , "ftH20@60°F",   "FTH20@60F",  "ftH20 @ 60°F",  0.334989311680276),
             new PressureUnit(  438 , "inH2O@4°C",   "INH2O@4C",  "inH2O @ 4°C",  4.0146307597556),
 
-            new PressureUnit(  1131,  "GPa", "GPA", "GPa", 1000000),
-            new PressureUnit(  1134 , "mPa", "mPA", "mPa", 0.001),
-            new PressureUnit(  1135 , "uPa", "uPA", "uPa", 0.000000001),
+            new PressureUnit(  1131,  "GPa", "GPA", "GPa", 0.000001),
+            new PressureUnit(  1134 , "mPa", "mPA", "mPa", 1000000.0),
+            new PressureUnit(  1135 , "uPa", "uPA", "uPa", 1000000000.0),
 
             new PressureUnit(  1152 , "ftH2O", "FTH2O", "ftH2O", 0.33455256331297),
             new PressureUnit(  1153 , "ftH2O@4°C", "FTH2O@4C", "ftH2O @ 4°C", 0.33455256331297),
@@ -163,7 +163,7 @@ namespace BradaTia.Pressure
         {
             foreach (PressureUnit unit in PressureUnits.Collection)
             {
-                if (unit.Guid == guid)
+                if (unit != null && unit.Guid == guid)
                 { return unit; }
             }
             foreach (PressureUnit unit in _ExtendSystems)

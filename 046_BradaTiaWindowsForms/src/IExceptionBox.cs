@@ -353,6 +353,7 @@ namespace BradaTia.Windows.Forms
             Entity.Show();
             // The timer is started after the form is shown; a timeout of zero or less leaves it
             // closed only by Done or deactivation.
+            timer.Enabled = false;
             if (timeout > 0)
             {
                 timer.Interval = timeout;

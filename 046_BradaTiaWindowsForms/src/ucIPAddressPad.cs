@@ -422,9 +422,12 @@ namespace BradaTia.Windows.Forms
             //Back 1
             buttons[12].ClientRectangle = new RectangleF(buttonWidth * 3, _IPTextHeight, buttonWidth, buttonHeight);
             // The back key has no text, so its arrow is baked into images at the current size;
-            // they are rebuilt on every resize.
-            buttons[12].Image = CreateBackspaceImage((int)buttons[12].ClientRectangle.Width, (int)buttons[12].ClientRectangle.Height, false);
-            buttons[12].ActiveImage = CreateBackspaceImage((int)buttons[12].ClientRectangle.Width, (int)buttons[12].ClientRectangle.Height, true);
+            // they are rebuilt on every resize that leaves the key with a non-empty size.
+            if ((int)buttons[12].ClientRectangle.Width > 0 && (int)buttons[12].ClientRectangle.Height > 0)
+            {
+                buttons[12].Image = CreateBackspaceImage((int)buttons[12].ClientRectangle.Width, (int)buttons[12].ClientRectangle.Height, false);
+                buttons[12].ActiveImage = CreateBackspaceImage((int)buttons[12].ClientRectangle.Width, (int)buttons[12].ClientRectangle.Height, true);
+            }
             //C 1
             buttons[13].ClientRectangle = new RectangleF(buttonWidth * 3, _IPTextHeight + buttonHeight * 1, buttonWidth, buttonHeight);
             //Enter 2
@@ -479,6 +482,7 @@ namespace BradaTia.Windows.Forms
         protected override void OnResize(EventArgs e)
         {
             this.InitializeLocations();
+            base.OnResize(e);
         }
         protected override void OnPaintBackground(PaintEventArgs e)
         {

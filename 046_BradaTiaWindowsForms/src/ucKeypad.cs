@@ -121,10 +121,15 @@ namespace BradaTia.Windows.Forms
                 {
                     base.Text = string.Empty;
                 }
+                if (currentSelectChar > base.Text.Length)
+                {
+                    currentSelectChar = -1;
+                }
+                charWidth.Clear();
                 //캐릭터 크기 리스트
                 if (!string.IsNullOrEmpty(value))
                 {
-                    // For a value of "ab" this appends two entries, the widths of "a" and "b"
+                    // For a value of "ab" the list is rebuilt as two entries, the widths of "a" and "b"
                     // measured one at a time.
                     Graphics g = this.CreateGraphics();
                     for (int i = 0; i < value.Length; i++)
@@ -282,14 +287,14 @@ namespace BradaTia.Windows.Forms
                     //입력
                     if (currentSelectChar == -1)
                     {
-                        this.Text += kb.Text;
                         charWidth.Add(s.Width);
+                        this.Text += kb.Text;
                     }
                     else
                     {
 
-                        this.Text = this.Text.Insert(currentSelectChar, kb.Text);
                         charWidth.Insert(currentSelectChar, s.Width);
+                        this.Text = this.Text.Insert(currentSelectChar, kb.Text);
                         currentSelectChar++;
                     }
                     return true;
@@ -305,15 +310,15 @@ namespace BradaTia.Windows.Forms
                     {
                         if (currentSelectChar == -1)
                         {//커서가 없음
-                            this.Text = this.Text.Remove(this.Text.Length - 1, 1);
                             charWidth.RemoveAt(charWidth.Count - 1);
+                            this.Text = this.Text.Remove(this.Text.Length - 1, 1);
                         }
                         else
                         {
                             // Deletes the character before the caret, for example text "abc" with
                             // the caret at 2 becomes "ac" with the caret at 1.
-                            this.Text = this.Text.Remove(currentSelectChar - 1, 1);
                             charWidth.RemoveAt(currentSelectChar - 1);
+                            this.Text = this.Text.Remove(currentSelectChar - 1, 1);
                             if (currentSelectChar > 0)
                             {
                                 currentSelectChar--;
@@ -459,10 +464,9 @@ namespace BradaTia.Windows.Forms
             // The double-click region covers only the measured text plus 5 pixels, not the whole
             // field.
             Rectangle textRegion = new Rectangle(1, 0, (int)s.Width + 5, this.textRectangleHeight);//x,y,width,height
-            // MousePosition is in screen coordinates; subtracting Location is relative to the
-            // parent, so this matches the control only when the parent's client area starts at the
-            // screen origin.
-            if (textRegion.Contains(MousePosition.X - Location.X, MousePosition.Y - Location.Y))
+            // MousePosition is in screen coordinates, so it is converted to client coordinates
+            // before the test.
+            if (textRegion.Contains(PointToClient(MousePosition)))
             {
                 isTextSelected = true;
                 this.Refresh();

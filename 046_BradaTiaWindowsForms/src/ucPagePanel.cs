@@ -55,6 +55,7 @@ namespace BradaTia.Windows.Forms
             if (items.Count!=0)
             {
                 items.Clear();
+                pageIndex = 0;
                 Controls.Clear();
                 this.Refresh();
             }

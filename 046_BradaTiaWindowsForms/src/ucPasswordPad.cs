@@ -316,8 +316,8 @@ namespace BradaTia.Windows.Forms
                 x += textClientRectangle[i].Width + textRectangleX;
             }
             
-            float buttonWidth = this.Width / 4f - 1f;
-            float buttonHeight = (this.Height - textRectangleHeight) / 4f;
+            float buttonWidth = System.Math.Max(this.Width / 4f - 1f, 1f);
+            float buttonHeight = System.Math.Max((this.Height - textRectangleHeight) / 4f, 1f);
             for (int i = 0; i < 9; i++)
             {
                 float x1 = (i % 3) * buttonWidth + 3;
@@ -517,7 +517,7 @@ namespace BradaTia.Windows.Forms
         /// </summary>
         private void DrawText(Graphics g)
         {
-            for (int i = 0; i < this.maxLength; i++)
+            for (int i = 0; i < this.textClientRectangle.Length; i++)
             { 
                 Bitmap bmp = new Bitmap(this.textClientRectangle[i].Width, this.textClientRectangle[i].Height);
                 Graphics bg = Graphics.FromImage(bmp);

@@ -295,7 +295,10 @@ namespace BradaTia.Windows.Forms
         void timer_Tick(object sender, EventArgs e)
         {
             jumpFlag = !jumpFlag;
-            DrawText(this.CreateGraphics());
+            using (Graphics g = this.CreateGraphics())
+            {
+                DrawText(g);
+            }
         }
 
         /// <summary>

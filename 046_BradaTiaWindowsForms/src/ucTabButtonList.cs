@@ -178,11 +178,11 @@ namespace BradaTia.Windows.Forms
                     rws = ButtonsCount > rows ? rows : ButtonsCount;
                     cols = ButtonsCount / rows + 1;
                 }
-                if (!(gap >= ((Width - cols) / (cols - 1)) && gap >= ((Height - rws) / (rws - 1))))
+                if (!(gap >= ((Width - cols) / Math.Max(cols - 1, 1)) && gap >= ((Height - rws) / Math.Max(rws - 1, 1))))
                 {
                     gap = value;
                 }
-                Invalidate(new Rectangle(0, 0, 1, 1));
+                ReLayout();
             }
         }
         public int Rows

@@ -499,9 +499,9 @@ namespace BradaTia.Windows.Forms
                 {
                     this.unitOnMouseDown = null;
 
-                    // Only visible rows from TopLine to BottomLine are tested, and rectangles are
+                    // Rows from the first to BottomLine are tested, and rectangles are
                     // shifted by topLocation so they match the scrolled screen position.
-                    for (int i = this.TopLine - 1; i < this.BottomLine; i++)
+                    for (int i = 0; i < this.BottomLine; i++)
                     {
                         for (int j = 0; j < this.column; j++)
                         {
@@ -631,7 +631,7 @@ namespace BradaTia.Windows.Forms
             // drag since mouse-down is zero.
             if (!this.Enabled == false && (!this.isSlipped || (this.isSlipped && this.totalMouseMoved == 0)))
             {
-                for (int i = this.TopLine - 1; i < this.BottomLine; i++)
+                for (int i = 0; i < this.BottomLine; i++)
                 {
                     for (int j = 0; j < this.column; j++)
                     {
@@ -1106,7 +1106,7 @@ namespace BradaTia.Windows.Forms
             {
                 using (Graphics gr = Graphics.FromImage(bi))
                 {
-                    for (int i = this.TopLine - 1; i < this.BottomLine; i++)
+                    for (int i = 0; i < this.BottomLine; i++)
                     {
                         for (int j = 0; j < this.column; j++)
                         {

@@ -135,7 +135,6 @@ namespace Dalrafen.Apps.HART
             this._Controller.OnTargetPressureChanged += _Controller_OnTargetPressureChanged;
             this._Controller.OnPressureStabledChanged += _Controller_OnPressureStabledChanged;
             this._Controller.OnControllingModuleChanged += _Controller_OnPressureModuleChanged;
-            this._Controller.OnPressureTypeChanged += _Controller_OnPressureTypeChanged;
             this._Controller.OnControllingStatusChanged += _Controller_OnControllingStatusChanged;
             this._Controller.OnOverpressureChanged += _Controller_OnPressureOverrangeChanged;
 
@@ -379,35 +378,6 @@ namespace Dalrafen.Apps.HART
             else
             {
                 this.btnPressure.ValueColor = (isOverrange ? Color.Red : Color.Chocolate);
-            }
-        }
-
-        void _Controller_OnPressureTypeChanged(Controller sender, PressureType value)
-        {
-            if (InvokeRequired)
-            {
-                try
-                {
-                    Invoke(new OnPressureTypeChangedEventHandler(_Controller_OnPressureTypeChanged), sender, value);
-                }
-                catch(InvalidOperationException)
-                {
-                }
-            }
-            else
-            {
-                if (value == PressureType.Gauge)
-                {
-                    if (!this._Controller.SetTargetPressure(this._Controller.TargetPressure + this._Controller.AtmospherehPa))
-                    {
-                    }
-                }
-                else
-                {
-                    if (!this._Controller.SetTargetPressure(this._Controller.TargetPressure - this._Controller.AtmospherehPa))
-                    {
-                    }
-                }
             }
         }
 
@@ -763,7 +733,6 @@ namespace Dalrafen.Apps.HART
             this._Controller.OnTargetPressureChanged -= _Controller_OnTargetPressureChanged;
             this._Controller.OnPressureStabledChanged -= _Controller_OnPressureStabledChanged;
             this._Controller.OnControllingModuleChanged -= _Controller_OnPressureModuleChanged;
-            this._Controller.OnPressureTypeChanged -= _Controller_OnPressureTypeChanged;
             this._Controller.OnControllingStatusChanged -= _Controller_OnControllingStatusChanged;
             this._Controller.OnOverpressureChanged -= _Controller_OnPressureOverrangeChanged;
         }

@@ -111,7 +111,6 @@ namespace Dalrafen.Apps.Profibus
             this._Controller.OnTargetPressureChanged += new OnTargetPressureChangedEventHandler(_Controller_OnTargetPressureChanged);
             this._Controller.OnPressureStabledChanged += new OnPressureStabledChangedEventHandler(_Controller_OnPressureStabledChanged);
             this._Controller.OnControllingModuleChanged += new OnControllingModuleChangedEventHandler(_Controller_OnPressureModuleChanged);
-            this._Controller.OnPressureTypeChanged += new OnPressureTypeChangedEventHandler(_Controller_OnPressureTypeChanged);
             this._Controller.OnControllingStatusChanged += new OnControllingStatusChangedEventHandler(_Controller_OnControllingStatusChanged);
             this._Controller.OnOverpressureChanged += new OnOverpressureChangedEventHandler(_Controller_OnPressureOverrangeChanged);
 
@@ -366,32 +365,6 @@ namespace Dalrafen.Apps.Profibus
             else
             {
                 this.btnPressure.ValueColor = isOverrange ? Color.Red : Color.Chocolate;
-            }
-        }
-
-        void _Controller_OnPressureTypeChanged(Controller sender, PressureType value)
-        {
-            if (InvokeRequired)
-            {
-                try { Invoke(new OnPressureTypeChangedEventHandler(_Controller_OnPressureTypeChanged), sender, value); }
-                catch (InvalidOperationException) { }
-            }
-            else
-            {
-                // Switching the pressure type shifts the target by the controller's atmospheric
-                // value, up for gauge and down otherwise. A failed set is ignored.
-                if (value == PressureType.Gauge)
-                {
-                    if (!_Controller.SetTargetPressure(_Controller.TargetPressure + _Controller.AtmospherehPa))
-                    {
-                    }
-                }
-                else
-                {
-                    if (!_Controller.SetTargetPressure(_Controller.TargetPressure - _Controller.AtmospherehPa))
-                    {
-                    }
-                }
             }
         }
 
@@ -724,7 +697,6 @@ namespace Dalrafen.Apps.Profibus
             this._Controller.OnTargetPressureChanged -= new OnTargetPressureChangedEventHandler(_Controller_OnTargetPressureChanged);
             this._Controller.OnPressureStabledChanged -= new OnPressureStabledChangedEventHandler(_Controller_OnPressureStabledChanged);
             this._Controller.OnControllingModuleChanged -= new OnControllingModuleChangedEventHandler(_Controller_OnPressureModuleChanged);
-            this._Controller.OnPressureTypeChanged -= new OnPressureTypeChangedEventHandler(_Controller_OnPressureTypeChanged);
             this._Controller.OnControllingStatusChanged -= new OnControllingStatusChangedEventHandler(_Controller_OnControllingStatusChanged);
             this._Controller.OnOverpressureChanged -= new OnOverpressureChangedEventHandler(_Controller_OnPressureOverrangeChanged);
         }

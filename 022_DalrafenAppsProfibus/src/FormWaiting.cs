@@ -31,6 +31,7 @@ namespace Dalrafen.Apps.Profibus
         private object workParamDatas;
         private int counter;
         private int deviceColdStart;
+        private bool abortedRun;
 
         private Param param;
         private List<Param> paramList;
@@ -314,6 +315,12 @@ namespace Dalrafen.Apps.Profibus
 
         void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (abortedRun)
+            {
+                abortedRun = false;
+                return;
+            }
+
             if (e.Error != null)
             {
                 IMessageBox.Show(e.Error.Message, "PROFIBUS PA", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -347,6 +354,7 @@ namespace Dalrafen.Apps.Profibus
 
         void timer_Tick(object sender, EventArgs e)
         {
+            if (backgroundWorker.IsBusy) return;
             counter++;
 
             // With a 300 ms interval the cold-start runs in stages. Stage 1 waits 2 ticks (about
@@ -383,6 +391,7 @@ namespace Dalrafen.Apps.Profibus
             timer.Enabled = false;
             if (deviceColdStart > 0 && uProfibusApp.SupplyMode != AngulusSupplyMode.Simulate)
                 uProfibusApp.SupplyMode = AngulusSupplyMode.Simulate;
+            if (backgroundWorker.IsBusy) abortedRun = true;
             backgroundWorker.CancelAsync();
             base.DialogResult = DialogResult.Cancel;
         }

@@ -4,6 +4,8 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using BradaTia.FieldBus.HART;
+using BradaTia.Instrument.Controllers;
+using BradaTia.Pressure;
 using BradaTia.Protocols.SCPI;
 using BradaTia.Windows.Forms;
 using Dalrafen.Apps.HART;
@@ -213,6 +215,19 @@ public class HartAppTests : IClassFixture<HartHost>
 			});
 			Assert.Equal("Command 35: response code 11", message);
 			Assert.Equal(250f, host.Field<float>("urv"));
+
+			// A switch to absolute moves the target (kPa here) by the atmosphere, once.
+			Controller controller = Controller.Entity;
+			Assert.True(controller.SetTargetPressure(50f));
+			Assert.True(controller.SetPressureType(PressureType.Absolute));
+			try
+			{
+				Assert.Equal(50f + controller.Atmosphere, controller.TargetPressure, 2);
+			}
+			finally
+			{
+				controller.SetPressureType(PressureType.Gauge);
+			}
 		}
 		finally
 		{
@@ -294,8 +309,12 @@ public class HartAppTests : IClassFixture<HartHost>
 		FormList menu = host.Menu("HartSetupButton");
 		try
 		{
-			// The date read (1 January 2026) a day on.
+			// Before its first read the date item opens no editor (the page is then read again).
 			ucPropertyItemButton date = host.Item(menu, "Date");
+			host.Do(() => { date.UserData = null; Ui.Call(menu, "deviceBtn_Edit_Click", date, EventArgs.Empty); Ui.Call(menu, "InitPageAsyncHartCalls"); });
+			Assert.False(host.Shown<FormEditForDate>());
+
+			// The date read (1 January 2026) a day on.
 			Assert.True(Ptys.Within(5000, () => host.Get(() => date.UserData != null)));
 			host.Post(() => Ui.Call(menu, "deviceBtn_Edit_Click", date, EventArgs.Empty));
 			FormEditForDate edit = host.Wait<FormEditForDate>();

@@ -210,6 +210,7 @@ namespace Dalrafen.Apps.HART
 
         private void btnAbort_Click(object sender, EventArgs e)
         {
+            timer.Enabled = false;
             if (backgroundWorker.IsBusy) abortedRun = true;
             backgroundWorker.CancelAsync();
             // Closes the box at once, without waiting for the worker to finish.

@@ -7,6 +7,7 @@ using BradaTia;
 using BradaTia.Instrument;
 using BradaTia.Instrument.Controllers;
 using BradaTia.Instrument.Multimeters;
+using BradaTia.Pressure;
 using BradaTia.Protocols.SCPI;
 using BradaTia.Windows.Forms;
 using Dalrafen;
@@ -183,6 +184,55 @@ public class ProfibusAppTests : IClassFixture<Host>
 		{
 			device.Address = 126;
 		}
+	}
+
+	[Fact]
+	public void AnAddressWriteAbortedWhileTheColdStartHasTheBusOffIsNotMadeAndTheBusIsPoweredAgain()
+	{
+		byte[] supply = null;
+		try
+		{
+			InApp(app => EditInSetup<FormEditForNumeric>(app, "PB", "ADDRESS", edit =>
+			{
+				Ui.Answer<FormWaiting>(waiting => Ui.Call(waiting, "btnAbort_Click", null, EventArgs.Empty), waiting => uProfibusApp.SupplyMode == AngulusSupplyMode.Inactive);
+				edit.Value = 20;
+				Ui.Call(edit, "btnDone_Click", null, EventArgs.Empty);
+				// Once the cold start would have ended and written.
+				DateTime later = DateTime.Now.AddSeconds(4);
+				Ui.Answer<FormEditForNumeric>(e =>
+				{
+					supply = new[] { Board.Device.Supply24V, Board.Device.BusMode };
+					Ui.Call(e, "btnClose_Click", null, EventArgs.Empty);
+				}, e => DateTime.Now > later);
+			}));
+			Assert.Equal(new[] { (byte)Multimeter.DC24V.ON, (byte)Multimeter.BusConnectMode.PA }, supply);
+			Assert.Equal(126, device.Address);
+		}
+		finally
+		{
+			device.Address = 126;
+		}
+	}
+
+	[Fact]
+	public void TheStepSizeFollowsAUnitChosenOnTheScreen()
+	{
+		PressureUnit unit = null;
+		string[] steps = null;
+		Action<uProfibusApp, string> choose = (app, name) =>
+		{
+			Ui.Answer<PressureUnitsBox>(box => PressureUnitDialogTests.TapUnit(Ui.Get<ucPressureUnits>(box, "ucPressureUnits1"), name));
+			Ui.Call(app, "lblPressureUnit_Click", null, EventArgs.Empty);
+		};
+		InApp(app =>
+		{
+			unit = Controller.Entity.PressureUnit;
+			string before = Ui.Get<ucButton>(app, "btnSteppingSize").Text;
+			choose(app, "bar");
+			steps = new[] { before, Ui.Get<ucButton>(app, "btnSteppingSize").Text };
+			choose(app, unit.Name);
+		});
+		Assert.Equal(PressureUnits.Convert(double.Parse(steps[0]), unit, PressureUnits.GetUnitByName("bar")), double.Parse(steps[1]), 4);
 	}
 
 	[Fact]

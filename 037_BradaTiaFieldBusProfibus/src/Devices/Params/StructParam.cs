@@ -175,7 +175,8 @@ namespace BradaTia.FieldBus.Profibus.Devices.Params
         /// <summary>
         /// Builds the struct image with one child's bytes replaced. The replacement's length is not
         /// checked against that child's Size, so later members shift if the lengths differ. A null
-        /// replacement drops that child entirely.
+        /// replacement drops that child entirely. The other children are padded as in
+        /// ToBigEndianBytes().
         /// </summary>
         public byte[] ToBigEndianBytes(Param childParam, Byte[] childParamData)
         {
@@ -189,9 +190,10 @@ namespace BradaTia.FieldBus.Profibus.Devices.Params
                     continue;
                 }
 
-                Byte[] bytes = param.ToBigEndianBytes();
-                if (bytes != null)
-                    bytesList.AddRange(bytes);
+                Byte[] bytes = param.ToBigEndianBytes() ?? new Byte[0];
+                bytesList.AddRange(bytes);
+                for (Int32 i = bytes.Length; i < param.Size; i++)
+                    bytesList.Add(0);
             }
 
             return bytesList.ToArray();

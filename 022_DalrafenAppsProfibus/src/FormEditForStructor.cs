@@ -199,15 +199,16 @@ namespace Dalrafen.Apps.Profibus
         {
             if (null == structParam) return;
             int seek = 0;
-            // The buffer is structParam.Size bytes long. Child bytes are copied big-endian, back
-            // to back. Bytes not filled stay zero, and children longer than Size make Array.Copy
-            // throw.
+            // The buffer is structParam.Size bytes long. Child bytes are copied big-endian, each
+            // child at the sum of the Sizes before it. Bytes not filled stay zero, and children
+            // longer than Size make Array.Copy throw.
             byte[] newValues = new byte[(int)structParam.Size];
             foreach (BradaTia.FieldBus.Profibus.Devices.Params.Param param in childParams)
             {
                 byte[] temp = param.ToBigEndianBytes();
-                Array.Copy(temp, 0, newValues, seek, temp.Length);
-                seek += temp.Length;
+                if (temp != null)
+                    Array.Copy(temp, 0, newValues, seek, temp.Length);
+                seek += param.Size;
             }
 
             DialogResult result = FormWaiting.Entity.ShowWritingDialog(structParam, newValues);

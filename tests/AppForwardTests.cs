@@ -31,8 +31,26 @@ public class AppForwardTests
 				Thread.Sleep(200);
 				Call(form, "serialBoard_DataReceived", Get(form, "serialBoard"), null);
 				Assert.Equal("ok", System.Text.Encoding.ASCII.GetString(Ptys.Read(pc, 2)));
+
+				// What comes from the board once the PC port is closed (as Close does first) is dropped.
+				((SerialPort)Get(form, "serialPC")).Close();
+				board.Write("x");
+				Thread.Sleep(200);
+				Call(form, "serialBoard_DataReceived", Get(form, "serialBoard"), null);
 			}
 			Call(form, "btnClosePC_Click", null, EventArgs.Empty);
+		}
+	}
+
+	[Fact]
+	public void WhenTheBoardPortFailsToOpenAtStartThePcPortIsClosedAgain()
+	{
+		using (new Ptys("COM3"))
+		using (var form = new Entry())
+		{
+			Call(form, "OnLoad", EventArgs.Empty);
+			Assert.NotEqual("Forwarding...", ((Label)Get(form, "label1")).Text);
+			Assert.False(((SerialPort)Get(form, "serialPC")).IsOpen);
 		}
 	}
 

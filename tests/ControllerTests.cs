@@ -73,6 +73,18 @@ public class ControllerTests : IDisposable
 	}
 
 	[Fact]
+	public void AHeadCorrectedTargetInMegapascalsIsCorrectedForItsPressureInKilopascals()
+	{
+		// 10 kPa of head at 101.325 kPa, scaled by the absolute pressure: 0.3 MPa gauge at an
+		// atmosphere of 101.325 kPa is sent as 300 + 401.325 / 101.325 * 10 kPa.
+		controller.HeadCorrection = new HeadCorrection { Enabled = true, Correction = 10000 };
+		controller.PollingInterval = 100;
+		controller.Start();
+		Assert.True(controller.SetTargetPressure(0.3f) && controller.SetControl());
+		Assert.True(Ptys.Within(5000, () => controller.IsStabled && Math.Abs(controller.Livedata.Pressure - 339.608f) < 0.01f), controller.Livedata.Pressure.ToString());
+	}
+
+	[Fact]
 	public void ATargetOutsideTheModuleRangeIsRefused()
 	{
 		Assert.True(controller.SetTargetPressure(1.5f));

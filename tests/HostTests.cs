@@ -315,6 +315,9 @@ public class HostTests : IClassFixture<Host>
 				Ui.Call(host.Calibrator, "btnPressureNaviWithoutRange_OnRightClick", null, EventArgs.Empty);
 				var modes = Dialogs.Open<ControlModes>();
 				var digits = Ui.Get<ucTabButtonList>(modes, mode == WorkModes.Norm ? "tbFast" : "tbStable");
+				// A tap that leaves the row with no digit selected is let go.
+				digits.SelectedIndex = -1;
+				Ui.Call(modes, "tbModeDigitSelect_Click", digits, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
 				digits.SelectedIndex = 2;
 				Ui.Call(modes, "tbModeDigitSelect_Click", digits, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
 				Assert.True(modes.IsDisposed || !modes.Visible);
@@ -323,6 +326,29 @@ public class HostTests : IClassFixture<Host>
 			Assert.True(controller.GetWorkMode(out read));
 			Assert.Equal(mode, read);
 			Assert.Equal(6, controller.Digits);
+		}
+	}
+
+	[Fact]
+	public void DoneInTheControlSetupKeepsAResolutionItDoesNotOffer()
+	{
+		int digits = controller.Digits;
+		controller.Digits = 7;
+		try
+		{
+			host.Do(() =>
+			{
+				using (var setup = (Form)Assembly.LoadFrom("Dalrafen.exe").CreateInstance("Dalrafen.UI.Setup.ControlSetup"))
+				{
+					Ui.Call(setup, "btnDone_Click", null, EventArgs.Empty);
+					Assert.Equal(DialogResult.OK, setup.DialogResult);
+				}
+			});
+			Assert.Equal(7, controller.Digits);
+		}
+		finally
+		{
+			controller.Digits = digits;
 		}
 	}
 

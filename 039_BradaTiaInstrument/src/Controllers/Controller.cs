@@ -83,7 +83,7 @@ namespace BradaTia.Instrument.Controllers
             : base(portName, baudRate, parity, dataBits, stopBits)
         {
             // The filter coefficient comes from the profile, or 0.1 if it is absent.
-            _FirstOrderFilter = float.Parse(profile.GetValue("Filter", "FirstOrderFilter", "0.1")); 
+            _FirstOrderFilter = float.Parse(profile.GetValue("Filter", "FirstOrderFilter", "0.1"), System.Globalization.CultureInfo.InvariantCulture); 
         }
 
         #endregion

@@ -184,7 +184,10 @@ namespace BradaTia.Windows.Forms
                 {
                     // Draws only the text strip straight to the screen, so the key stays in its
                     // pressed image during repeat.
-                    DrawText(this.CreateGraphics());
+                    using (Graphics g = this.CreateGraphics())
+                    {
+                        DrawText(g);
+                    }
                 }
             }
             delay += timerKeyboard.Interval;

@@ -119,6 +119,45 @@ public class ControlTests
 		}
 	}
 
+	static void Press(ucKeypad pad, string text, Keys key = Keys.NoName)
+	{
+		KeyButton button = Ui.Get<KeyButton[]>(pad, "keys").First(b => b.Key == key && (key != Keys.NoName || b.Text == text));
+		Ui.Tap(pad, new System.Drawing.Point((int)(button.ClientRectangle.X + button.ClientRectangle.Width / 2), (int)(button.ClientRectangle.Y + button.ClientRectangle.Height / 2)));
+	}
+
+	/// <summary>A tap in the text field at the place of character index (of the text's width, 5 px margin).</summary>
+	static void TapText(ucKeypad pad, float index)
+	{
+		using (var g = pad.CreateGraphics())
+		{
+			float width = g.MeasureString(pad.Text, pad.Font).Width;
+			Ui.Tap(pad, new System.Drawing.Point((int)(5 + width * index / pad.Text.Length), 20));
+		}
+	}
+
+	[Fact]
+	public void KeypadInsertsAtTheCaretAndTypesOnAfterTheTextIsShortened()
+	{
+		using (var box = new IKeypadBox())
+		{
+			box.Show();
+			var pad = Ui.Get<ucKeypad>(box, "keypad");
+			Press(pad, "a");
+			Press(pad, "b");
+			TapText(pad, 1.5f);
+			Press(pad, "c");
+			Assert.Equal("acb", box.PadText);
+			Press(pad, "", Keys.Back);
+			Assert.Equal("ab", box.PadText);
+			// The caret near the end of a longer text, then the caller shortens the text.
+			box.PadText = "abcd";
+			TapText(pad, 3.5f);
+			box.PadText = "x";
+			Press(pad, "y");
+			Assert.Equal("xy", box.PadText);
+		}
+	}
+
 	[Fact]
 	public void ALocalizableTextKeywordWinsOverTheDesignerText()
 	{

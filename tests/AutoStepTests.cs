@@ -11,7 +11,7 @@ using Dalrafen.Apps.AutoStep;
 using Xunit;
 
 /// <summary>
-/// AutoStep (017) opened from the apps page of Dalrafen.exe as its Main starts it, on the stand-in
+/// AutoStep opened from the apps page of Dalrafen.exe as its Main starts it, on the stand-in
 /// controller (0..2 MPa, MPa as shipped).
 /// </summary>
 [Collection("COM4")]

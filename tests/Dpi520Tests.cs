@@ -12,7 +12,7 @@ using Dalrafen.Instructions.Base;
 using Xunit;
 
 /// <summary>
-/// The DPI520 command set (027) as InstructionManager loads it from Profile\Instructions.config
+/// The DPI520 command set as InstructionManager loads it from Profile\Instructions.config
 /// when chosen, through the host's socket server on the stand-in controller. Each write ends in
 /// the terminator the plug-in drops (Remote's "\n"); a CR before it asks for the status line.
 /// </summary>

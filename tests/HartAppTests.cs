@@ -13,7 +13,7 @@ using Devices;
 using Xunit;
 
 /// <summary>
-/// Dalrafen.exe with the HART app (019) as the apps page opens it, on the board stand-in's
+/// Dalrafen.exe with the HART app as the apps page opens it, on the board stand-in's
 /// transmitter. The app's dialogs are modal: a handler that opens one is posted to the UI thread,
 /// and the dialog is then acted on from the test.
 /// </summary>

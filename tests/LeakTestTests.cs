@@ -11,7 +11,7 @@ using Dalrafen.Apps.LeakTest;
 using Xunit;
 
 /// <summary>
-/// The LeakTest app (020) as a user reaches it: Dalrafen.exe started on the stand-ins, its button
+/// The LeakTest app as a user reaches it: Dalrafen.exe started on the stand-ins, its button
 /// on the apps page, the app's dialog open over the main form.
 /// </summary>
 [Collection("COM4")]

@@ -12,7 +12,7 @@ using Dalrafen.Apps.PressureRegulator;
 using Xunit;
 
 /// <summary>
-/// The pressure-regulator app (021) opened from the apps page of Dalrafen.exe as its start builds
+/// The pressure-regulator app opened from the apps page of Dalrafen.exe as its start builds
 /// it, on the stand-in controller (0..2 MPa, readings in MPa).
 /// </summary>
 [Collection("COM4")]

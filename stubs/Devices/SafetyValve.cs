@@ -1,5 +1,5 @@
 // Stand-in for a safety valve on the output side of the stand-in controller (ControllerDevice):
-// the valve of the pressure regulator that the pressure-regulator app (021) tests.
+// the valve of the pressure regulator that the pressure-regulator app tests.
 using System;
 using System.Globalization;
 

@@ -35,7 +35,7 @@ namespace BradaTia.Instrument.Controllers
                 {
                     boosterCapability += 100;
                 }
-                val = (float)BradaTia.Pressure.PressureUnits.ConvertFromKPa(boosterCapability, (BradaTia.Pressure.PressureUnit)this.PressureUnit);
+                val = (float)BradaTia.Pressure.PressureUnits.ConvertFromKPa(boosterCapability, this.PressureUnit);
                 val = (float)Math.Round(val, Decimals);
                 return val;
             }
@@ -77,7 +77,7 @@ namespace BradaTia.Instrument.Controllers
         /// </summary>
         public override void ChangeTargetPressureWhenTypeChanged()
         {
-            float w_atm = (float)BradaTia.Pressure.PressureUnits.ConvertFromKPa(100, (BradaTia.Pressure.PressureUnit)this.PressureUnit);
+            float w_atm = (float)BradaTia.Pressure.PressureUnits.ConvertFromKPa(100, this.PressureUnit);
             w_atm = (float)Math.Round(w_atm, this.Decimals);
             if (PressureType == BradaTia.Pressure.PressureType.Gauge)
             {
@@ -126,7 +126,7 @@ namespace BradaTia.Instrument.Controllers
 
             if (PressureType == BradaTia.Pressure.PressureType.Gauge)
             {
-                val = (float)BradaTia.Pressure.PressureUnits.ConvertFromKPa(100, (BradaTia.Pressure.PressureUnit)this.PressureUnit);
+                val = (float)BradaTia.Pressure.PressureUnits.ConvertFromKPa(100, this.PressureUnit);
                 val = (float)Math.Round(val, Decimals);
             }
             // A target equal to ambient (100 kPa in gauge mode, 0 otherwise) is handled as a vent
@@ -205,7 +205,7 @@ namespace BradaTia.Instrument.Controllers
                 int vent_gid = 0x0203;
                 SendTelegram(new CTelegram(vent_address, (ushort)vent_gid, new byte[] { 0x01 }), 3);
                 DateTime ventbegintime = DateTime.Now;
-                float w_atm = (float)BradaTia.Pressure.PressureUnits.ConvertFromKPa(100, (BradaTia.Pressure.PressureUnit)this.PressureUnit);
+                float w_atm = (float)BradaTia.Pressure.PressureUnits.ConvertFromKPa(100, this.PressureUnit);
                 // The wait ends at ambient, on cancellation, or after 60 s. A timeout does not
                 // count as an error; maintenance is attempted anyway.
                 while (Pressure > w_atm && IsPreMaintenance)
@@ -241,7 +241,7 @@ namespace BradaTia.Instrument.Controllers
                     int vent_gid = 0x0203;
                     SendTelegram(new CTelegram(vent_address, (ushort)vent_gid, new byte[] { 0x01 }), 3);
                     DateTime ventbegintime = DateTime.Now;
-                    float w_atm = (float)BradaTia.Pressure.PressureUnits.ConvertFromKPa(100, (BradaTia.Pressure.PressureUnit)this.PressureUnit);
+                    float w_atm = (float)BradaTia.Pressure.PressureUnits.ConvertFromKPa(100, this.PressureUnit);
                     while (Pressure > w_atm && IsPreMaintenance)
                     {
                         OSThread.Sleep(500);
@@ -295,7 +295,7 @@ namespace BradaTia.Instrument.Controllers
                     // If more than half of (booster capability − 200) remains, the device vents
                     // down to (capability − 200) before regulating. This loop also watches
                     // IsPreMaintenance, so a cancel ends it early.
-                    if (this.Pressure > BradaTia.Pressure.PressureUnits.ConvertFromKPa((this.BoosterCapability - 200) * 0.5, (BradaTia.Pressure.PressureUnit)this.PressureUnit))
+                    if (this.Pressure > BradaTia.Pressure.PressureUnits.ConvertFromKPa((this.BoosterCapability - 200) * 0.5, this.PressureUnit))
                     {
                         BradaTia.LogHelper.WriteFatal(this.GetType(), "End Maintenance   And Vent");
 
@@ -304,7 +304,7 @@ namespace BradaTia.Instrument.Controllers
                         int vent_gid = 0x0203;
                         SendTelegram(new CTelegram(vent_address, (ushort)vent_gid, new byte[] { 0x01 }), 3);
                         DateTime begintime1 = DateTime.Now;
-                        while (Pressure > BradaTia.Pressure.PressureUnits.ConvertFromKPa(this.BoosterCapability - 200, (BradaTia.Pressure.PressureUnit)this.PressureUnit) && IsPreMaintenance)
+                        while (Pressure > BradaTia.Pressure.PressureUnits.ConvertFromKPa(this.BoosterCapability - 200, this.PressureUnit) && IsPreMaintenance)
                         {
                             OSThread.Sleep(500);
                             TimeSpan ts = DateTime.Now - begintime1;
@@ -349,7 +349,7 @@ namespace BradaTia.Instrument.Controllers
                     int vent_gid = 0x0203;
                     SendTelegram(new CTelegram(vent_address, (ushort)vent_gid, new byte[] { 0x01 }), 3);
                     DateTime ventbegintime = DateTime.Now;
-                    float w_atm = (float)BradaTia.Pressure.PressureUnits.ConvertFromKPa(100, (BradaTia.Pressure.PressureUnit)this.PressureUnit);
+                    float w_atm = (float)BradaTia.Pressure.PressureUnits.ConvertFromKPa(100, this.PressureUnit);
                     while (Pressure > w_atm && IsPreMaintenance)
                     {
                         OSThread.Sleep(500);

@@ -68,8 +68,7 @@ namespace BradaTia.Instrument.Controllers
 		public float GetCorrectedValueKpa(float pressure)
 		{
 			float ret = (float)PressureUnits.ConverttoKPa(correction, PressureUnits.GetUnitByName("Pa"));			
-			float setpointKpa = (float)PressureUnits.ConverttoKPa(pressure, Controller.Entity.PressureUnit);
-			pressure = setpointKpa;
+			pressure = (float)PressureUnits.ConverttoKPa(pressure, Controller.Entity.PressureUnit);
 			if (Controller.Entity.Driving == Drivings.Booster) return ret;
 			else {
 				if (valueType == 0) {

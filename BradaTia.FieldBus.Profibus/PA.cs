@@ -110,12 +110,12 @@ namespace BradaTia.FieldBus.Profibus
         #region 通过数据链路层通讯
 
         /// <summary>
-        /// 获取 <see cref="SystemEx.FieldBus.Profibus.PA" /> 设备的实例对象。
+        /// 获取 <see cref="BradaTia.FieldBus.Profibus.PA" /> 设备的实例对象。
         /// </summary>
         /// <param name="datalink">
-        /// 指定使用用户的的 <see cref="SystemEx.FieldBus.Profibus.Datalink.PADatalink" /> 。
+        /// 指定使用用户的的 <see cref="BradaTia.FieldBus.Profibus.Datalink.PADatalink" /> 。
         /// 如果值是<see langword="null"/> ，将使用默认的值。</param>
-        /// <returns><see cref="SystemEx.FieldBus.Profibus.PA" /> 设备的实例对象。</returns>
+        /// <returns><see cref="BradaTia.FieldBus.Profibus.PA" /> 设备的实例对象。</returns>
         public static PA GetInstance(PADatalink datalink)
         {
             if (entity == null || entity.isDisposed)
@@ -134,16 +134,16 @@ namespace BradaTia.FieldBus.Profibus
         }
 
         /// <summary>
-        /// 获取 <see cref="SystemEx.FieldBus.Profibus.PA" /> 设备的实例对象。
+        /// 获取 <see cref="BradaTia.FieldBus.Profibus.PA" /> 设备的实例对象。
         /// </summary>
-        /// <returns><see cref="SystemEx.FieldBus.Profibus.PA" /> 设备的实例对象。</returns>
+        /// <returns><see cref="BradaTia.FieldBus.Profibus.PA" /> 设备的实例对象。</returns>
         public static PA GetInstance()
         {
             return GetInstance(null);
         }
 
         /// <summary>
-        /// 将初始化 <see cref="SystemEx.FieldBus.Profibus.PA" /> 设备。
+        /// 将初始化 <see cref="BradaTia.FieldBus.Profibus.PA" /> 设备。
         /// </summary>
         public Boolean Initialize()
         {

@@ -78,9 +78,9 @@ namespace BradaTia.FieldBus.Profibus.Datalink
 
         private ISerialInstrument dLinkStub = null;
         /// <summary>
-        /// 初始化 <see cref="SystemEx.FieldBus.Profibus.Datalink.PADatalink" /> 类的新实例。
+        /// 初始化 <see cref="BradaTia.FieldBus.Profibus.Datalink.PADatalink" /> 类的新实例。
         /// </summary>
-        /// <param name="instrument"><see cref="SystemEx.Instrument.ISerialInstrument"/> 类的实例。</param>
+        /// <param name="instrument"><see cref="BradaTia.Instrument.ISerialInstrument"/> 类的实例。</param>
         /// <param name="address">PA设备地址。</param>
         public PADatalink(ISerialInstrument instrument, Byte address)
         {
@@ -92,7 +92,7 @@ namespace BradaTia.FieldBus.Profibus.Datalink
         }
 
         /// <summary>
-        /// 初始化 <see cref="SystemEx.FieldBus.Profibus.Datalink.PADatalink" /> 类的新实例。
+        /// 初始化 <see cref="BradaTia.FieldBus.Profibus.Datalink.PADatalink" /> 类的新实例。
         /// </summary>
         public PADatalink()
         {
@@ -101,7 +101,7 @@ namespace BradaTia.FieldBus.Profibus.Datalink
         }
 
         /// <summary>
-        /// 获取 <see cref="SystemEx.Instrument.ISerialInstrument"/> 类的实例
+        /// 获取 <see cref="BradaTia.Instrument.ISerialInstrument"/> 类的实例
         /// 。
         /// </summary>
         public ISerialInstrument DLinkStub
@@ -147,7 +147,7 @@ namespace BradaTia.FieldBus.Profibus.Datalink
         }
 
         /// <summary>
-        /// 将初始化此<see cref="SystemEx.FieldBus.Profibus.Datalink.PADatalink"/>类。
+        /// 将初始化此<see cref="BradaTia.FieldBus.Profibus.Datalink.PADatalink"/>类。
         /// </summary>
         public Boolean Initialize()
         {

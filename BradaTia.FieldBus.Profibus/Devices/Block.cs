@@ -39,7 +39,7 @@ namespace BradaTia.FieldBus.Profibus.Devices
         }
 
         /// <summary>
-        /// 初始化 <see cref="SystemEx.FieldBus.Profibus.Devices.Block" /> 类的新实例。
+        /// 初始化 <see cref="BradaTia.FieldBus.Profibus.Devices.Block" /> 类的新实例。
         /// </summary>
         /// <param name="name">块的名称。</param>
         /// <param name="type">块的类型。</param>

@@ -104,14 +104,6 @@ namespace Dalrafen.Apps.HART
             return value;
         }
 
-        // Quotes a value as an XPath string literal.
-        private static string XPathLiteral(string value)
-        {
-            if (value.IndexOf('\'') < 0) return "'" + value + "'";
-            if (value.IndexOf('"') < 0) return "\"" + value + "\"";
-            return "concat('" + value.Replace("'", "',\"'\",'") + "')";
-        }
-
         #region Event handles
         private void FormList_Load(object sender, EventArgs e)
         {
@@ -156,7 +148,7 @@ namespace Dalrafen.Apps.HART
                     if (attrLabel != null)
                     {
                         btn.Text = uHARTApp.GetHartDDLabel(attrLabel.Value);
-                        btn.XPath = this.xPath + "[@label=" + XPathLiteral(attrLabel.Value) + "]";
+                        btn.XPath = this.xPath + "[@label=" + BradaTia.Text.Formatter.XPathLiteral(attrLabel.Value) + "]";
                     }
 
 

@@ -315,7 +315,7 @@ namespace Dalrafen.Apps.Profibus
                             // This appends a predicate that selects this one menu node, and the
                             // sub-page adds "/Node". For example, "/DD/Node" with label "Setup"
                             // opens "/DD/Node[@usage='Menu' and @label='Setup']/Node".
-                            btn.XPath = this.xPath + "[@usage='Menu' and @label=" + XPathLiteral(attr.Value) + "]";
+                            btn.XPath = this.xPath + "[@usage='Menu' and @label=" + BradaTia.Text.Formatter.XPathLiteral(attr.Value) + "]";
                         }
                     }
                     else if (btn.Usage == ucParamItemButton.NodeUsage.Param)
@@ -380,14 +380,6 @@ namespace Dalrafen.Apps.Profibus
 
             if (this.pnlPageList.Count > 0)
                 InitPageAsyncCalls();
-        }
-
-        // Quotes a value as an XPath string literal.
-        private static string XPathLiteral(string value)
-        {
-            if (value.IndexOf('\'') < 0) return "'" + value + "'";
-            if (value.IndexOf('"') < 0) return "\"" + value + "\"";
-            return "concat('" + value.Replace("'", "',\"'\",'") + "')";
         }
 
         // 提交异步数值索取指令

@@ -72,5 +72,13 @@ namespace BradaTia.Text
             }
             return result.Append(line).ToString();
         }
+
+        /// <summary>The value quoted as an XPath string literal, e.g. O'Neil as "O'Neil".</summary>
+        public static string XPathLiteral(string value)
+        {
+            if (value.IndexOf('\'') < 0) return "'" + value + "'";
+            if (value.IndexOf('"') < 0) return "\"" + value + "\"";
+            return "concat('" + value.Replace("'", "',\"'\",'") + "')";
+        }
     }
 }

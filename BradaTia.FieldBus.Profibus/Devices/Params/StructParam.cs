@@ -160,16 +160,8 @@ namespace BradaTia.FieldBus.Profibus.Devices.Params
         /// </summary>
         public override byte[] ToBigEndianBytes()
         {
-            List<Byte> bytesList = new List<byte>();
-            foreach (Param param in this.value)
-            {
-                Byte[] bytes = param.ToBigEndianBytes() ?? new Byte[0];
-                bytesList.AddRange(bytes);
-                for (Int32 i = bytes.Length; i < param.Size; i++)
-                    bytesList.Add(0);
-            }
-
-            return bytesList.ToArray();
+            // No child is null, so none is replaced.
+            return ToBigEndianBytes(null, null);
         }
 
         /// <summary>

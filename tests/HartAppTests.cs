@@ -91,11 +91,20 @@ public class HartHost : Host
 		if (!Shown<uHARTApp>()) return;
 		uHARTApp app = Wait<uHARTApp>();
 		Do(() => Ui.Call(app, "ExitButton_Click", null, EventArgs.Empty));
-		// Mono leaves a modal loop on the next window message (a paint here), not after an
-		// invoke. Back on the apps page once the screen's loop has ended and Open, having disposed
-		// the loop power setting it opened, has made the screen's handle again.
+		// Back on the apps page once the screen's loop has ended and Open, having disposed the
+		// loop power setting it opened, has made the screen's handle again.
+		Ended(app);
+		Assert.True(Ptys.Within(5000, () => Get(() => app.IsHandleCreated)));
+	}
+
+	/// <summary>
+	/// Mono leaves a modal loop on the next window message (a paint here), not after an invoke:
+	/// waits for the closed dialog's loop to end, so that it can be shown again.
+	/// </summary>
+	public void Ended(Form dialog)
+	{
 		FieldInfo modal = typeof(Form).GetField("is_modal", BindingFlags.Instance | BindingFlags.NonPublic);
-		Assert.True(Ptys.Within(5000, () => Get(() => { Form.Invalidate(); return !(bool)modal.GetValue(app) && app.IsHandleCreated; })));
+		Assert.True(Ptys.Within(5000, () => Get(() => { Form.Invalidate(); return !(bool)modal.GetValue(dialog); })));
 	}
 
 	/// <summary>Dialogs an earlier test left open are closed before the screen.</summary>
@@ -259,6 +268,7 @@ public class HartAppTests : IClassFixture<HartHost>
 			Assert.True(Ptys.Within(5000, () => host.Get(() => Ui.Get<ucPropertyItemButton>(da, "btnMeasure").ValueText) == "17.2500"));
 			host.Do(() => Ui.Call(da, "btnClose_Click", null, EventArgs.Empty));
 			Assert.True(float.IsNaN(host.Field<float>("fixedCurrent")));
+			host.Ended(da);
 
 			// D/A gain trim: 20 mA fixed on entry and measured; 19.98 sent as measured raises the
 			// output to 20.02.

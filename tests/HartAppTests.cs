@@ -67,10 +67,15 @@ public class HartHost : Host
 		return Shown<uHARTApp>() ? Wait<uHARTApp>() : OpenAndConnect();
 	}
 
-	/// <summary>The Setup or Service menu of the main screen, its items read from the device.</summary>
+	/// <summary>
+	/// The Setup or Service menu of the main screen, its items read from the device, once an
+	/// earlier menu's loop has ended (it stays shown until then).
+	/// </summary>
 	public FormList Menu(string button)
 	{
 		uHARTApp app = Connected();
+		foreach (FormList closed in Get(() => Application.OpenForms.OfType<FormList>().ToArray()))
+			Ended(closed);
 		Post(() => Ui.Call(app, button + "_Click", Ui.Get<ucButton>(app, button), EventArgs.Empty));
 		return Wait<FormList>(f => Ui.Get<ucPagePanel>(f, "pnlPageList").Count > 0);
 	}

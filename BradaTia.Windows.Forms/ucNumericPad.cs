@@ -439,6 +439,7 @@ namespace BradaTia.Windows.Forms
 
         /// <summary>
         /// Returns NaN when the text is not a number per Formatter.IsNumber, for example "" or "-".
+        /// The decimal key types '.', so the text is read in the invariant culture as IsNumber reads it.
         /// </summary>
         public double Value
         {
@@ -446,7 +447,7 @@ namespace BradaTia.Windows.Forms
             {
                 if (Formatter.IsNumber(this.Text))
                 {
-                    return Double.Parse(this.Text);
+                    return Double.Parse(this.Text, System.Globalization.CultureInfo.InvariantCulture);
 
                 }
                 return Double.NaN;

@@ -143,7 +143,7 @@ namespace BradaTia.Windows.Forms
             get 
             {
               if (  BradaTia.Text.Formatter.IsNumber(Text))
-                  return Double.Parse(Text);
+                  return Double.Parse(Text, System.Globalization.CultureInfo.InvariantCulture);
               else
                   return Double.NaN;
             }
@@ -154,7 +154,7 @@ namespace BradaTia.Windows.Forms
             get 
             {
                 if (BradaTia.Text.Formatter.IsNumber(LowerText))
-                    return Double.Parse(LowerText);
+                    return Double.Parse(LowerText, System.Globalization.CultureInfo.InvariantCulture);
                 else
                     return Double.NaN;
             }
@@ -174,7 +174,7 @@ namespace BradaTia.Windows.Forms
             get
             {
                 if (BradaTia.Text.Formatter.IsNumber(UpperText))
-                    return Double.Parse(UpperText);
+                    return Double.Parse(UpperText, System.Globalization.CultureInfo.InvariantCulture);
                 else
                     return Double.NaN;
             }

@@ -768,8 +768,9 @@ namespace Dalrafen.Apps.AutoStep
             {
                 isinvalid = stepParameters.StepSize <= 0 || stepParameters.StartPoint == stepParameters.EndPoint;
             }
-            // Drives other than NumberGauge must keep both ends inside the setpoint limits.
-            if (_Controller.Driving != Drivings.NumberGauge)
+            // Drives other than NumberGauge must keep both ends of a valid list or range inside the
+            // setpoint limits (an empty list has no ends).
+            if (!isinvalid && _Controller.Driving != Drivings.NumberGauge)
             {
                 if (stepParameters.StepMode == stepMode.custom)
                 {
@@ -780,7 +781,7 @@ namespace Dalrafen.Apps.AutoStep
                     isinvalid |= (stepParameters.StartPoint > _Controller.SetpointUpper) || (stepParameters.StartPoint < _Controller.SetpointLower) || (stepParameters.EndPoint > _Controller.SetpointUpper) || (stepParameters.EndPoint < _Controller.SetpointLower);
                 }
             }
-            else
+            else if (!isinvalid)
             {
                 // A NumberGauge drive also accepts an end below SetpointLower if it equals num
                 // exactly. num is 0 for pressure modules, or 100 kPa in the current unit rounded

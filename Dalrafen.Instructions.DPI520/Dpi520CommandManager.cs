@@ -116,11 +116,12 @@ namespace Dalrafen.Instructions.DPI520
 
         /// <summary>
         /// Called from the socket side. Setting the event wakes the worker if it is blocked in
-        /// WaitOne with an empty command queue.
+        /// WaitOne with an empty command queue. The list is locked against the worker's removal.
         /// </summary>
         public void AddCommandBuffer(byte[] cmdBuffer)
         {
-            CommandBufferList.Add(cmdBuffer);
+            lock (CommandBufferList)
+                CommandBufferList.Add(cmdBuffer);
 
             listenEvent.Set();
         }
@@ -169,7 +170,8 @@ namespace Dalrafen.Instructions.DPI520
                     }
                     finally
                     {
-                        CommandBufferList.RemoveAt(0);
+                        lock (CommandBufferList)
+                            CommandBufferList.RemoveAt(0);
                     }
                 }
                 #endregion
@@ -594,7 +596,7 @@ namespace Dalrafen.Instructions.DPI520
                     }
                     else
                     {
-                        ParaValue = System.Convert.ToSingle(paraStr.Trim('='));
+                        ParaValue = System.Convert.ToSingle(paraStr.Trim('='), System.Globalization.CultureInfo.InvariantCulture);
                     }
                 }
                 catch (Exception e)

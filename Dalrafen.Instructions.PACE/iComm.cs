@@ -330,13 +330,15 @@ namespace Dalrafen.Instructions.PACE
         /// Called from the transport side. The bytes are read as ASCII and trimmed, and the socket
         /// is stored so the reply goes back to the same client. When 10 commands are already
         /// waiting, the command is dropped and only a beep is given; nothing is queued as an error.
+        /// The queue is locked against Go's removal on the worker thread.
         /// </summary>
         public void WriteToCommandBuffer(byte[] buffer, ISocket socket)
         {
             string result = Encoding.ASCII.GetString(buffer, 0, buffer.Length).Trim();
             if (commandBuffer.Count < commandBufferSize)
             {
-                commandBuffer.Add(new CommandBuffer(result, socket));
+                lock (commandBuffer)
+                    commandBuffer.Add(new CommandBuffer(result, socket));
             }
             else
             {
@@ -553,7 +555,8 @@ namespace Dalrafen.Instructions.PACE
                         finally
                         {
                             // Removal is in finally so a failing command cannot block the queue.
-                            commandBuffer.RemoveAt(0);
+                            lock (commandBuffer)
+                                commandBuffer.RemoveAt(0);
                         }
                     }
                     Thread.Sleep(10);

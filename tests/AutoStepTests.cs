@@ -311,6 +311,23 @@ public class AutoStepTests : IClassFixture<Host>
 	}
 
 	[Fact]
+	public void ACustomListSavedEmptyIsReportedOnOpening()
+	{
+		Saved(runMode.M, p => p.StepMode = stepMode.custom);
+		string text = null;
+		host.Do(() => Dialogs.Acknowledge(t => text = t));
+		uAutoStep app = Open();
+		try
+		{
+			Assert.Equal(BradaTia.Resources.Manager.GetString("Dalrafen_Apps_AutoStep_ParameterError"), text);
+		}
+		finally
+		{
+			Exit(app);
+		}
+	}
+
+	[Fact]
 	public void AUnitChangeConvertsTheCustomPointsAndLeavesNoRangeText()
 	{
 		Saved(runMode.M, p => { p.StepMode = stepMode.custom; p.ListPointText = "0.3,1.1,0.7"; });

@@ -21,6 +21,7 @@ public class ProfileTests
 		public Settings(string file) : base(file) { }
 		[iProfileBinding] public int Digits { get; set; } = 5;
 		[iProfileBinding] public Parity Parity { get; set; } = Parity.Odd;
+		[iProfileBinding] public string Name { get; set; }
 		public int NotBound { get; set; } = 7;
 	}
 
@@ -50,6 +51,8 @@ public class ProfileTests
 		Assert.Equal(8, loaded.Digits);
 		Assert.Equal(Parity.Even, loaded.Parity);
 		Assert.Equal(7, loaded.NotBound);
+		// A string that was never set is saved and loaded as empty.
+		Assert.Equal("", loaded.Name);
 		Assert.Equal("", loaded.GetValue("Settings", "NotBound"));
 	}
 

@@ -1,6 +1,8 @@
 using System;
+using System.Linq;
 using System.Threading;
 using BradaTia.Instrument.Controllers;
+using BradaTia.Instrument.PressureModules;
 using BradaTia.Pressure;
 using Devices;
 using Xunit;
@@ -82,6 +84,15 @@ public class ControllerTests : IDisposable
 		controller.Start();
 		Assert.True(controller.SetTargetPressure(0.3f) && controller.SetControl());
 		Assert.True(Ptys.Within(5000, () => controller.IsStabled && Math.Abs(controller.Livedata.Pressure - 339.608f) < 0.01f), controller.Livedata.Pressure.ToString());
+	}
+
+	[Fact]
+	public void TheRangesOfAMultiRangeModuleAreListedOnTheGaugeScaleOfTheDisplay()
+	{
+		// Absolute 100 ~ 300 kPa is gauge 0 ~ 200 kPa, shown in the display's MPa.
+		var absolute = new RangeInfo(100f, 300f, (byte)PressureUnits.GetUnitByName("kPa").Guid, PressureType.Absolute);
+		using (var form = new MulipModuleRangeSelectForm(new[] { absolute }))
+			Assert.Equal(new[] { "Auto", "(0 ~ 0.2)MPa" }, Ui.Get<BradaTia.Windows.Forms.ucRadioButtonList>(form, "ucRadioButtons1").Texts.Take(2));
 	}
 
 	[Fact]

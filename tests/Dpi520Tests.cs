@@ -41,6 +41,9 @@ public class Dpi520Tests : IClassFixture<Host>, IDisposable
 			Assert.Equal(0.5, float.Parse(reply.Substring(0, 7), CultureInfo.InvariantCulture), 3);
 			Assert.Equal("LOCR0S0D0", reply.Substring(7));
 			Assert.Equal("LOCR0S0D0C1I0F20", Body(remote.Ask("N2\r")));
+			// A set point reads the same where the host's decimal mark is a comma.
+			Type factory = InstructionManager.Instruction.GetType().Assembly.GetType("Dalrafen.Instructions.DPI520.DpiCommandFactory");
+			Ui.InCulture("de-DE", () => Assert.Equal(0.5f, Ui.Get<float>(((System.Collections.IList)factory.GetMethod("ParseCommands").Invoke(null, new object[] { "P0.5" }))[0], "ParaValue")));
 		}
 		finally
 		{

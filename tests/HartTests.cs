@@ -163,6 +163,16 @@ public class HartDeviceTests : System.IDisposable
 	}
 
 	[Fact]
+	public void TheLoopCurrentIsFlaggedFixedUntilTheDeviceLeavesFixedMode()
+	{
+		HartCommonDevice device = Connect();
+		device.FixedCurrent = 12f;
+		Assert.Equal(new object[] { 12f, (byte)1 }, new object[] { transmitter.Current, device.iFixed_Current_Flag.Value });
+		device.ExitFixedCurrent = true;
+		Assert.Equal(0, device.iFixed_Current_Flag.Value);
+	}
+
+	[Fact]
 	public void ASensorTrimGoesThroughTheDriverOfTheDeviceDescription()
 	{
 		var device = (BradaTia.FieldBus.HART.Device.DD.VDD_0026_82)Connect();

@@ -19,6 +19,15 @@ static class Ui
 	public static T Get<T>(object o, string name) => (T)Types(o).Select(t => t.GetField(name, Any)).First(f => f != null).GetValue(o);
 	public static object Call(object o, string name, params object[] args) => Types(o).SelectMany(t => t.GetMethods(Any)).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);
 
+	/// <summary>Runs act with the thread's culture set to name, e.g. "de-DE" with its decimal comma.</summary>
+	public static void InCulture(string name, Action act)
+	{
+		var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+		System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(name);
+		try { act(); }
+		finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+	}
+
 	/// <summary>A touch at a point of the control: down, up and click, as the touch screen gives them.</summary>
 	public static void Tap(Control c, System.Drawing.Point p)
 	{
@@ -116,6 +125,8 @@ public class ControlTests
 			Press(pad, Keys.Return);
 			Assert.Equal(DialogResult.OK, box.DialogResult);
 			Assert.Equal(1.5, box.Value);
+			// The decimal key types '.' whatever the culture.
+			Ui.InCulture("de-DE", () => Assert.Equal(1.5, pad.Value));
 		}
 	}
 

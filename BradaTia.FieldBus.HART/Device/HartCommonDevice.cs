@@ -108,11 +108,12 @@ namespace BradaTia.FieldBus.HART.Device
             _iCurrent.Value = Hart.BytesToFloat(rcvFrame.Data, 0);
             _iCurrent.Status = HValueStatus.Good;
 
-            // A reply current of exactly 0 sets the flag to 1, and any other value sets it to 0.
+            // A reply current of exactly 0 means the loop left fixed current mode (flag 0); any
+            // other value is the current the loop is fixed at (flag 1).
             if (_iCurrent.Value == 0)
-                _iFixed_Current_Flag.Value = 1;
-            else
                 _iFixed_Current_Flag.Value = 0;
+            else
+                _iFixed_Current_Flag.Value = 1;
             _iFixed_Current_Flag.Status = HValueStatus.Good;
             return HartError.NoError;
         }

@@ -13,20 +13,15 @@ namespace BradaTia.FieldBus.Profibus.Commands
         {
         }
 
-        private static WriteParamPACommand entity = null;
-
         /// <summary>
-        /// Every call returns the one shared instance and overwrites its ReqData and Sender, so the
-        /// previous request's data is replaced.
+        /// Every call builds its own instance, as ReadParamPACommand does, so a write under way
+        /// keeps its ReqData and Sender while another device's write is requested.
         /// </summary>
         public static WriteParamPACommand GetInstance(Param param, byte[] paramData)
         {
             if (param == null) return null;
 
-            if (entity == null)
-            {
-                entity = new WriteParamPACommand();
-            }
+            WriteParamPACommand entity = new WriteParamPACommand();
 
             // 获取请求数据
             entity.ReqData = param.GetWriteRequest(paramData);

@@ -68,18 +68,18 @@ namespace BradaTia.Instrument.Controllers
                 var range1 = v.Value;
                 double min = 0;
                 double max = 0;
-                // A gauge display with an absolute module shifts the bounds by 100 kPa, expressed
-                // in the module's own unit, before converting. The next branch shifts the opposite
-                // way for the reverse case.
+                // A gauge display with an absolute module lowers the bounds by 100 kPa, expressed
+                // in the module's own unit, before converting, as Controller.LRV does. The next
+                // branch raises them for the reverse case.
                 if (Controller.Entity.PressureType == Pressure.PressureType.Gauge && range1.Type != Pressure.PressureType.Gauge)
-                {
-                    min = range1.LRV + BradaTia.Pressure.PressureUnits.ConvertFromKPa(100, (Pressure.PressureUnit)range1.PressureUnit);
-                    max = range1.URV + BradaTia.Pressure.PressureUnits.ConvertFromKPa(100, (Pressure.PressureUnit)range1.PressureUnit);
-                }
-                else if (Controller.Entity.PressureType != Pressure.PressureType.Gauge && range1.Type == Pressure.PressureType.Gauge)
                 {
                     min = range1.LRV - BradaTia.Pressure.PressureUnits.ConvertFromKPa(100, (Pressure.PressureUnit)range1.PressureUnit);
                     max = range1.URV - BradaTia.Pressure.PressureUnits.ConvertFromKPa(100, (Pressure.PressureUnit)range1.PressureUnit);
+                }
+                else if (Controller.Entity.PressureType != Pressure.PressureType.Gauge && range1.Type == Pressure.PressureType.Gauge)
+                {
+                    min = range1.LRV + BradaTia.Pressure.PressureUnits.ConvertFromKPa(100, (Pressure.PressureUnit)range1.PressureUnit);
+                    max = range1.URV + BradaTia.Pressure.PressureUnits.ConvertFromKPa(100, (Pressure.PressureUnit)range1.PressureUnit);
                 }
                 else
                 {

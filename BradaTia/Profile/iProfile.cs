@@ -22,9 +22,10 @@ namespace BradaTia.Profile
         /// <summary>
         /// Static, so every instance waits on the same flag. DoEvents keeps the UI message loop
         /// running while another read or write holds it (on the UI thread only: elsewhere, under
-        /// Mono, it would read the UI thread's X events and crash).
+        /// Mono, it would read the UI thread's X events and crash). It is taken with
+        /// Interlocked.CompareExchange, so two threads cannot both find it free.
         /// </summary>
-        private static bool sync = false;
+        private static int sync = 0;
 
         public iProfile(string fileName)
         {
@@ -52,14 +53,12 @@ namespace BradaTia.Profile
 
         private void Open()
         {
-            while (sync)
+            while (Interlocked.CompareExchange(ref sync, 1, 0) != 0)
             {
                 Thread.Sleep(5);
                 if (Application.MessageLoop)
                     Application.DoEvents();
             }
-
-            sync = true;
 
             try
             {
@@ -69,19 +68,18 @@ namespace BradaTia.Profile
             }
             finally
             {
-                sync = false;
+                sync = 0;
             }
         }
 
         private void Commit()
         {
-            while (sync)
+            while (Interlocked.CompareExchange(ref sync, 1, 0) != 0)
             {
                 Thread.Sleep(5);
                 if (Application.MessageLoop)
                     Application.DoEvents();
             }
-            sync = true;
 
             try
             {
@@ -91,7 +89,7 @@ namespace BradaTia.Profile
             }
             finally
             {
-                sync = false;
+                sync = 0;
             }
         }
 
@@ -373,7 +371,7 @@ namespace BradaTia.Profile
                     object oldValue = p.GetValue(this, null);
                     // The property's current value, as text, is the default, so a missing key is
                     // written to the file with that value before it is read back.
-                    string newValue = GetValueA(section, p.Name, oldValue.ToString());
+                    string newValue = GetValueA(section, p.Name, Convert.ToString(oldValue));
                     // Enum.Parse ignores case and accepts names or numeric text, so the integers
                     // Save writes parse back.
                     if (p.PropertyType.IsEnum)
@@ -407,7 +405,7 @@ namespace BradaTia.Profile
                 if (attrs != null && attrs.Length > 0 && p.CanWrite)
                 {
                     object oldValue = p.GetValue(this, null);
-                    string newValue = GetValueA(section, p.Name, oldValue.ToString());
+                    string newValue = GetValueA(section, p.Name, Convert.ToString(oldValue));
                     if (p.PropertyType.IsEnum)
                         p.SetValue(this, Enum.Parse(p.PropertyType, newValue, true), null);
                     else
@@ -447,7 +445,7 @@ namespace BradaTia.Profile
                     else
                     {
                         object value = p.GetValue(this, null);
-                        SetValue(section, p.Name, value.ToString());
+                        SetValue(section, p.Name, Convert.ToString(value));
                     }
                 }
             }
@@ -476,7 +474,7 @@ namespace BradaTia.Profile
                     else
                     {
                         object value = p.GetValue(this, null);
-                        SetValue(section, p.Name, value.ToString());
+                        SetValue(section, p.Name, Convert.ToString(value));
                     }
                 }
             }

@@ -146,7 +146,8 @@ public class PressureRegulatorTests : IClassFixture<Host>
 			Assert.StartsWith(Manager.GetString("Dalrafen_Apps_PressureRegulator_OutOfRange").Replace("xxxx", "2.1"), message);
 			Assert.False(Ui.Get<bool>(app, "isTesting") || Ui.Get<Timer>(app, "timer1").Enabled);
 			Assert.Equal(Manager.GetString("Dalrafen_Apps_PressureRegulator_Execute"), host.Get(() => Ui.Get<ucButton>(app, "btnExecute").Text));
-			Assert.Equal(ControlStatus.Measure, controller.Status);
+			// The status is the device's, read at the next poll after the app's switch to measure.
+			Assert.True(Ptys.Within(2000, () => controller.Status == ControlStatus.Measure), controller.Status.ToString());
 		}
 		finally
 		{

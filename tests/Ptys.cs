@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.IO.Ports;
 using System.Threading;
 
@@ -9,9 +10,11 @@ using System.Threading;
 sealed class Ptys : IDisposable
 {
 	readonly List<int> pids = new List<int>();
+	readonly string[] names;
 
 	public Ptys(params string[] names)
 	{
+		this.names = names;
 		var start = new ProcessStartInfo("sh", "../stubs/ptys.sh " + string.Join(" ", names)) { UseShellExecute = false, RedirectStandardOutput = true };
 		using (Process script = Process.Start(start))
 		{
@@ -53,6 +56,13 @@ sealed class Ptys : IDisposable
 	public void Dispose()
 	{
 		foreach (int pid in pids) try { Process.GetProcessById(pid).Kill(); } catch (ArgumentException) { }
-		Thread.Sleep(100);
+		// Killed, socat leaves its links: each opens its pty until socat has ended, and then
+		// whatever new pty takes that number.
+		Within(5000, () => !Array.Exists(names, File.Exists));
+		foreach (string name in names)
+		{
+			File.Delete(name);
+			File.Delete(name + ".peer");
+		}
 	}
 }

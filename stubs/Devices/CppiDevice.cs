@@ -36,10 +36,12 @@ namespace Devices
         }
 
         /// <summary>
-        /// Serves the port on a background thread until the port goes away (its socat ends).
+        /// Serves the port on a background thread until the port goes away (its socat ends), once
+        /// the version query, which the drivers' probes send first, has been rehearsed.
         /// </summary>
         public Thread Serve(string path)
         {
+            Rehearse(6);
             Stream port = new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
             Thread thread = new Thread(() => Run(port));
             thread.IsBackground = true;
@@ -52,7 +54,7 @@ namespace Devices
         /// that path on the first frame, which on a busy machine takes longer than a driver's
         /// probe waits for its reply.
         /// </summary>
-        public void Rehearse(ushort code)
+        private void Rehearse(ushort code)
         {
             byte[] frame = new CTelegram(0, code).Telegram;
             MemoryStream memory = new MemoryStream();

@@ -23,8 +23,6 @@ namespace Devices
                     Console.Error.WriteLine("Devices: no stand-in device for " + name);
                     return 1;
                 }
-                // The version query, which the drivers' probes send first.
-                device.Rehearse(6);
                 served.Add(device.Serve(name + ".peer"));
             }
             // stubs/start.sh starts the program once this line tells that the ports are open.

@@ -101,6 +101,7 @@ public class AutoStepTests : IClassFixture<Host>
 			Ui.Call(app, "ExitButton_Click_1", null, EventArgs.Empty);
 		});
 		Assert.True(Ptys.Within(5000, () => !host.Get(() => app.Visible) && controller.Status == ControlStatus.Measure));
+		host.Ended(app);
 	}
 
 	[Fact]

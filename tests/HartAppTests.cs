@@ -102,16 +102,6 @@ public class HartHost : Host
 		Assert.True(Ptys.Within(5000, () => Get(() => app.IsHandleCreated)));
 	}
 
-	/// <summary>
-	/// Mono leaves a modal loop on the next window message (a paint here), not after an invoke:
-	/// waits for the closed dialog's loop to end, so that it can be shown again.
-	/// </summary>
-	public void Ended(Form dialog)
-	{
-		FieldInfo modal = typeof(Form).GetField("is_modal", BindingFlags.Instance | BindingFlags.NonPublic);
-		Assert.True(Ptys.Within(5000, () => Get(() => { Form.Invalidate(); return !(bool)modal.GetValue(dialog); })));
-	}
-
 	/// <summary>Dialogs an earlier test left open are closed before the screen.</summary>
 	void CloseDialogs()
 	{

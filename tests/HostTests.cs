@@ -96,6 +96,16 @@ public class Host : IDisposable
 		return value;
 	}
 
+	/// <summary>
+	/// Mono leaves a modal loop on the next window message (a paint here), not after an invoke:
+	/// waits for the closed dialog's loop to end, so that it can be shown again.
+	/// </summary>
+	public void Ended(Form dialog)
+	{
+		FieldInfo modal = typeof(Form).GetField("is_modal", BindingFlags.Instance | BindingFlags.NonPublic);
+		Assert.True(Ptys.Within(5000, () => Get(() => { Form.Invalidate(); return !(bool)modal.GetValue(dialog); })));
+	}
+
 	public void Tap(string handler, object sender = null)
 	{
 		Do(() => Ui.Call(Calibrator, handler, sender, EventArgs.Empty));

@@ -80,6 +80,7 @@ public class LeakTestTests : IClassFixture<Host>
 	{
 		host.Do(() => Ui.Call(app, "ExitButton_Click", null, EventArgs.Empty));
 		Assert.True(Ptys.Within(2000, () => !host.Get(() => app.Visible)));
+		host.Ended(app);
 	}
 
 	[Fact]

@@ -116,7 +116,8 @@ namespace Dalrafen.Instructions.DPI520
 
         /// <summary>
         /// Called from the socket side. Setting the event wakes the worker if it is blocked in
-        /// WaitOne with an empty command queue. The list is locked against the worker's removal.
+        /// WaitOne with an empty command queue. The list is locked against the worker's reads and
+        /// removal.
         /// </summary>
         public void AddCommandBuffer(byte[] cmdBuffer)
         {
@@ -161,7 +162,12 @@ namespace Dalrafen.Instructions.DPI520
                     {
                         // The buffer is removed in the finally block even if parsing throws, so
                         // one malformed buffer cannot stall the queue.
-                        var cmdStr = DealWithLastTerminater(CommandBufferList[0]);
+                        // Taken under the list's lock: an Add under way counts the buffer
+                        // before it stores it.
+                        byte[] buffer;
+                        lock (CommandBufferList)
+                            buffer = CommandBufferList[0];
+                        var cmdStr = DealWithLastTerminater(buffer);
                         List<DpiCommand> cmds = DpiCommandFactory.ParseCommands(cmdStr);
                         foreach (DpiCommand cmd in cmds)
                         {

@@ -330,7 +330,7 @@ namespace Dalrafen.Instructions.PACE
         /// Called from the transport side. The bytes are read as ASCII and trimmed, and the socket
         /// is stored so the reply goes back to the same client. When 10 commands are already
         /// waiting, the command is dropped and only a beep is given; nothing is queued as an error.
-        /// The queue is locked against Go's removal on the worker thread.
+        /// The queue is locked against Go's reads and removal on the worker thread.
         /// </summary>
         public void WriteToCommandBuffer(byte[] buffer, ISocket socket)
         {
@@ -504,10 +504,15 @@ namespace Dalrafen.Instructions.PACE
                 {
                     if (commandBuffer.Count > 0)
                     {
-                        string command = commandBuffer[0].Command;
+                        // Taken under the queue's lock: an Add under way counts the entry
+                        // before it stores it.
+                        CommandBuffer next;
+                        lock (commandBuffer)
+                            next = commandBuffer[0];
+                        string command = next.Command;
                         // Must be set before the command runs, because Entity_OnOutBufferWrited
                         // sends byte replies on this field.
-                        socket = commandBuffer[0].Socket;
+                        socket = next.Socket;
                         // Only the first 200 characters of long commands are logged.
                         if (command.Length > 200)
                         {
